@@ -1,0 +1,660 @@
+using System;
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using EntitiesDataPlayer;
+
+public class Build : worldObject
+{
+
+	public const string IDSelling = "sellBuild";
+	public const string Button_OK = "Ok";
+	public const string Button_Cancel = "Deny";
+	public Build.DataBoxCollider startingDataBoxCollider;
+	public Build.DataBoxCollider draggedDataBoxCollider;
+	public Build.DataProgress dataProgress;
+	public bool isAllowUpgrade;
+	public bool isAddWorker;
+	public bool isAddWarriors;
+	public bool finishedBuilding;
+	private UnityEngine.Object effectBuilding;
+	[UnityEngine.SerializeField]
+	private UnityEngine.Texture[] useTextures;
+	private UnityEngine.GameObject groundBuild;
+	public UnityEngine.Renderer[] useRenderers;
+	public UnityEngine.ParticleSystem[] useParticles;
+	[UnityEngine.SerializeField]
+	private UnityEngine.Collider[] useColliders;
+	private UnityEngine.Vector3 screenPoint = UnityEngine.Vector3.zero;
+	private UnityEngine.Vector3 offsetDraggedPosition = UnityEngine.Vector3.zero;
+
+
+	private static Build selected = null;
+
+	public override void ApplySaveData ()
+	{
+		if (this.dataState.isAddData) {
+			int num = this.dataState.data [1] [0];
+			if (num > 0) {
+				this.Upgrade (num);
+			}
+			this.isReadyProduct = (this.dataState.data [1] [1] > 0);
+			if (this.isReadyProduct) {
+				this.ShowIconAward = true;
+			}
+		}
+		this.finishedBuilding = true;
+		if (this.dataState.isProcess) {
+			int id = this.dataState.data [0] [0];
+			if (this.listProcesses.Get(id).id.Equals("Build")) {
+				this.finishedBuilding = false;
+			}
+			this.ResumeProcess (id, this.dataState.data [0] [1], this.dataState.data [0] [2] > 0);
+			if (this.currentProcess.id == "GenerateProduct") {
+				this.GenerateProduct();
+			}
+			if (this.currentProcess.id == "Planting") {
+				this.currentProcess.resume = false;
+				this.isWorkerProcess = false;
+				this.currentProcess.finish = true;
+				return;
+			}
+			if (this.currentProcess.worker) {
+				this.PreStartProcess ();
+				GameWorld.WorkerToProcess (this);
+			} else {
+				this.StartSelfProcess ();
+			}
+		} else if (!this.isReadyProduct) {
+			this.currentProcess = this.listProcesses.Self;
+			if (this.currentProcess != null) {
+				this.StartSelfProcess ();
+			}
+		}
+	}
+
+	public override _DataWorldObjects.WorldObjectData DataSaving {
+		get {
+			int[][] array = null;
+			bool flag = true;
+			bool flag2 = this.isWorkerProcess || this.isSelfProcess;
+			if (flag) {
+				array = new int[2][];
+			} else if (flag2) {
+				array = new int[1][];
+			}
+			if (flag) {
+				array [1] = new int[2]
+				{
+					this.Level,
+					this.isReadyProduct ? 1 : 0
+				};
+			}
+			if (flag2) {
+				array [0] = this.currentProcess.dataSave;
+			}
+			return new _DataWorldObjects.WorldObjectData (this.placeSet.startIndexCoverage, array, flag2, flag);
+		}
+		set {
+			base.DataSaving = value;
+		}
+	}
+
+	public bool SetBuild ()
+	{
+		if (this.acPlaceBuild.CountLockCells < 1) {
+			myInput.isObjectDragged = false;
+			myInput.isModeDragged = false;
+			this.worldCamera.StopDraggedMoved = false;
+			this.PanelAccept = false;
+			this.placeSet.Show = false;
+			this.acDataCoverage.ShowLockCells = false;
+			this.UpdatePlace ();
+			SoundManager.StartSound (18, false, SoundManager.SoundType.GameEvent, 0f);
+			if (!this.finishedBuilding) {
+				this.listProcesses.UpdateData ("Build", (BaseShop.lastItem as pItemShop).content.resourcesRequired, -1f);
+				this.PreparingProcess ("Build");
+				gDataLocations.AddSavingObject (base.gameObject.GetInterface<_DataWorldObjects.StateData>());
+			}
+			MainLocation.SetBuild (this.placeSet.lockcells, this.placeSet.perimetr);
+			MainLocation.UpdateLayingRoads ();
+		} else if (this.SetBuildInFreePlace ()) {
+			this.UpdateStatePlace (this.placeSet.startIndexCoverage, 100);
+			return false;
+		}
+
+		return true;
+	}
+
+	public override bool isAllowAction {
+		get {
+			bool flag = base.isAllowAction && this.isEndSelfProcess;
+			return flag;
+		}
+	}
+
+	public void GetProduct ()
+	{
+		if (this.isReadyProduct) {
+			cResource[] array = this.Award;
+			if (array [0].type == pResources.Eat) {
+				SoundManager.StartSound (141, false, SoundManager.SoundType.GameEvent);
+			}
+			if (array == null) {
+				Debug.LogError ("Error get product: " + base.gameObject.name);
+			} else {
+				if (this.prefabName.Equals ("Hut")) {
+					pSkills.dataSkill skill = Player.GetSkill (pSkills.pID.HutBonus);
+					if (skill != null) {
+						cResource cResource = new cResource (array [0].type, Mathf.RoundToInt (skill.value) + array [0].count);
+						int num = array.Length;
+						Array.Resize<cResource> (ref array, num + 1);
+						array [num] = cResource;
+					}
+				}
+				this.myAwards.BonusWorld (array, TransformEx.GetOffsetPosY (this.currentTransform, 3f), 0f, 6f);
+				this.mQuest.UpdateConditions ("GetAward" + this.prefabName, 1);
+				this.GenerateProduct ();
+			}
+		}
+	}
+
+	public override bool OnClickUp (int id, bool autoClick = false, bool getProductOnly = false)
+	{
+		if (Time.timeScale == 0f) {
+			return false;
+		}
+		this.isReadyProductParent = this.isReadyProduct;
+		if (base.OnClickUp (id, autoClick, false)) {
+			return false;
+		}
+		if (this.isReadyProduct) {
+			if (!getProductOnly) {
+				this.GetProduct ();
+			} else {
+				base.StartCoroutine (this.GetProductRoutine ());
+			}
+			return true;
+		}
+		if (getProductOnly) {
+			return true;
+		}
+		Build.Selected = this;
+		if (this.isAllowUpgrade && this.finishedBuilding) {
+			this.myWin.Panel (_WindowPanel.Window.MenuBuild);
+			myInput.idObjectDragged = string.Empty;
+			return true;
+		}
+		return false;
+	}
+
+	private System.Collections.IEnumerator GetProductRoutine ()
+	{
+		yield return new WaitForSeconds (UnityEngine.Random.Range (0f, 0.8f));
+		this.GetProduct ();
+		yield break;
+	}
+
+	public override void OnHoverPointer (bool _isOver)
+	{
+		if (!this.finishedBuilding || (this.isAllowDragged && this.placeSet.Show)) {
+			return;
+		}
+		base.OnHoverPointer(_isOver);
+		if (this.isWorkerProcess) {
+			return;
+		}
+		if (_isOver) {
+			string structureName = BrameroLocalizNames.GetStructureName (this.prefabName);
+			string text = " " + BrameroLocalizNames.GetStructureDescription (this.prefabName, this.Level);
+			bool useProgressBar = this.currentProcess != null && (double)this.currentProcess.valueProgress < 1.0 && this.listProcesses.Self != null;
+			mTooltipGameObject.Initiate(string.Concat(new object[]
+			{
+				structureName,
+				" (" + LangXML.Label(150) + " ",
+				this.Level + 1,
+				")\n",
+				text
+			}), useProgressBar, (!useProgressBar) ? 0f : this.currentProcess.valueProgress, this.instanceId);
+		}
+		this.myWin.Panel (_WindowPanel.Window.TooltipWorldObject, _isOver);
+	}
+
+	public override void CanceledProcess ()
+	{
+		base.CanceledProcess ();
+		if (!this.finishedBuilding) {
+			MainLocation.DeleteBuild (base.gameObject);
+		}
+	}
+
+	public bool isGenerateAward {
+		get {
+			return this.listProcesses.Self != null;
+		}
+	}
+
+	public cResource[] Award {
+		get {
+			cResource[] array = null;
+			if (this.Level < 1) {
+				array = this.listProcesses.Get ("GenerateProduct").Bonus;
+			} else {
+				array = this.listProcesses.Get ("Upgrade" + this.Level).Bonus;
+			}
+			if (array == null) {
+				array = new cResource[]
+				{
+					new cResource
+					{
+						count = 10
+					}
+				};
+			}
+			return array;
+		}
+	}
+
+	protected override void PreStartSelfProcess ()
+	{
+		base.PreStartSelfProcess ();
+		this.ShowIconAward = false;
+		this.enabledFX = false;
+	}
+
+	private bool enabledFX {
+		set {
+			int num = (this.useParticles != null) ? this.useParticles.Length : 0;
+			UnityEngine.ParticleSystem particleSystem = null;
+			while (num > 0) {
+				particleSystem = this.useParticles [--num];
+				if (particleSystem != null) {
+					particleSystem.enableEmission = value;
+				}
+			}
+		}
+	}
+
+	protected override void EndSelfProcess ()
+	{
+		base.EndSelfProcess ();
+		this.ShowIconAward = true;
+		this.enabledFX = true;
+	}
+
+	public void GenerateProduct ()
+	{
+		if (!this.isGenerateAward) {
+			return;
+		}
+		this.currentProcess = this.listProcesses.Self;
+		this.BreakSelfProcess ();
+		this.StartSelfProcess ();
+	}
+
+	protected virtual bool isReadyProduct {
+		get {
+			return this.isEndSelfProcess;
+		}
+		set {
+			this.isEndSelfProcess = value;
+		}
+	}
+
+	public override void PreStartProcess ()
+	{
+		switch (this.currentProcess.id) {
+		case "Upgrade2":
+		case "Upgrade1":
+			SoundManager.StartSound (29, false, SoundManager.SoundType.GameEvent);
+			this.BreakSelfProcess ();
+			break;
+		case "Build":
+			if (this.useTextures [0] != null) {
+				this.cachedRenderer.material.mainTexture = this.useTextures [0];
+			} else {
+				UnityEngine.GameObject gameObject = Resources.Load ("Prefabs/Parts/Construction_site", typeof(UnityEngine.GameObject)) as UnityEngine.GameObject;
+				this.cachedRenderer.gameObject.SetActive (false);
+				this.groundBuild = Creator.Instantiate<UnityEngine.GameObject> (gameObject, this.cachedRenderer.transform.position);
+				this.groundBuild.transform.parent = this.cachedTransform;
+			}
+			break;
+		case "GenerateProduct":
+			this.GenerateProduct ();
+			break;
+		}
+		base.PreStartProcess ();
+	}
+
+	public override void StartProcess ()
+	{
+		string id = this.currentProcess.id;
+		if (id != null && id == "Build") {
+			if (this.groundBuild != null) {
+				this.groundBuild.transform.FindChild ("Construction_site").GetComponent <UnityEngine.Animation>().Play ();
+			}
+			this.effectBuilding = Creator.Instantiate (Resources.Load ("Prefabs/Effects/FX_ConstructCH"), TransformEx.GetOffsetPosZ(this.cachedRenderer.transform, -4f), UnityEngine.Quaternion.Euler (270f, 0f, 0f));
+		}
+		base.StartProcess ();
+	}
+
+	public override void EndProcess (WorkerBehavior worker, bool isFishing = false, bool needAward = true)
+	{
+		switch (this.currentProcess.id) {
+		case "Build":
+			SoundManager.StartSound (22, false, SoundManager.SoundType.GameEvent);
+			this.finishedBuilding = true;
+			if (this.groundBuild != null) {
+				UnityEngine.Object.Destroy (this.groundBuild);
+				this.cachedRenderer.gameObject.SetActive (true);
+			} else {
+				this.cachedRenderer.material.mainTexture = this.useTextures [1];
+			}
+			UnityEngine.Object.Destroy (this.effectBuilding);
+			UnityEngine.Object.Destroy (Creator.Instantiate (Resources.Load ("Prefabs/Effects/FX_ConstructFinish"), TransformEx.GetOffsetPosZ(this.cachedRenderer.transform, -4f), UnityEngine.Quaternion.Euler (270f, 0f, 0f)), 3f);
+			if (this.isAddWorker) {
+				gDataLocations.AddUnit (_DataLocation.ListLocation.Main, "Worker", new int[]
+				{
+					this.placeSet.perimetr [this.placeSet.enterIndex]
+				});
+			}
+			this.GenerateProduct ();
+			break;
+		case "Upgrade2":
+		case "Upgrade1":
+			SoundManager.StartSound (22, false, SoundManager.SoundType.GameEvent);
+			this.Upgrade (this.Level + 1);
+			this.GenerateProduct ();
+			this.mQuest.UpdateConditions ("Upgrade" + this.prefabName, 1);
+			BrameroSpeak.ShowMessage (LangXML.Label(91));
+			break;
+		}
+		base.EndProcess (worker, false, true);
+	}
+
+	public override void OnClickDown ()
+	{
+		if (myInput.isModeDragged && myInput.idObjectDragged.Equals (this.instanceId)) {
+			myInput.isObjectDragged = true;
+			this.worldCamera.StopDraggedMoved = true;
+			Build.Selected = this;
+			this.PanelAccept = false;
+			this.DraggedStart ();
+		}
+	}
+
+	public override void Upgrade (int newLevel)
+	{
+		if (newLevel < 1) {
+			return;
+		}
+		this.finishedBuilding = true;
+		this.Level = newLevel;
+		if (this.useTextures [this.Level + 1] != null) {
+			this.cachedRenderer.material.mainTexture = this.useTextures [this.Level + 1];
+		}
+		switch (this.prefabName) {
+		case "Plot":
+			this.useRenderers [6].enabled = true;
+			this.useRenderers [this.Level + 5].enabled = true;
+			break;
+		case "Barrack":
+			this.useRenderers [this.Level - 1].enabled = true;
+			this.useRenderers [this.Level + 1].enabled = true;
+			if (this.Level == 2) {
+				this.cachedRenderer.transform.parent.GetComponent<UnityEngine.Animation> ().Play ();
+			}
+			this.useRenderers [2].enabled = true;
+			this.useRenderers [this.Level + 5].enabled = true;
+			break;
+		case "Ore_mine":
+		case "Hunters":
+		case "Hut":
+		case "Barrack2":
+		case "Elders_tent":
+			this.useRenderers [0].enabled = true;
+			this.useRenderers [this.Level - 1].enabled = true;
+			break;
+		case "Gold_mine":
+			this.useRenderers [0].material.mainTexture = this.useTextures [this.Level + 3];
+			this.useRenderers [0].enabled = true;
+			this.useRenderers [this.Level].enabled = true;
+			if (this.Level == 1) {
+				base.GetComponent <imagePlayAnimation> ().enabled = true;
+			}
+			this.useRenderers [1].enabled = true;
+			break;
+		}
+	}
+
+	public static Build Selected {
+		get {
+			return Build.selected;
+		}
+		set {
+			if (Build.selected != null && Build.selected != value && Build.selected.placeSet.Show) {
+				if (!myInput.ClickBtnCancel) {
+					if (!Build.selected.SetBuild ()) {
+						Build.selected.SetBuild ();
+					}
+				} else if (Build.selected.finishedBuilding) {
+					if (!Build.selected.SetBuild ()) {
+						Build.selected.SetBuild ();
+					}
+				} else {
+					MainLocation.DeleteBuild (Build.selected.gameObject);
+					UnityEngine.Object.Destroy (Build.selected.gameObject);
+					myInput.isModeDragged = false;
+				}
+				myInput.ClickBtnCancel = false;
+			}
+			Build.selected = value;
+		}
+	}
+
+	public void DraggedStart ()
+	{
+		Build.Selected = this;
+		if (this.placeSet.saveStartIndex == this.placeSet.startIndexCoverage) {
+			this.FreePlace ();
+		}
+		if (!Build.Selected.placeSet.Show) {
+			this.acPlaceBuild.Clear ();
+			this.placeSet.Show = true;
+		}
+		this.draggedDataBoxCollider.Apply (this.cachedCollider as UnityEngine.BoxCollider);
+		this.acDataCoverage.ShowLockCells = true;
+		this.UpdateDraggedData ();
+		MainLocation.UpdateLayingRoads ();
+	}
+
+	public void UpdateDraggedData ()
+	{
+		Vector3 position = base.transform.position;
+		this.screenPoint = Camera.main.WorldToScreenPoint (position);
+		this.offsetDraggedPosition = position - Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, this.screenPoint.z));
+	}
+
+	public void OnDragged ()
+	{
+		Vector3 mousePosition = Input.mousePosition;
+		float num = (float)Screen.width;
+		if (mousePosition.x > num * 0.9f) {
+			mousePosition.x = num * 0.9f;
+		} else if (mousePosition.x < num * 0.1f) {
+			mousePosition.x = num * 0.1f;
+		}
+		float num2 = (float)Screen.height;
+		if (mousePosition.y < num2 * 0.1f) {
+			mousePosition.y = num2 * 0.1f;
+		} else if (mousePosition.y > num2 * 0.8f) {
+			mousePosition.y = num2 * 0.8f;
+		}
+		Vector3 position = new Vector3 (mousePosition.x, mousePosition.y, this.screenPoint.z);
+		Vector3 vector = Camera.main.ScreenToWorldPoint (position) + this.offsetDraggedPosition;
+		vector.z += vector.y - (float)this.debugCoverage.HeightYCoverage;
+		vector.y = (float)this.debugCoverage.HeightYCoverage;
+		base.transform.position = vector;
+		this.placeSet.startIndexCoverage = this.debugCoverage.IndexCell (this.placeSet.cells [0].transform.position);
+		Vector3 vector2 = this.placeSet.cells [0].transform.position - vector;
+		vector2.y = 0f;
+		base.transform.position = this.debugCoverage.positionCell (this.placeSet.startIndexCoverage) - vector2;
+		this.UpdateStatePlace (this.placeSet.startIndexCoverage, this.debugCoverage.Width);
+	}
+
+	public void UpdateStatePlace (int indexCoverage, int widthCoverage)
+	{
+		int num = 0;
+		int num2 = 0;
+		this.acPlaceBuild.CountLockCells = 0;
+		for (int i = 0; i < this.placeSet.count; i++) {
+			num = num2 + indexCoverage;
+			if (!this.debugCoverage.isDraggedCell (num)) {
+				if (!this.acPlaceBuild.indexLock.Contains (i)) {
+					this.acPlaceBuild.indexLock.Add (i);
+					this.placeSet.cells [i].material = this.debugCoverage.GetMaterial (2);
+					this.acPlaceBuild.indexUnLock.Remove (i);
+				}
+				this.acPlaceBuild.CountLockCells++;
+			} else if (!this.acPlaceBuild.indexUnLock.Contains (i)) {
+				this.acPlaceBuild.indexUnLock.Add (i);
+				this.placeSet.cells [i].material = this.debugCoverage.GetMaterial (3);
+				this.acPlaceBuild.indexLock.Remove (i);
+			}
+			if (num2 + 1 == this.placeSet.width) {
+				indexCoverage += widthCoverage;
+				num2 = 0;
+			} else {
+				num2++;
+			}
+		}
+	}
+
+	public bool PanelAccept {
+		set {
+			this.useColliders [0].enabled = value;
+			this.useColliders [1].enabled = value;
+			this.useRenderers [4].enabled = value;
+			this.useRenderers [5].enabled = value;
+			if (!value) {
+				Transform parent = this.useColliders [0].transform.parent;
+				if (parent.FindChild ("ArrowWorld") != null) {
+					UnityEngine.Object.Destroy (parent.FindChild ("ArrowWorld").gameObject);
+				}
+				this.startingDataBoxCollider.Apply (this.cachedCollider as UnityEngine.BoxCollider);
+			} else {
+				this.draggedDataBoxCollider.Apply (this.cachedCollider as UnityEngine.BoxCollider);
+			}
+		}
+	}
+
+	public bool SetBuildInFreePlace ()
+	{
+		int num = this.debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.75f);
+		int num2 = this.debugCoverage.indexVisibleArea ((float)Screen.width * 0.75f, (float)Screen.height * 0.75f);
+		int num3 = this.debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.25f);
+		int width = this.debugCoverage.Width;
+		int height = this.debugCoverage.Height;
+		int num4 = Mathf.FloorToInt ((float)(num / width));
+		int num5 = num2 % width;
+		num2 = width * num4 + num5;
+		int num6 = num % width;
+		int num7 = Mathf.FloorToInt ((float)(num3 / width));
+		num3 = width * num7 + num6;
+		int num8 = num2 - num + 1;
+		int num9 = num7 - num4 + 1;
+		int num10 = -1;
+		int num11 = 5;
+		bool flag = true;
+		int num12 = 0;
+		bool[] array = new bool[3];
+		while (flag) {
+			num10 = this.debugCoverage.GetFreePlace (num, num8, num9, this.placeSet.width, this.placeSet.height);
+			if (BrameroPlayerPrefs.Instance.GetInt (Player.ProfileName + BrameroPlayerPrefs.SaveKey.LastEtap, 0, true) == 5) {
+				num10 = 5440;
+			}
+			if (num10 > -1 || (array [0] && array [1] && array [2])) {
+				flag = false;
+				break;
+			}
+			num -= (width + 1) * num11;
+			if (num > 0) {
+				num6 = num % width;
+				num4 = Mathf.FloorToInt ((float)(num / width));
+				if (num6 < 1) {
+					num = width * (num4 - num11);
+				}
+			}
+			if (num < 0) {
+				num = 0;
+				array [0] = true;
+			}
+			num8 += num11 * 2;
+			if (num8 > width) {
+				num8 = width;
+				array [1] = true;
+			}
+			num9 += num11 * 2;
+			if (num9 > height) {
+				num9 = height;
+				array [2] = true;
+			}
+			num12++;
+		}
+		if (num10 > -1) {
+			this.Set (num10);
+			this.worldCamera.ToTargetMoved = this.currentTransform.position;
+			return true;
+		}
+		BrameroSpeak.ShowMessage (LangXML.Label(92));
+		return false;
+	}
+
+	public void UpdateStart ()
+	{
+		if (this.SetBuildInFreePlace ()) {
+			return;
+		}
+		Vector3 vector = Camera.main.ScreenToWorldPoint (new Vector3 ((float)Screen.width * 0.5f, (float)Screen.height * 0.5f, 0f));
+		int num = this.debugCoverage.IndexCell (vector.x, vector.z + vector.y - (float)this.debugCoverage.HeightYCoverage);
+		vector = this.debugCoverage.positionCell (num);
+		base.transform.position = vector;
+		if (this.placeSet.count == 1) {
+			this.placeSet.startIndexCoverage = num;
+		}
+	}
+
+	[Serializable]
+	public class DataProgress
+	{
+		public cResource requiredSpeedUp;
+
+		public float timeGetAward = 10f;
+
+		public cResource[] getAwards = new cResource[3];
+
+		public cResource costSell = new cResource (pResources.Money, 100);
+
+	}
+
+	[Serializable]
+	public class DataBoxCollider
+	{
+
+		public UnityEngine.Vector3 size = UnityEngine.Vector3.zero;
+
+		public UnityEngine.Vector3 center = UnityEngine.Vector3.zero;
+
+		public void Save (UnityEngine.BoxCollider col)
+		{
+			this.size = col.size;
+			this.center = col.center;
+		}
+
+		public void Apply (UnityEngine.BoxCollider col)
+		{
+			col.size = this.size;
+			col.center = this.center;
+		}
+	}
+}

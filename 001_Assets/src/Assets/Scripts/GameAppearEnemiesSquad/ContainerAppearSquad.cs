@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace AppearEnemiesSquad
+{	
+	[XmlRoot("Description_appearsquad")]
+	public class ContainerAppearSquad
+	{
+		[XmlElement]
+		public AppearSquad[] list;
+	}
+}

@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace GameQuest
+{
+	[XmlRoot("Description_quests")]
+	public class ContainerQuest
+	{
+		[XmlElement]
+		public Quest[] list;
+	}
+}

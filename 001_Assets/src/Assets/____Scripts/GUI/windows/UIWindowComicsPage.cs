@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIWindowComicsPage: MonoBehaviour {
+
+    [SerializeField]
+    private string text = string.Empty;
+
+    public string Text{ get { return text; } }
+}

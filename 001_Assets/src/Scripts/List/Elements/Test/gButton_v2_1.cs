@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+namespace myNGUIClasses
+{
+    [System.Serializable]
+    public class gButton_v2_1 : gButton_v2
+    {
+       
+        public string activeBackground = "Button1";
+        public string disableBackground = "Button1_gray";
+
+        public bool Active
+        {
+            set
+            {
+                background.spriteName = value ? activeBackground : disableBackground;
+            }
+        }
+    }
+}

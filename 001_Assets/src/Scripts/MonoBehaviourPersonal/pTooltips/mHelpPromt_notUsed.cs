@@ -1,0 +1,9 @@
+using UnityEngine;
+
+  
+public class mHelpPromt_notUsed : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class ParticleEnableEmission : MonoBehaviour {
+
+	[SerializeField]
+	private ParticleSystem[] fx;
+
+
+	//calback message
+	public void Emit(string values)
+	{
+		string[] massv1 = values.Split(',');
+		int i = massv1.Length;
+		while(i > 0)
+		{
+			string[] massv = massv1[--i].Split('e');
+			if(massv == null) continue;
+
+            int index = 0;
+
+            int _count_emit = 1;
+            int.TryParse(massv[0], out index);
+            if (massv.Length > 1) int.TryParse(massv[1], out _count_emit);
+
+			_Emit(index, _count_emit);
+		}
+	}
+    private void _Emit(int index, int count_emit)
+    {
+        if (count_emit < 1) count_emit = 1;
+        if (index > -1 && fx != null && index < fx.Length) emit(index, count_emit);    
+    }
+
+	//calback message
+	public void Play(string values)
+	{
+		string[] massv = values.Split(',');
+		int i = massv.Length;
+		while(i > 0)
+		{
+            int index = 0;
+            int.TryParse(massv[--i], out index); 
+			_Play(index);
+		}
+	}
+
+	//calback message
+	public void Stop(string values)
+	{
+		string[] massv = values.Split(',');
+		int i = massv.Length;
+		while(i > 0)
+		{
+			_Stop(int.Parse(massv[--i]));
+		}
+	}
+
+	private void _Play(int index)
+	{
+        if (index > -1 && fx != null && index < fx.Length) enableEmission(index, true);
+	}
+	private void _Stop(int index)
+	{
+       if (index > -1 && fx != null && index < fx.Length) enableEmission(index, false);
+	}
+
+
+    private void emit(int index, int count_emit)
+    {
+        fx[index].Emit(count_emit);
+        ParticleSystem[] p = fx[index].GetComponentsInChildren<ParticleSystem>();
+        if (p != null)
+        {
+            int i = p.Length;
+            while (i > 0)
+            {
+                p[--i].Emit(count_emit);
+            }
+        }
+    }
+
+	private void enableEmission(int index, bool state)
+	{
+        fx[index].enableEmission = false;
+        ParticleSystem[] p = fx[index].GetComponentsInChildren<ParticleSystem>();
+        if (p != null)
+        {
+            int i = p.Length;
+            while (i > 0)
+            {
+                p[--i].enableEmission = state;
+            }
+        }  
+	}
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using GameUnLock;
+
+public static class pUnLock
+{
+	public static UnLock[] list = new UnLock[0];
+	public static int Contains(string id, typeUnLock type)
+	{
+		for (int i = list.Length; i > 0; ) 
+		{
+			UnLock un = list[--i];
+			if (un.type!= type) continue;
+			if (un.id.Equals(id)) return i;
+		}
+		return -1;
+	}
+
+	public static bool True(int index)
+	{
+		return list[index].isUnLock;
+	}
+
+	public static bool True(string id, typeUnLock type)
+	{
+		int index = Contains(id, type);
+		if (index<0)
+		{
+			return true;
+		}
+		return list[index].isUnLock ;
+	}
+
+	public static void Do(string id, typeUnLock type)
+	{
+		int index = Contains(id, type);
+		if (index<0)
+		{
+			return;
+		}
+		Apply(index);
+	}
+
+	public static void Apply(int index)
+	{
+		list[index].isUnLock = true;
+		switch (list[index].type)
+		{
+		case typeUnLock.GUIButton : 
+			myWin.UnLockGuiButton(list[index].id);
+			break;
+		case typeUnLock.WorldObject :
+			break;
+		}
+	}
+
+	public static void Loading()
+	{
+		list = XMLLoad.Deserialize<ContainerUnLock>("Data","ListUnLock").list;
+		if (list == null) list = new UnLock[0];
+	}
+}

@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+using UnityEngine;
+using UnityEngine.UI;
+using myNGUIClasses;
+
+public class pTooltipSkillPlayer : MonoBehaviour
+{
+}

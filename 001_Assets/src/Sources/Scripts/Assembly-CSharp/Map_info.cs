@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Map_info : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using _DataGameLoader;
+public class TestGameLoader : MonoBehaviour {
+	private void Start () {
+		GameLoaderData.LoadProfile ("TestUser");
+	}
+}
