@@ -222,7 +222,7 @@ public static class ExUnitBattle {
 	/// <param name="whoattacked">цель, которая атакует</param>
 	/// <param name="getInfo"></param>
 	/// <returns></returns>
-	public static bool isRetalition(this Unit whovictim, Unit whoattacked, bool getInfo) {
+	public static bool isRetalition(this Unit whovictim, Unit whoattacked, bool getInfo = false) {
 		//отключаем возможность ответного удара, для юнитов, имеюбщих флаг игнорирования, например:
 		//стоячих артефактов, которые не способны нанести урон
 		//юнитов, которые покинули поле боя

@@ -406,6 +406,8 @@ namespace _DataWorldObjects
             isProcess = isAddData = false;
         }
 
+        public WorldObjectData(int _index) : this(_index, 0) { }
+
         public WorldObjectData(WorldObjectData clone)
         {
             index = clone.index; isProcess = clone.isProcess; isAddData = clone.isAddData; indexLocation = clone.indexLocation;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System.Collections.Generic;
 using EntitiesDataBattle;
-using KingdomBattle;
 using ExtensionControlGrid;
 using PathMove;
 
@@ -60,7 +59,7 @@ public static class MathBattle {
 		FieldCells.DisplayListCells (MathBattle.SelfPoints (indexPoint, unit), EntitiesCoverage.TypeCell.Place, false);
 	}
 
-	public static HashSet<Unit> GetListWarriorsFromPlacePoints (int[] placePoints, int typeWarrior){
+	public static HashSet<Unit> GetListWarriorsFromPlacePoints (int[] placePoints, int typeWarrior = 0){
 		HashSet<Unit> warriorsFromPlacePoints = new HashSet<Unit>();
 		int lengthPlacePoints = placePoints.Length;
 		foreach (var i in worldBattle.livingWarriors) {

@@ -150,7 +150,7 @@ public class mQuest : MonoBehaviour
 		}
 	}
 	
-	public static void UpdateConditions(string id, int count)
+	public static void UpdateConditions(string id, int count = 1)
 	{
 		UpdateConditions(EventReaction.ID, id, count, WorkerBehavior.ProcessState.End);
 	}

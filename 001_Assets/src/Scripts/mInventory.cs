@@ -193,7 +193,7 @@ public class mInventory : MonoBehaviour
     /// </summary>
     /// <param name="itemID">Айди объекта</param>
     /// <returns>Трансформ ячейки объекта</returns>
-    public static Transform GetTransformItem(string itemID, bool selectCategory)
+    public static Transform GetTransformItem(string itemID, bool selectCategory = true)
     {
         Transform result;
 

@@ -35,6 +35,11 @@ public class myAwards : MonoBehaviour {
         listMeshes.Clear();
 	}
 
+    public static void BonusWorld(cResource[] bonus, Vector3 positionCentrWorld)
+    {
+        BonusWorld(bonus, positionCentrWorld, 0f, 6f);
+    }
+
     public static void BonusWorld(cResource[] bonus, Vector3 positionCentrWorld, float chanceGetArtefact, float Radius)
     {
         if (bonus != null && bonus.Length > -1)

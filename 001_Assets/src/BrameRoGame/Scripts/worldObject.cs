@@ -495,6 +495,11 @@ public abstract class worldObject : MonoBehaviour, _DataWorldObjects.StateData, 
 
     protected bool isReadyProductParent = false;
 
+    public bool OnClickUp()
+    {
+        return OnClickUp(0, true);
+    }
+
     public virtual bool OnClickUp(int id, bool autoClick = false, bool getProductOnly = false) // true - открывается окно действия с объектом
     {
             

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CielaSpike;
 using System.Xml.Serialization;
 using pArtefacts;
 using System.Collections.Generic;

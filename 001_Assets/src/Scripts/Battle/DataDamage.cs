@@ -82,7 +82,7 @@ namespace EntitiesDataBattle
                 ",Is Evasion: " + isEvasion + ",Is Critical: " + isCritical + ",Is Luck: " + isLuck
                 + "\n" + "After Apply Damage: " + afterApply.ToString() ;
 		}
-        public void CalculateApplyDamage( float currentHealth, float healthCreature, int currentCountCreature, bool full)
+        public void CalculateApplyDamage( float currentHealth, float healthCreature, int currentCountCreature, bool full = false)
         {
             if (full)
             {

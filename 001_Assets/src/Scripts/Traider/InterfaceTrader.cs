@@ -33,7 +33,7 @@ public class InterfaceTrader : MonoBehaviour, Clickable
             traiderInterface.SetActive(value);
 
             // иконка лодки
-            if (value && Manager.typeCurrentLocation == Location.typeLocationGame.Outpost)
+            if (value && Manager.typeCurrentLocation == _DataLocation.TypeLocation.Outpost)
             {
                 Ico_Boat.Instance.Init();
             }

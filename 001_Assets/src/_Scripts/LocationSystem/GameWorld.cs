@@ -222,7 +222,7 @@ public class GameWorld : MonoBehaviour {
 
                 for (int omd = 0; omd < rndCount; omd++) {
                     yield return new WaitForSeconds(UnityEngine.Random.Range(0.25f, 3f));
-                    if (Time.realtimeSinceStartup - Manager.timeLoadingLocation > 5 && Manager.typeCurrentLocation == _DataLocation.ListLocation.Main) {
+                    if (Time.realtimeSinceStartup - Manager.timeLoadingLocation > 5 && Manager.currentLocation == _DataLocation.ListLocation.Main) {
                         resourceReUsableObject prefab = listRandom[UnityEngine.Random.Range(0, listRandom.Length)];
                         int startSetIndex = debugCoverage.GetFreePlace(left, width, height, prefab.placeSet.width, prefab.placeSet.height);
                         if (startSetIndex < 0) {

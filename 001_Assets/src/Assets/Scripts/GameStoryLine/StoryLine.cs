@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using EntitiesDataWorld;
 using UnityEngine;
 
 namespace GameStoryLine

@@ -176,6 +176,11 @@ public class myWin : MonoBehaviour
         catch { }
     }
 
+    public static void Panel(Window id)
+    {
+        Panel(id, true);
+    }
+
     public static void Panel(Window id, bool show)
     {
         if (Time.timeScale == 0 && id != Window.Options) return;
@@ -480,7 +485,7 @@ public class myWin : MonoBehaviour
                 BaseShop.Get("Shop").CloseWindow();
                 break;
             case Window.Army:
-                if (Manager.currentLocation == Manager.location.HomeLocation)
+                if (Manager.currentLocation == _DataLocation.ListLocation.Main)
                 {
                     Panel(Window.ActiveArmy, false);
                 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using GameStoryLine;
-using CielaSpike;
 using _DataLocation;
-using AdditionalPanel;
 using pArtefacts;
 
 /// <summary>

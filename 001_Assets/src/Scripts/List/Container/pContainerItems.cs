@@ -113,7 +113,7 @@ public class pContainerItems : MonoBehaviour
      }
         
     //Apply Content
-    public void ApplyContent<T>(List<T> _content, bool updateItems)where T:class
+    public void ApplyContent<T>(List<T> _content, bool updateItems = true)where T:class
     {
         Reset();
        content = new ArrayList(_content);

@@ -80,6 +80,11 @@ public class BrameroPlayerPrefs : MonoBehaviour
 		PlayerPrefs.SetInt(keyVar, valueVar);
 	}
 
+	public int GetInt(string keyVar)
+	{
+		return GetInt(keyVar, 0);
+	}
+
 	public int GetInt(string keyVar, int keyDefault, bool needUniqIdUser = true)
 	{
 		if (needUniqIdUser)

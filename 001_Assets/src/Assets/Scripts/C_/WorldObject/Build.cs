@@ -102,13 +102,13 @@ public class Build : worldObject
 
 	public bool SetBuild ()
 	{
-		if (this.acPlaceBuild.CountLockCells < 1) {
+		if (acPlaceBuild.CountLockCells < 1) {
 			myInput.isObjectDragged = false;
 			myInput.isModeDragged = false;
-			this.worldCamera.StopDraggedMoved = false;
+			worldCamera.StopDraggedMoved = false;
 			this.PanelAccept = false;
 			this.placeSet.Show = false;
-			this.acDataCoverage.ShowLockCells = false;
+			acDataCoverage.ShowLockCells = false;
 			this.UpdatePlace ();
 			SoundManager.StartSound (18, false, SoundManager.SoundType.GameEvent, 0f);
 			if (!this.finishedBuilding) {
@@ -152,8 +152,8 @@ public class Build : worldObject
 						array [num] = cResource;
 					}
 				}
-				this.myAwards.BonusWorld (array, TransformEx.GetOffsetPosY (this.currentTransform, 3f), 0f, 6f);
-				this.mQuest.UpdateConditions ("GetAward" + this.prefabName, 1);
+				myAwards.BonusWorld (array, TransformEx.GetOffsetPosY (this.currentTransform, 3f), 0f, 6f);
+				mQuest.UpdateConditions ("GetAward" + this.prefabName, 1);
 				this.GenerateProduct ();
 			}
 		}
@@ -181,7 +181,7 @@ public class Build : worldObject
 		}
 		Build.Selected = this;
 		if (this.isAllowUpgrade && this.finishedBuilding) {
-			this.myWin.Panel (_WindowPanel.Window.MenuBuild);
+			myWin.Panel (_WindowPanel.Window.MenuBuild);
 			myInput.idObjectDragged = string.Empty;
 			return true;
 		}
@@ -217,7 +217,7 @@ public class Build : worldObject
 				text
 			}), useProgressBar, (!useProgressBar) ? 0f : this.currentProcess.valueProgress, this.instanceId);
 		}
-		this.myWin.Panel (_WindowPanel.Window.TooltipWorldObject, _isOver);
+		myWin.Panel (_WindowPanel.Window.TooltipWorldObject, _isOver);
 	}
 
 	public override void CanceledProcess ()
@@ -365,7 +365,7 @@ public class Build : worldObject
 			SoundManager.StartSound (22, false, SoundManager.SoundType.GameEvent);
 			this.Upgrade (this.Level + 1);
 			this.GenerateProduct ();
-			this.mQuest.UpdateConditions ("Upgrade" + this.prefabName, 1);
+			mQuest.UpdateConditions ("Upgrade" + this.prefabName, 1);
 			BrameroSpeak.ShowMessage (LangXML.Label(91));
 			break;
 		}
@@ -376,7 +376,7 @@ public class Build : worldObject
 	{
 		if (myInput.isModeDragged && myInput.idObjectDragged.Equals (this.instanceId)) {
 			myInput.isObjectDragged = true;
-			this.worldCamera.StopDraggedMoved = true;
+			worldCamera.StopDraggedMoved = true;
 			Build.Selected = this;
 			this.PanelAccept = false;
 			this.DraggedStart ();
@@ -459,11 +459,11 @@ public class Build : worldObject
 			this.FreePlace ();
 		}
 		if (!Build.Selected.placeSet.Show) {
-			this.acPlaceBuild.Clear ();
+			acPlaceBuild.Clear ();
 			this.placeSet.Show = true;
 		}
 		this.draggedDataBoxCollider.Apply (this.cachedCollider as UnityEngine.BoxCollider);
-		this.acDataCoverage.ShowLockCells = true;
+		acDataCoverage.ShowLockCells = true;
 		this.UpdateDraggedData ();
 		MainLocation.UpdateLayingRoads ();
 	}
@@ -492,34 +492,34 @@ public class Build : worldObject
 		}
 		Vector3 position = new Vector3 (mousePosition.x, mousePosition.y, this.screenPoint.z);
 		Vector3 vector = Camera.main.ScreenToWorldPoint (position) + this.offsetDraggedPosition;
-		vector.z += vector.y - (float)this.debugCoverage.HeightYCoverage;
-		vector.y = (float)this.debugCoverage.HeightYCoverage;
+		vector.z += vector.y - (float)debugCoverage.HeightYCoverage;
+		vector.y = (float)debugCoverage.HeightYCoverage;
 		base.transform.position = vector;
-		this.placeSet.startIndexCoverage = this.debugCoverage.IndexCell (this.placeSet.cells [0].transform.position);
+		this.placeSet.startIndexCoverage = debugCoverage.IndexCell (this.placeSet.cells [0].transform.position);
 		Vector3 vector2 = this.placeSet.cells [0].transform.position - vector;
 		vector2.y = 0f;
-		base.transform.position = this.debugCoverage.positionCell (this.placeSet.startIndexCoverage) - vector2;
-		this.UpdateStatePlace (this.placeSet.startIndexCoverage, this.debugCoverage.Width);
+		base.transform.position = debugCoverage.positionCell (this.placeSet.startIndexCoverage) - vector2;
+		this.UpdateStatePlace (this.placeSet.startIndexCoverage, debugCoverage.Width);
 	}
 
 	public void UpdateStatePlace (int indexCoverage, int widthCoverage)
 	{
 		int num = 0;
 		int num2 = 0;
-		this.acPlaceBuild.CountLockCells = 0;
+		acPlaceBuild.CountLockCells = 0;
 		for (int i = 0; i < this.placeSet.count; i++) {
 			num = num2 + indexCoverage;
-			if (!this.debugCoverage.isDraggedCell (num)) {
-				if (!this.acPlaceBuild.indexLock.Contains (i)) {
-					this.acPlaceBuild.indexLock.Add (i);
-					this.placeSet.cells [i].material = this.debugCoverage.GetMaterial (2);
-					this.acPlaceBuild.indexUnLock.Remove (i);
+			if (!debugCoverage.isDraggedCell (num)) {
+				if (!acPlaceBuild.indexLock.Contains (i)) {
+					acPlaceBuild.indexLock.Add (i);
+					this.placeSet.cells [i].material = debugCoverage.GetMaterial (2);
+					acPlaceBuild.indexUnLock.Remove (i);
 				}
-				this.acPlaceBuild.CountLockCells++;
-			} else if (!this.acPlaceBuild.indexUnLock.Contains (i)) {
-				this.acPlaceBuild.indexUnLock.Add (i);
-				this.placeSet.cells [i].material = this.debugCoverage.GetMaterial (3);
-				this.acPlaceBuild.indexLock.Remove (i);
+				acPlaceBuild.CountLockCells++;
+			} else if (!acPlaceBuild.indexUnLock.Contains (i)) {
+				acPlaceBuild.indexUnLock.Add (i);
+				this.placeSet.cells [i].material = debugCoverage.GetMaterial (3);
+				acPlaceBuild.indexLock.Remove (i);
 			}
 			if (num2 + 1 == this.placeSet.width) {
 				indexCoverage += widthCoverage;
@@ -550,11 +550,11 @@ public class Build : worldObject
 
 	public bool SetBuildInFreePlace ()
 	{
-		int num = this.debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.75f);
-		int num2 = this.debugCoverage.indexVisibleArea ((float)Screen.width * 0.75f, (float)Screen.height * 0.75f);
-		int num3 = this.debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.25f);
-		int width = this.debugCoverage.Width;
-		int height = this.debugCoverage.Height;
+		int num = debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.75f);
+		int num2 = debugCoverage.indexVisibleArea ((float)Screen.width * 0.75f, (float)Screen.height * 0.75f);
+		int num3 = debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.25f);
+		int width = debugCoverage.Width;
+		int height = debugCoverage.Height;
 		int num4 = Mathf.FloorToInt ((float)(num / width));
 		int num5 = num2 % width;
 		num2 = width * num4 + num5;
@@ -569,7 +569,7 @@ public class Build : worldObject
 		int num12 = 0;
 		bool[] array = new bool[3];
 		while (flag) {
-			num10 = this.debugCoverage.GetFreePlace (num, num8, num9, this.placeSet.width, this.placeSet.height);
+			num10 = debugCoverage.GetFreePlace (num, num8, num9, this.placeSet.width, this.placeSet.height);
 			if (BrameroPlayerPrefs.Instance.GetInt (Player.ProfileName + BrameroPlayerPrefs.SaveKey.LastEtap, 0, true) == 5) {
 				num10 = 5440;
 			}
@@ -603,7 +603,7 @@ public class Build : worldObject
 		}
 		if (num10 > -1) {
 			this.Set (num10);
-			this.worldCamera.ToTargetMoved = this.currentTransform.position;
+			worldCamera.ToTargetMoved = this.currentTransform.position;
 			return true;
 		}
 		BrameroSpeak.ShowMessage (LangXML.Label(92));
@@ -616,8 +616,8 @@ public class Build : worldObject
 			return;
 		}
 		Vector3 vector = Camera.main.ScreenToWorldPoint (new Vector3 ((float)Screen.width * 0.5f, (float)Screen.height * 0.5f, 0f));
-		int num = this.debugCoverage.IndexCell (vector.x, vector.z + vector.y - (float)this.debugCoverage.HeightYCoverage);
-		vector = this.debugCoverage.positionCell (num);
+		int num = debugCoverage.IndexCell (vector.x, vector.z + vector.y - (float)debugCoverage.HeightYCoverage);
+		vector = debugCoverage.positionCell (num);
 		base.transform.position = vector;
 		if (this.placeSet.count == 1) {
 			this.placeSet.startIndexCoverage = num;

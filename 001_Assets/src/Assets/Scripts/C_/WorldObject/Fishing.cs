@@ -53,16 +53,16 @@ public class Fishing : worldObject
 			if (_isOver) {
 				cResource[] bonus = this.listProcesses.Get ().Bonus;
 				bonus [0].count += Mathf.RoundToInt (Player.GetValueUsedArtefacts (pArtefacts.pIdArtefact.FishermanRod, pArtefacts.pInfluenceArtefact.FishingAddFood));
-				this.mTooltipGetResource.Initiate (this.prefabName, -1, bonus, null);
-				this.myWin.Panel (_WindowPanel.Window.TooltipGetResource);
+				mTooltipGetResource.Initiate (this.prefabName, -1, bonus, null);
+				myWin.Panel (_WindowPanel.Window.TooltipGetResource);
 			} else {
-				this.myWin.Panel (_WindowPanel.Window.TooltipGetResource, false);
+				myWin.Panel (_WindowPanel.Window.TooltipGetResource, false);
 			}
 		} else {
 			if (_isOver) {
 				mTooltipGameObject.Initiate(string.Empty, true, this.currentProcess.valueProgress, this.instanceId);
 			}
-			this.myWin.Panel (_WindowPanel.Window.TooltipWorldObject, _isOver);
+			myWin.Panel (_WindowPanel.Window.TooltipWorldObject, _isOver);
 		}
 	}
 

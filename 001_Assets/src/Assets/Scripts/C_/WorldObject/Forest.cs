@@ -99,7 +99,7 @@ public class Forest : worldObject
 		if (_isOver) {
 			mTooltipGetResource.Initiate(this.prefabName, -1, this.listProcesses.Get().Bonus, this.listProcesses.Get().Cost);
 		}
-		this.myWin.Panel (_WindowPanel.Window.TooltipGetResource, _isOver);
+		myWin.Panel (_WindowPanel.Window.TooltipGetResource, _isOver);
 	}
 
 	[Serializable]

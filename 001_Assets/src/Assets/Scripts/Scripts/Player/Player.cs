@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Linq;
-using gItems;
 using DataPlayer;
 using EntitiesDataBattle;
 using EntitiesDataPlayer;
@@ -390,6 +389,11 @@ public static class Player
 		if (!enough && effectNotEnough)
 			myWin.notEnoughResource((int)res.type);
 		return enough;
+	}
+	
+	public static bool isEnough(cResource[] res)
+	{
+		return isEnough(res, true);
 	}
 	
 	public static bool isEnough(cResource[] res, bool effectNotEnough)

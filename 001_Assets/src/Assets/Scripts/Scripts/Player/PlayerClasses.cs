@@ -1,7 +1,6 @@
 using pSkills;
 using System;
 using EntitiesDataBattle;
-using gItems;
 using pArtefacts;
 using System.Xml.Serialization;
 using UnityEngine;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using EntitiesDataPlayer;
-using EntityDate;
 
 public class Trader : MonoBehaviour, Clickable
 {
@@ -146,7 +145,7 @@ public class Trader : MonoBehaviour, Clickable
         #endregion
 
         for (int i = interfaces.Length; i > 0; interfaces[--i].Show = true) ;
-        if (Manager.typeCurrentLocation == _TypeLocation.MapOfBattle)
+        if (Manager.typeCurrentLocation == _DataLocation.TypeLocation.MapOfBattle)
         {
             BrameroSpeak.ShowMessage(LangXML.Label(485));
         }

@@ -302,7 +302,7 @@ public class Unit : MonoBehaviour
         }
         return false;
     }
-    public IEnumerator HangSkill(hangedEffectSkill hang, Unit initiateUnit)
+    public IEnumerator HangSkill(hangedEffectSkill hang, Unit initiateUnit = null)
     {
         if (isDead)yield break;
         bool updateskill = true;
@@ -715,7 +715,7 @@ public class Unit : MonoBehaviour
 			}
 	}
 
-	public IEnumerator PlayAttack(Unit victim, EntitiesDataBattle.DataDamage damage, bool shoot)
+	public IEnumerator PlayAttack(Unit victim, EntitiesDataBattle.DataDamage damage, bool shoot = false)
 
 	{/*Список звуков атаки юнита*/
 		switch (main.tag)

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using myNGUIClasses;
 using UnityEngine;
-using gItems;
 
 /// <summary>
 /// <para>Класс который инициализирует и управляет магазином,</para>
@@ -69,7 +68,7 @@ public abstract class BaseShop : MonoBehaviour
 		return container.GetItem(id);
 	}
 
-    public gItems.pShop.ItemContent GetContent(string id)
+    public pShop.ItemContent GetContent(string id)
     {
         for (int i = 0; i < content.Length; i++)
         {

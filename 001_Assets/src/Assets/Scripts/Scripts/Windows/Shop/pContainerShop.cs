@@ -1,4 +1,3 @@
-using gItems;
 using myNGUIClasses;
 using UnityEngine;
 

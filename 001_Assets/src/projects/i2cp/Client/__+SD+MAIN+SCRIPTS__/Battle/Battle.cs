@@ -321,7 +321,7 @@ public class worldBattle : MonoBehaviour
 
     }
 
-    public static HashSet<int> FindCommonFirePoints(HashSet<int> firePoints, int[] points, bool convertTo1x1)
+    public static HashSet<int> FindCommonFirePoints(HashSet<int> firePoints, int[] points, bool convertTo1x1 = false)
     {
         if (effectPlayerSkills.Count < 1 || firePoints.Count < 1 || points == null)
             return new HashSet<int>();

@@ -1,0 +1,7 @@
+namespace GamepAddSomething {
+	public enum typeAdd {
+		Artefact,
+		Resource,
+		Skill
+	}
+}

@@ -1,0 +1,7 @@
+namespace GameQuest {
+	public enum EventReaction {
+		ID,
+		Process,
+		Resource
+	}
+}

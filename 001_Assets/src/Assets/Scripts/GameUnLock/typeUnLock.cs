@@ -1,0 +1,7 @@
+namespace GameUnLock {
+	public enum typeUnLock {
+		Actions,
+		GUIButton,
+		WorldObject
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>Effect that plays a wNumber.</summary>
+public interface wInterfaceNumber {
+	void Play(wNumber number);
+}

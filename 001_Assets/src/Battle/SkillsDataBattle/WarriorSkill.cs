@@ -1,0 +1,36 @@
+namespace SkillsBattleUnits {
+	/// <summary>Warrior skills; the number indexes the skill arrays of 30 (Unit, WarriorDataSkills) and the GUI colliders "X_(30 + id)".</summary>
+	public enum WarriorSkill {
+		None,
+		AnimalFear,
+		Archer,
+		ArcheryRoots,
+		AttacksTwice,
+		BattleCry,
+		BattleHungry,
+		Breed,
+		Carnivore,
+		Charge,
+		Curse,
+		Disruption = 11,
+		David,
+		Disperse,
+		Egg,
+		FireBreath,
+		FireNova,
+		Fortificate,
+		FragileMirror,
+		GCD_1,
+		Goliath,
+		GreaterProtect,
+		Hate,
+		Howl,
+		Protector,
+		Rabid,
+		Retaliator,
+		Shielder,
+		Splash,
+		ThrowAx,
+		AddDefence
+	}
+}

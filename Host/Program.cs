@@ -1,0 +1,155 @@
+// Host: plays the Unity player's part for the game. It builds the scene in code (Scene.cs), runs Awake/Start and the
+// frame loop of the engine stand-in, and takes typed commands from standard input (see README.md).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host {
+	public static class Program {
+		public static int Main(string[] args) {
+			string save = null;
+			for (int i = 0; i < args.Length - 1; i++)
+				if (args[i] == "--save") save = args[i + 1];
+			Scene.Build(save);
+			string line;
+			while ((line = Console.In.ReadLine()) != null) {
+				if (!Commands.Run(line, Console.Out)) break;
+			}
+			return 0;
+		}
+	}
+
+	/// <summary>The typed commands, as PLAN.md lists them.</summary>
+	public static class Commands {
+		/// <summary>Runs one command line; false once the game has quit.</summary>
+		public static bool Run(string line, TextWriter output) {
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) return true;
+			int sp = line.IndexOf(' ');
+			string cmd = sp < 0 ? line : line.Substring(0, sp);
+			string arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+			try {
+				switch (cmd) {
+					case "frames": Frames(int.Parse(arg)); break;
+					case "wait": Frames((int)Math.Ceiling(Float(arg) / EngineLoop.FrameTime)); break;
+					case "click": Click(arg, output); break;
+					case "mouse": {
+						string[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+						Input.SetMousePosition(new Vector3(Float(p[0]), Float(p[1]), 0)); Frames(1);
+						break;
+					}
+					case "down": Input.SetMouseButton(arg.Length > 0 ? int.Parse(arg) : 0, true); Frames(1); break;
+					case "up": Input.SetMouseButton(arg.Length > 0 ? int.Parse(arg) : 0, false); Frames(1); break;
+					case "key": {
+						KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+						Input.SetKey(key, true); Frames(1); Input.SetKey(key, false); Frames(1);
+						break;
+					}
+					case "type":
+						if (UIInput.selection == null) output.WriteLine("no input is selected");
+						else { UIInput.selection.Type(arg); Frames(1); }
+						break;
+					case "show": {
+						GameObject go = FindPath(arg);
+						if (go == null) output.WriteLine("not found: " + arg); else Show(go, 0, output);
+						break;
+					}
+					case "find":
+						foreach (GameObject go in All().Where(g => g.name == arg)) output.WriteLine(PathOf(go));
+						break;
+					case "call": Call(arg, output); break;
+					case "quit": Application.Quit(); break;
+					default: output.WriteLine("unknown command: " + cmd); break;
+				}
+			} catch (Exception e) {
+				output.WriteLine("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e));
+			}
+			output.Flush();
+			return !EngineLoop.QuitRequested;
+		}
+
+		static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		public static void Frames(int n) {
+			for (int i = 0; i < n && !EngineLoop.QuitRequested; i++) EngineLoop.Frame();
+		}
+
+		static IEnumerable<GameObject> All() {
+			var stack = new Stack<Transform>(EngineLoop.SceneRoots.Select(g => g.transform).Reverse());
+			while (stack.Count > 0) {
+				Transform t = stack.Pop();
+				yield return t.gameObject;
+				for (int i = t.childCount - 1; i >= 0; i--) stack.Push(t.GetChild(i));
+			}
+		}
+
+		public static string PathOf(GameObject go) {
+			string path = go.name;
+			for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+			return path;
+		}
+
+		/// <summary>An object by its hierarchy path ("Root/Child/…"), or by a unique name.</summary>
+		public static GameObject FindPath(string path) {
+			foreach (GameObject go in All()) if (PathOf(go) == path) return go;
+			return All().FirstOrDefault(g => g.name == path);
+		}
+
+		/// <summary>Moves the mouse over the object's collider, as seen by the camera that draws its layer, and clicks.</summary>
+		static void Click(string path, TextWriter output) {
+			GameObject go = FindPath(path);
+			Collider col = go != null ? go.GetComponent<Collider>() : null;
+			if (col == null) { output.WriteLine("no collider at: " + path); return; }
+			Camera cam = UnityEngine.Object.FindObjectsOfType<Camera>()
+				.Where(c => c.enabled && c.gameObject.activeInHierarchy && (c.cullingMask & (1 << go.layer)) != 0)
+				.OrderByDescending(c => c.depth).FirstOrDefault();
+			if (cam == null) { output.WriteLine("no camera draws layer " + go.layer); return; }
+			Vector3 p = cam.WorldToScreenPoint(col.bounds.center);
+			Input.SetMousePosition(new Vector3(p.x, p.y, 0));
+			Frames(1);
+			Input.SetMouseButton(0, true); Frames(1);
+			Input.SetMouseButton(0, false); Frames(1);
+		}
+
+		static void Show(GameObject go, int depth, TextWriter output) {
+			var sb = new System.Text.StringBuilder();
+			sb.Append(new string(' ', depth * 2)).Append(go.activeSelf ? "+ " : "- ").Append(go.name).Append(" [");
+			sb.Append(string.Join(", ", go.GetComponents<Component>().Select(Describe)));
+			output.WriteLine(sb.Append(']').ToString());
+			for (int i = 0; i < go.transform.childCount; i++) Show(go.transform.GetChild(i).gameObject, depth + 1, output);
+		}
+
+		static string Describe(Component c) {
+			string n = c.GetType().Name;
+			if (c is UILabel) return n + " \"" + ((UILabel)c).text + "\"";
+			if (c is UISprite) return n + " " + ((UISprite)c).spriteName;
+			if (c is UISlider) return n + " " + ((UISlider)c).value.ToString("0.###", CultureInfo.InvariantCulture);
+			if (c is UIInput) return n + " \"" + ((UIInput)c).value + "\"";
+			return n;
+		}
+
+		/// <summary>call PATH.Component.Method [args]: as an inspector-wired button or an animation event would.</summary>
+		static void Call(string arg, TextWriter output) {
+			int sp = arg.IndexOf(' ');
+			string target = sp < 0 ? arg : arg.Substring(0, sp);
+			string[] args = sp < 0 ? new string[0] : arg.Substring(sp + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			int m = target.LastIndexOf('.'), c = target.LastIndexOf('.', m - 1);
+			GameObject go = FindPath(target.Substring(0, c));
+			string compName = target.Substring(c + 1, m - c - 1), method = target.Substring(m + 1);
+			Component comp = go != null ? go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == compName) : null;
+			if (comp == null) { output.WriteLine("not found: " + target); return; }
+			MethodInfo mi = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+			if (mi == null) { output.WriteLine("no method " + method + " on " + compName); return; }
+			object[] values = mi.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
+				: Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+			object result = mi.Invoke(mi.IsStatic ? null : comp, values);
+			if (result != null) output.WriteLine(result);
+			Frames(1);
+		}
+	}
+}
