@@ -40,6 +40,9 @@ public class UISlider : MonoBehaviour
 {
     [SerializeField] float mValue = 1f;
     public int numberOfSteps;
+    // The slider's event, wired in the inspector: functionName(value) is sent to eventReceiver when the value changes.
+    public GameObject eventReceiver;
+    public string functionName = "OnSliderChange";
     // 0..1, snapped to the steps when numberOfSteps > 1.
     public float value
     {
@@ -48,7 +51,9 @@ public class UISlider : MonoBehaviour
         {
             float v = Mathf.Clamp01(value);
             if (numberOfSteps > 1) v = Mathf.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
+            if (mValue == v) return;
             mValue = v;
+            if (eventReceiver != null) eventReceiver.SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -1,0 +1,129 @@
+// The scene's cameras, managers, main menu and game GUI, as the game's inspector fields expect them (job 1).
+using System;
+using UnityEngine;
+
+namespace Host {
+	public static partial class Scene {
+		static Camera worldCam, guiCam;
+
+		static void BuildCameras() {
+			GameObject main = Root("Main Camera");
+			main.tag = "MainCamera";
+			worldCam = Add<Camera>(main);
+			worldCam.orthographic = true;
+			worldCam.orthographicSize = 85;
+			worldCam.cullingMask = ~(1 << LayerGUI);
+			main.transform.position = new Vector3(0, worldCamera.currentHeight, -100);
+			main.transform.rotation = Quaternion.Euler(45, 0, 0);
+			Set(Add<RegisterCamera>(main), "mCamera", worldCam);
+			Put<worldCamera>(main);
+
+			GameObject gui = Root("GUI Camera", LayerGUI);
+			gui.tag = "MainGUICamera";
+			guiCam = Add<Camera>(gui);
+			guiCam.orthographic = true;
+			guiCam.orthographicSize = Screen.height / 2f;
+			guiCam.cullingMask = 1 << LayerGUI;
+			guiCam.depth = 1;
+			gui.transform.position = new Vector3(0, 0, -100);
+			Add<UICamera>(gui);
+			Set(Add<RegisterCamera>(gui), "mCamera", guiCam);
+		}
+
+		static void BuildManagers() {
+			GameObject go = Root("_Manager");
+			Add<BrameroPlayerPrefs>(go);
+			SoundManager sound = Add<SoundManager>(go);
+			sound.arClips = Clips("Sound", 130);
+			sound.arMusicClips = Clips("Music", 8);
+			Add<ScreenManager>(go);
+			Add<BrameroDebug>(go).BuildType = BuildType.Debug;
+			Put<gDataLocations>(go);
+			Put<debugCoverage>(go);
+			Put<Manager>(go);
+		}
+
+		static AudioClip[] Clips(string name, int count) {
+			AudioClip[] clips = new AudioClip[count];
+			for (int i = 0; i < count; i++) clips[i] = Resources.Load<AudioClip>("Sounds/" + name + i);
+			return clips;
+		}
+
+		/// <summary>The main menu: mMainMenu with its seven windows; button colliders carry the ids the menu switches on.</summary>
+		static void BuildMenu() {
+			GameObject go = Root("Main_menu", LayerMenu);
+			GameObject camera = Child(go, "Menu Camera");   // the menu's own camera: the game's GUI camera is off while it shows
+			fillCamera = Add<Camera>(camera);
+			fillCamera.orthographic = true;
+			fillCamera.orthographicSize = Screen.height / 2f;
+			fillCamera.cullingMask = 1 << LayerMenu;
+			fillCamera.depth = 2;
+			camera.transform.position = new Vector3(0, 0, -100);
+			Add<UICamera>(camera);
+			Add<SoundCardTest>(go);
+			mMainMenu menu = Put<mMainMenu>(go);
+			Set(menu, "StartShow", true);
+			Set(menu, "inputMask", (LayerMask)(1 << LayerMenu));
+			menu.soundValue.numberOfSteps = menu.musicValue.numberOfSteps = 11;
+			menu.NoCardPanel.SetActive(false);
+			Buttons(Get<object>(menu, "window_mainPanel"), "Profiles", "Play", "Options", "Credits", "Exit");
+			object profiles = Get<object>(menu, "window_profiles");
+			Buttons(profiles, "newProfile", "removeProfile", "selectProfile");
+			Array list = Get<Array>(profiles, "buttons_Profiles");
+			for (int i = 0; i < list.Length; i++) {
+				Collider c = Get<Collider>(list.GetValue(i), "collider");
+				c.gameObject.name = "Profile" + (i + 1);
+				Add<UIButtonColor>(c.gameObject);
+			}
+			Buttons(Get<object>(menu, "window_newProfile"), "ok:NewProfileOk", "cancel:NewProfileNo");
+			Buttons(Get<object>(menu, "window_question"), "ok:QuestionOk", "cancel:QuestionNo");
+			Buttons(Get<object>(menu, "window_attention"), "ok:AttentionOk");
+			object options = Get<object>(menu, "window_options");
+			Buttons(options, "mainmenu:Menu");
+			Get<Collider>(Get<object>(options, "toggle_fullScreen"), "collider").gameObject.name = "FullScreen";
+			Get<Collider>(Get<object>(options, "toggle_gameCursor"), "collider").gameObject.name = "GameCursor";
+			GameObject panel = Get<GameObject>(options, "panel");
+			foreach (string id in new[] { "OptionsClose", "SoundMinusVolume", "SoundOn", "SoundAddVolume", "MusikMinusVolume", "MusikOn", "MusikAddVolume" })
+				Add<BoxCollider>(Child(panel, id));
+			// the options sliders are the menu's own sliders (their changes reach mMainMenu as NGUI's slider event)
+			Set(options, "slider_sound", menu.soundValue);
+			Set(options, "slider_musik", menu.musicValue);
+			Wire(menu.soundValue, go, "SoundVolumeChanged");
+			Wire(menu.musicValue, go, "MusikVolumeChanged");
+			Add<BoxCollider>(Child(Get<GameObject>(Get<object>(menu, "window_credits"), "panel"), "CreditsClose"));
+			foreach (string w in new[] { "window_mainPanel", "window_profiles", "window_newProfile", "window_question", "window_attention", "window_options", "window_credits" }) {
+				GameObject p = Get<GameObject>(Get<object>(menu, w), "panel");
+				Transform holder = p.transform.parent;   // a window's buttons and toggles are on its panel
+				for (int i = holder.childCount - 1; i >= 0; i--)
+					if (holder.GetChild(i) != p.transform) holder.GetChild(i).SetParent(p.transform, false);
+				p.SetActive(w == "window_mainPanel");
+			}
+		}
+
+		static void Wire(UISlider slider, GameObject receiver, string function) {
+			slider.eventReceiver = receiver;
+			slider.functionName = function;
+		}
+
+		/// <summary>Names the colliders of a window's buttons: "field:Id" for button_field, or "Id" for button_Id.</summary>
+		static void Buttons(object window, params string[] ids) {
+			foreach (string s in ids) {
+				string[] p = s.Split(':');
+				Get<Collider>(Get<object>(window, "button_" + p[0]), "collider").gameObject.name = p[p.Length - 1];
+			}
+		}
+
+		/// <summary>The game's GUI: myWin with its windows, the panel the menu toggles, input and cursor.</summary>
+		static void BuildGameGUI() {
+			GameObject go = Root("Game_GUI", LayerGUI);
+			fillCamera = guiCam;
+			Child(go, "Panel");
+			myWin win = Add<myWin>(go);
+			Fill(win, go);
+			var start = win.listStartingWindows;
+			start.windowComics.gameObject.SetActive(false);
+			Put<myInput>(go);
+			Put<mCursor>(go);
+		}
+	}
+}
