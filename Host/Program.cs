@@ -51,7 +51,7 @@ namespace Host {
 					}
 					case "type":
 						if (UIInput.selection == null) output.WriteLine("no input is selected");
-						else { UIInput.selection.Type(arg); Frames(1); }
+						else { UIInput.selection.Type(arg.Replace("\\b", "\b")); Frames(1); }   // \b: backspace
 						break;
 					case "show": {
 						GameObject go = FindPath(arg);

@@ -24,6 +24,8 @@ namespace Host {
 			if (string.IsNullOrEmpty(save))
 				save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".program-save");
 			Application.SetPersistentDataPath(Path.GetFullPath(save));
+			foreach (GameObject old in EngineLoop.SceneRoots.ToList()) UnityEngine.Object.DestroyImmediate(old);   // a new start
+			EngineLoop.QuitRequested = false;
 			singles.Clear(); roots.Clear(); slot = 0;
 			BuildCameras();
 			BuildManagers();
@@ -54,9 +56,9 @@ namespace Host {
 
 		static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }
 
-		static Component Add(GameObject go, Type type) {
+		static Component Add(GameObject go, Type type, bool single = true) {
 			Component c = go.AddComponent(type);
-			if (!singles.ContainsKey(type)) singles[type] = c;
+			if (single && !singles.ContainsKey(type)) singles[type] = c;   // the scene's own objects, which fields point at
 			if (c is BoxCollider) {   // every button gets its own place on the GUI plane
 				BoxCollider box = (BoxCollider)c;
 				box.size = new Vector3(20, 20, 1);
@@ -132,7 +134,7 @@ namespace Host {
 			if (t == typeof(Transform)) return Child(owner, name).transform;
 			Type make = t == typeof(Collider) ? typeof(BoxCollider) : t;
 			GameObject go = Child(owner, name);
-			Component c = Add(go, make);
+			Component c = Add(go, make, false);
 			if (make.Assembly != typeof(Component).Assembly && make.Assembly != typeof(UILabel).Assembly) Fill(c, go, depth + 1);
 			return c;
 		}

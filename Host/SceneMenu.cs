@@ -100,6 +100,37 @@ namespace Host {
 			}
 		}
 
+		/// <summary>A container's cells: n items of the kind it shows.</summary>
+		static void Items<T>(pContainerItems container, int n) where T : pItem {
+			pItem[] items = new pItem[n];
+			for (int i = 0; i < n; i++) {
+				GameObject go = Child(container.gameObject, "item" + i);
+				items[i] = (pItem)Add(go, typeof(T), false);
+				Fill(items[i], go);
+			}
+			Set(container, "items", items);
+			container.countItems = n;
+		}
+
+		/// <summary>myWin.list: one entry a window, in the order of _WindowPanel.Window; each window starts hidden.</summary>
+		static void Windows(myWin win, GameObject gui) {
+			var start = win.listStartingWindows;
+			var shown = new System.Collections.Generic.Dictionary<string, Component> {
+				{ "Army", start._mArmy }, { "Shop", start._mShop }, { "ShopSeeds", start._mSeed }, { "Inventary", start._mInventory },
+				{ "Quest", start._mQuest }, { "Process", start._mProcess }, { "GetLevel", start._mLevelNew }, { "Story", start._mStory },
+				{ "PlayerInfo", start._mPlayerInfo }, { "BattleFinish", start._mWinLostBattle }, { "AttackEnemy", start._mmDetachmentEnemies },
+				{ "TooltipTrader", start._mTooltipTrader }, { "SubSplitSlider", start._mSellSlider }, { "TooltipWorldObject", start._mTooltipWorldDefault } };
+			var list = new _WindowPanel.myWindowsGUI[Enum.GetValues(typeof(_WindowPanel.Window)).Length - 1];
+			for (int i = 0; i < list.Length; i++) {
+				string name = ((_WindowPanel.Window)i).ToString();
+				GameObject parent = shown.ContainsKey(name) && shown[name] != null ? shown[name].gameObject : Child(gui, "Window_" + name);
+				parent.SetActive(false);
+				list[i] = new _WindowPanel.myWindowsGUI { parent = parent, name = name, window = (_WindowPanel.Window)i,
+					type = name.StartsWith("Tooltip") ? _WindowPanel.typeWindow.Tooltip : _WindowPanel.typeWindow.Main };
+			}
+			Set(win, "list", list);
+		}
+
 		static void Wire(UISlider slider, GameObject receiver, string function) {
 			slider.eventReceiver = receiver;
 			slider.functionName = function;
@@ -121,7 +152,19 @@ namespace Host {
 			myWin win = Add<myWin>(go);
 			Fill(win, go);
 			var start = win.listStartingWindows;
+			start._mShop = Put<ShopBuilds>(Child(go, "_mShop"));
+			start._mSeed = Put<ShopSeeds>(Child(go, "_mSeed"));
+			Items<pItemShop>(start._mShop.container, 8);
+			Items<pItemSeed>(start._mSeed.container, 8);
+			Items<pItemArtefactUsed>(start._mInventory.slotsUsedArtefacts, 6);
+			Items<pItemArtefact>(start._mInventory.containerArtefacts, 8);
+			Items<pItemSkillPlayer>(Get<pContainerItems>(start._mInventory, "containerSkills"), 8);
+			Items<pItemWarrior>(Get<pContainerItems>(start._mArmy, "activeArmy"), 6);
+			Items<pItemWarrior>(Get<pContainerItems>(start._mArmy, "reserveArmy"), 6);
+			Items<pItemShopArmy>(start._mArmy.shopItems, 6);
+			Set(start._mPlayerInfo, "indexesXML", new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 });   // the hero window's nine captions
 			start.windowComics.gameObject.SetActive(false);
+			Windows(win, go);
 			Put<myInput>(go);
 			Put<mCursor>(go);
 		}
