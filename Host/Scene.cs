@@ -82,7 +82,7 @@ namespace Host {
 		public static T Get<T>(object target, string field) { return (T)Field(target.GetType(), field).GetValue(target); }
 
 		static bool Serialized(FieldInfo f) {
-			if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector), false)) return false;
+			if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
 

@@ -20,14 +20,20 @@ namespace Host {
 
 			GameObject gui = Root("GUI Camera", LayerGUI);
 			gui.tag = "MainGUICamera";
-			guiCam = Add<Camera>(gui);
-			guiCam.orthographic = true;
-			guiCam.orthographicSize = Screen.height / 2f;
-			guiCam.cullingMask = 1 << LayerGUI;
-			guiCam.depth = 1;
-			gui.transform.position = new Vector3(0, 0, -100);
-			Add<UICamera>(gui);
+			guiCam = GuiCamera(gui, LayerGUI, 1);
 			Set(Add<RegisterCamera>(gui), "mCamera", guiCam);
+		}
+
+		/// <summary>An NGUI camera: orthographic, one world unit a pixel, drawing one layer.</summary>
+		static Camera GuiCamera(GameObject go, int layer, float depth) {
+			Camera cam = Add<Camera>(go);
+			cam.orthographic = true;
+			cam.orthographicSize = Screen.height / 2f;
+			cam.cullingMask = 1 << layer;
+			cam.depth = depth;
+			go.transform.position = new Vector3(0, 0, -100);
+			Add<UICamera>(go);
+			return cam;
 		}
 
 		static void BuildManagers() {
@@ -52,14 +58,8 @@ namespace Host {
 		/// <summary>The main menu: mMainMenu with its seven windows; button colliders carry the ids the menu switches on.</summary>
 		static void BuildMenu() {
 			GameObject go = Root("Main_menu", LayerMenu);
-			GameObject camera = Child(go, "Menu Camera");   // the menu's own camera: the game's GUI camera is off while it shows
-			fillCamera = Add<Camera>(camera);
-			fillCamera.orthographic = true;
-			fillCamera.orthographicSize = Screen.height / 2f;
-			fillCamera.cullingMask = 1 << LayerMenu;
-			fillCamera.depth = 2;
-			camera.transform.position = new Vector3(0, 0, -100);
-			Add<UICamera>(camera);
+			// the menu's own camera: the game's GUI camera is off while it shows
+			fillCamera = GuiCamera(Child(go, "Menu Camera"), LayerMenu, 2);
 			Add<SoundCardTest>(go);
 			mMainMenu menu = Put<mMainMenu>(go);
 			Set(menu, "StartShow", true);
