@@ -60,8 +60,8 @@ namespace Host {
 			GameObject go = Root("Main_menu", LayerMenu);
 			// the menu's own camera: the game's GUI camera is off while it shows
 			fillCamera = GuiCamera(Child(go, "Menu Camera"), LayerMenu, 2);
-			Add<SoundCardTest>(go);
 			mMainMenu menu = Put<mMainMenu>(go);
+			Add<SoundCardTest>(go);
 			Set(menu, "StartShow", true);
 			Set(menu, "inputMask", (LayerMask)(1 << LayerMenu));
 			menu.soundValue.numberOfSteps = menu.musicValue.numberOfSteps = 11;

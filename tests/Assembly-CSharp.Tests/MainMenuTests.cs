@@ -1,5 +1,6 @@
 // Job 1: start and main menu.
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -11,6 +12,8 @@ public class MainMenuTests {
 	public void ProfilesAreCreatedSelectedAndKeptWithTheOptionsAcrossARestart() {
 		string save = Start();
 		Assert.Equal(LangXML.Label(151), Label(Menu + "mainPanel/panel/button_Profiles/label"));
+		bool card = Directory.Exists("/proc/asound") && Directory.GetDirectories("/proc/asound", "card*").Any(c => Directory.GetDirectories(c, "pcm*p").Length > 0);
+		Assert.Equal(!card, Find("Main_menu/NoCardPanel").activeSelf);
 
 		Run("click Profiles", "click newProfile", "type \\b\\b\\b\\b\\b\\b\\b\\bAlice", "click NewProfileOk");
 		Assert.True(File.Exists(Path.Combine(save, "Profiles", "Alice.txt")));

@@ -27,6 +27,7 @@ public class mMainMenu : MonoBehaviour {
 
   void NotCard(bool noCard) {
     NoCard = noCard;
+    ShowNoSoundCardPanel();
   }
 
   public static void ShowNoSoundCardPanel() {
