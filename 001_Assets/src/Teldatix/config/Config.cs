@@ -48,19 +48,20 @@ public class Config
 
 	public int GetParameterAsInt (string key, int defaultValue)
 	{
-		object value = parameters [key];
-		try {
-			return value is IConvertible ? Convert.ToInt32 (value, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-		} catch (Exception) {
-			return defaultValue;
-		}
+		return GetParameterAs (key, defaultValue);
 	}
 
 	public bool GetParameterAsBool (string key, bool defaultValue)
 	{
+		return GetParameterAs (key, defaultValue);
+	}
+
+	// значение ключа, приведённое к типу T, или значение по умолчанию
+	T GetParameterAs<T> (string key, T defaultValue)
+	{
 		object value = parameters [key];
 		try {
-			return value is IConvertible ? Convert.ToBoolean (value, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
+			return value is IConvertible ? (T)Convert.ChangeType (value, typeof(T), System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
 		} catch (Exception) {
 			return defaultValue;
 		}
