@@ -14,6 +14,7 @@ namespace Host {
 			string save = null;
 			for (int i = 0; i < args.Length - 1; i++)
 				if (args[i] == "--save") save = args[i + 1];
+			Scene.Release = Array.IndexOf(args, "--release") >= 0;
 			Scene.Build(save);
 			string line;
 			while ((line = Console.In.ReadLine()) != null) {
@@ -129,6 +130,7 @@ namespace Host {
 			if (c is UISprite) return n + " " + ((UISprite)c).spriteName;
 			if (c is UISlider) return n + " " + ((UISlider)c).value.ToString("0.###", CultureInfo.InvariantCulture);
 			if (c is UIInput) return n + " \"" + ((UIInput)c).value + "\"";
+			if (c is UnityEngine.UI.Text) return n + " \"" + ((UnityEngine.UI.Text)c).text + "\"";
 			return n;
 		}
 

@@ -6,7 +6,7 @@ public class tLoaderResources : MonoBehaviour
 {
 	IEnumerator testLoader()
 	{
-		string path = "Textures/pArtefacts";
+		string path = "Textures/pArtefacts/";
 		string [] names = System.Enum.GetNames(typeof(pArtefacts.pIdArtefact));
 		var countIteration = 100;
 		var sum = 0;
