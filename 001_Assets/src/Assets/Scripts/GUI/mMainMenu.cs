@@ -121,7 +121,7 @@ public class mMainMenu : MonoBehaviour {
 
     float Sound = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Sound.ToString(), 0.5f);
     float Music = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Music.ToString(), 0.5f);
-    bool gameCursor = BrameroPlayerPrefs.Instance.GetInt(BrameroPlayerPrefs.SaveKey.Cursor.ToString(), 0) == 0;
+    bool gameCursor = BrameroPlayerPrefs.Instance.GetInt(BrameroPlayerPrefs.SaveKey.Cursor.ToString(), 1) == 1;
     bool fullScreen = BrameroPlayerPrefs.Instance.GetInt(BrameroPlayerPrefs.SaveKey.FullScreen.ToString(), 1) == 1;
 
     Initiate(curProfile, profiles, LangXML.Label(151), Sound, Music, gameCursor, fullScreen);
@@ -751,10 +751,10 @@ public class mMainMenu : MonoBehaviour {
       if (!FullScreen) {
         Screen.SetResolution(ScreenManager.WindowedModeResolution.width, ScreenManager.WindowedModeResolution.height, false);
       } else {
-        float x = ScreenManager.WindowedModeResolution.width;
+        Screen.SetResolution(ScreenManager.FullScreenResolution.width, ScreenManager.FullScreenResolution.height, true);
       }
       Screen.fullScreen = FullScreen;
-      toggle_fullScreen.Active = !FullScreen;
+      toggle_fullScreen.Active = FullScreen;
       BrameroPlayerPrefs.Instance.SetInt(BrameroPlayerPrefs.SaveKey.FullScreen.ToString(), FullScreen ? 1 : 0);
       if (FullScreen && gDataLocations.ScreenX == -1) {
         gDataLocations.ScreenX = Screen.currentResolution.width;
