@@ -8,6 +8,7 @@ namespace Host {
 		static void BuildSound() {
 			// the nag screen waits hidden until Init opens it (while it shows, SoundManager plays nothing)
 			Get<NagScreen>(singles[typeof(gDataLocations)], "scrNagScreen").gameObject.SetActive(false);
+			Add<LanveriaDebug>(singles[typeof(SoundManager)].gameObject);   // the workers' speech chances (WorkerBehavior)
 
 			// mCursor.cursors: one entry a typeAction, in its order (the value indexes the array)
 			mCursor cursor = singles[typeof(mCursor)] as mCursor;
