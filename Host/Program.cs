@@ -14,15 +14,12 @@ namespace Host {
 			string save = null;
 			for (int i = 0; i < args.Length - 1; i++) {
 				if (args[i] == "--save") save = args[i + 1];
-<<<<<<< HEAD
-			Scene.Release = Array.IndexOf(args, "--release") >= 0;
-=======
 				if (args[i] == "--screen") {   // the monitor's resolution, WxH
 					string[] wh = args[i + 1].Split('x');
 					Screen.SetCurrentResolution(int.Parse(wh[0]), int.Parse(wh[1]));
 				}
 			}
->>>>>>> i7
+			Scene.Release = Array.IndexOf(args, "--release") >= 0;
 			Scene.Build(save);
 			string line;
 			while ((line = Console.In.ReadLine()) != null) {
@@ -138,16 +135,13 @@ namespace Host {
 			if (c is UISprite) return n + " " + ((UISprite)c).spriteName;
 			if (c is UISlider) return n + " " + ((UISlider)c).value.ToString("0.###", CultureInfo.InvariantCulture);
 			if (c is UIInput) return n + " \"" + ((UIInput)c).value + "\"";
-<<<<<<< HEAD
 			if (c is UnityEngine.UI.Text) return n + " \"" + ((UnityEngine.UI.Text)c).text + "\"";
-=======
 			if (c is AudioSource) {
 				AudioSource a = (AudioSource)c;
 				return n + " " + (a.clip ? a.clip.name : "-") + " vol " + a.volume.ToString("0.###", CultureInfo.InvariantCulture) + (a.loop ? " loop" : "") + (a.isPlaying ? " playing" : "");
 			}
 			if (c is ScreenManager) return n + " screen " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full" : " windowed");
 			if (c is mCursor) return n + " " + mCursor.cursor;
->>>>>>> i7
 			return n;
 		}
 

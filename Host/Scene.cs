@@ -31,11 +31,8 @@ namespace Host {
 			BuildManagers();
 			BuildMenu();
 			BuildGameGUI();
-<<<<<<< HEAD
 			BuildDebug();
-=======
 			BuildSound();
->>>>>>> i7
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}
