@@ -74,6 +74,8 @@ namespace Host {
 
 		static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+		static object Value(Type t, string s) { return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture); }
+
 		public static void Frames(int n) {
 			for (int i = 0; i < n && !EngineLoop.QuitRequested; i++) EngineLoop.Frame();
 		}
@@ -132,23 +134,49 @@ namespace Host {
 			return n;
 		}
 
-		/// <summary>call PATH.Component.Method [args]: as an inspector-wired button or an animation event would.</summary>
+		/// <summary>call PATH.Component.Method [args]: as an inspector-wired button or an animation event would. The method may be
+		/// reached through fields/properties (PATH.Component.field.Method; Type.Instance.Method from a game type's static member),
+		/// and followed by more members (….Serialize.ToJson); each method takes the args it can, in order. A field/property last
+		/// in the line is printed, or set to the value left over, as the inspector would.</summary>
 		static void Call(string arg, TextWriter output) {
 			int sp = arg.IndexOf(' ');
 			string target = sp < 0 ? arg : arg.Substring(0, sp);
 			string[] args = sp < 0 ? new string[0] : arg.Substring(sp + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			int m = target.LastIndexOf('.'), c = target.LastIndexOf('.', m - 1);
-			GameObject go = FindPath(target.Substring(0, c));
-			string compName = target.Substring(c + 1, m - c - 1), method = target.Substring(m + 1);
-			Component comp = go != null ? go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == compName) : null;
-			if (comp == null) { output.WriteLine("not found: " + target); return; }
-			MethodInfo mi = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-			if (mi == null) { output.WriteLine("no method " + method + " on " + compName); return; }
-			object[] values = mi.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
-				: Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-			object result = mi.Invoke(mi.IsStatic ? null : comp, values);
-			if (result != null) output.WriteLine(result);
+			string[] names = target.Split('.');
+			object obj = null; Type type = null; int n = 0;
+			for (int i = names.Length - 2; i >= 1 && type == null; i--) {   // PATH.Component, the longest path first
+				GameObject go = FindPath(string.Join(".", names, 0, i));
+				Component comp = go != null ? go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == names[i]) : null;
+				if (comp != null) { obj = comp; type = comp.GetType(); n = i + 1; }
+			}
+			if (type == null && names.Length > 1) { type = typeof(Manager).Assembly.GetType(names[0]); n = 1; }
+			if (type == null) { output.WriteLine("not found: " + target); return; }
+			const BindingFlags any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			int given = args.Length;
+			for (; n < names.Length; n++) {
+				FieldInfo f = type.GetField(names[n], any);
+				PropertyInfo p = f == null ? type.GetProperty(names[n], any) : null;
+				if (f != null || p != null) {
+					if (n == names.Length - 1 && given > 0) {   // set, as in the inspector
+						object v = Value(f != null ? f.FieldType : p.PropertyType, string.Join(" ", args.Skip(args.Length - given)));
+						if (f != null) f.SetValue(obj, v); else p.SetValue(obj, v);
+						obj = null;
+					} else obj = f != null ? f.GetValue(obj) : p.GetValue(obj);
+				} else {
+					Func<int, MethodInfo> fit = k => type.GetMethods(any).FirstOrDefault(x => x.Name == names[n]
+						&& x.GetParameters().Length >= k && x.GetParameters().Count(q => !q.IsOptional) <= k);
+					int take = given;   // each method takes the args it can, in order
+					MethodInfo mi = fit(take);
+					while (mi == null && take > 0) mi = fit(--take);
+					if (mi == null) { output.WriteLine("no method " + names[n] + " on " + type.Name); return; }
+					object[] values = mi.GetParameters().Select((q, i) => i < take ? Value(q.ParameterType, args[args.Length - given + i]) : q.DefaultValue).ToArray();
+					given -= take;
+					obj = mi.Invoke(mi.IsStatic ? null : obj, values);
+				}
+				if (obj == null) break;
+				type = obj.GetType();
+			}
+			if (obj != null) output.WriteLine(obj);
 			Frames(1);
 		}
 	}

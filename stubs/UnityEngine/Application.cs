@@ -54,10 +54,10 @@ namespace UnityEngine
         public static event Action<int> LevelLoadRequested;
         public static void LoadLevel(int index) { LevelLoadRequested?.Invoke(index); }
 
-        /// <summary>Sets EngineLoop.QuitRequested and saves PlayerPrefs.</summary>
+        /// <summary>Sends OnApplicationQuit (EngineLoop.Quit) and saves PlayerPrefs.</summary>
         public static void Quit()
         {
-            EngineLoop.QuitRequested = true;
+            EngineLoop.Quit();
             PlayerPrefs.Save();
         }
     }

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public static float FrameTime = 0.02f;
         public static bool QuitRequested;
-        static bool quitSent;
 
         static readonly List<GameObject> all = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -284,9 +283,8 @@ namespace UnityEngine
         /// <summary>Stand-in only: sends OnApplicationQuit (once) to every live object and sets QuitRequested.</summary>
         public static void Quit()
         {
+            if (QuitRequested) return;   // once a run (Host's scene build starts a new run)
             QuitRequested = true;
-            if (quitSent) return;
-            quitSent = true;
             foreach (var g in new List<GameObject>(LiveObjects()))
                 foreach (var c in g.components.ToArray()) if (c.awoken && !c.destroyed) CallMessage(c, "OnApplicationQuit");
         }

@@ -32,7 +32,7 @@ public class ProfileManager : SingletonMonoBehaviour<ProfileManager>{
                     TextAsset textAsset = Resources.Load<TextAsset>("DefaultConfig/profile.default");
 
                     if(textAsset!=null){
-                        Config config = Config.Create(textAsset.text);
+                        Config config = Config.Create(textAsset.text).GetParameterAsConfig("defaultProfile");
                         currentProfile = new Profile().Deserialize(config);
                     }
                 }
@@ -50,7 +50,7 @@ public class ProfileManager : SingletonMonoBehaviour<ProfileManager>{
 
         if (textAsset != null)
         {
-            Config config = Config.Create(textAsset.text);
+            Config config = Config.Create(textAsset.text).GetParameterAsConfig("defaultProfile");
             currentProfile = new Profile().Deserialize(config);
             Application.LoadLevel(Application.loadedLevel);
         }
