@@ -151,7 +151,7 @@ namespace Host {
 			}
 			if (type == null && names.Length > 1) { type = typeof(Manager).Assembly.GetType(names[0]); n = 1; }
 			if (type == null) { output.WriteLine("not found: " + target); return; }
-			const BindingFlags any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			const BindingFlags any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
 			int given = args.Length;
 			for (; n < names.Length; n++) {
 				FieldInfo f = type.GetField(names[n], any);
