@@ -33,6 +33,7 @@ namespace Host {
 			BuildGameGUI();
 			BuildDebug();
 			BuildSound();
+			BuildConfigs();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}
