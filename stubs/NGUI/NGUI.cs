@@ -103,7 +103,7 @@ public class UIButton : UIButtonColor { }
 
 public class UIButtonScale : MonoBehaviour { }
 
-public class UIAnchor : MonoBehaviour { }
+public class UIAnchor : MonoBehaviour { void Update() { } }   // NGUI places the widget in Update (the game sends "Update" to its panels)
 
 public class UIEventListener : MonoBehaviour
 {

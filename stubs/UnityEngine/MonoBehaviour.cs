@@ -41,6 +41,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = EngineLoop.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            if (m == null && value != null) { m = EngineLoop.FindMethod(GetType(), methodName, 0); value = null; }   // a method without parameters runs without the value
             if (m == null) { Console.WriteLine("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             var e = m.Invoke(this, value == null ? null : new[] { value }) as IEnumerator;
             return e == null ? null : EngineLoop.StartCoroutine(this, e, methodName);
