@@ -34,6 +34,7 @@ namespace Host {
 			BuildDebug();
 			BuildSound();
 			BuildConfigs();
+			BuildLocations();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}
