@@ -127,22 +127,24 @@ namespace Host {
 			string n = c.GetType().Name;
 			if (c is UILabel) return n + " \"" + ((UILabel)c).text + "\"";
 			if (c is UISprite) return n + " " + ((UISprite)c).spriteName;
+			if (c is UITexture) return n + (((UITexture)c).enabled && ((UITexture)c).mainTexture != null ? " " + ((UITexture)c).mainTexture.name : "");   // the icon shown
 			if (c is UISlider) return n + " " + ((UISlider)c).value.ToString("0.###", CultureInfo.InvariantCulture);
 			if (c is UIInput) return n + " \"" + ((UIInput)c).value + "\"";
 			return n;
 		}
 
-		/// <summary>call PATH.Component.Method [args]: as an inspector-wired button or an animation event would.</summary>
+		/// <summary>call PATH.Component.Method [args] (or Type.Method [args] for a static class): as an inspector-wired button or an animation event would.</summary>
 		static void Call(string arg, TextWriter output) {
 			int sp = arg.IndexOf(' ');
 			string target = sp < 0 ? arg : arg.Substring(0, sp);
 			string[] args = sp < 0 ? new string[0] : arg.Substring(sp + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			int m = target.LastIndexOf('.'), c = target.LastIndexOf('.', m - 1);
-			GameObject go = FindPath(target.Substring(0, c));
+			GameObject go = c < 0 ? null : FindPath(target.Substring(0, c));
 			string compName = target.Substring(c + 1, m - c - 1), method = target.Substring(m + 1);
 			Component comp = go != null ? go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == compName) : null;
-			if (comp == null) { output.WriteLine("not found: " + target); return; }
-			MethodInfo mi = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+			Type type = comp != null ? comp.GetType() : c < 0 ? typeof(Manager).Assembly.GetType(compName) : null;   // "Type.Method": a static class of the game's
+			if (type == null) { output.WriteLine("not found: " + target); return; }
+			MethodInfo mi = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
 			if (mi == null) { output.WriteLine("no method " + method + " on " + compName); return; }
 			object[] values = mi.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])

@@ -165,6 +165,7 @@ namespace Host {
 			Set(start._mPlayerInfo, "indexesXML", new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 });   // the hero window's nine captions
 			start.windowComics.gameObject.SetActive(false);
 			Windows(win, go);
+			BuildInventory(win);
 			Put<myInput>(go);
 			Put<mCursor>(go);
 		}

@@ -218,7 +218,7 @@ public class mInventory : MonoBehaviour
     /// </summary>
     public static void SellArtefact()
     {
-        Player.Add(EntitiesDataPlayer.pResources.Money, 100, false);
+        Player.Add(EntitiesDataPlayer.pResources.Money, selectingArtefact.price, false);
         Player.RemoveArtefact(selectingArtefact, true);
 
         Instance.containerArtefacts.ApplyContent(Player.Artefacts, true);

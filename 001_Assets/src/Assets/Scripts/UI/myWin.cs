@@ -825,12 +825,12 @@ public class myWin : MonoBehaviour
     {
         Instance = this;
 
+        LangXML.LoadLocalizeXML(true, false);
         // initialize windows
         InitWindows();
         // change window state to main window;
         mMainMenu.OnChangedStateWindow += ChangedStateWindow;
 
-        LangXML.LoadLocalizeXML(true, false);
         // load resources from main profile
         Player.ResetResource();
 
