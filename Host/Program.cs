@@ -135,6 +135,7 @@ namespace Host {
 			string n = c.GetType().Name;
 			if (c is UILabel) return n + " \"" + ((UILabel)c).text + "\"";
 			if (c is UISprite) return n + " " + ((UISprite)c).spriteName;
+			if (c is UITexture) return n + (((UITexture)c).enabled && ((UITexture)c).mainTexture != null ? " " + ((UITexture)c).mainTexture.name : "");   // the icon shown
 			if (c is UISlider) return n + " " + ((UISlider)c).value.ToString("0.###", CultureInfo.InvariantCulture);
 			if (c is UIInput) return n + " \"" + ((UIInput)c).value + "\"";
 			if (c is UnityEngine.UI.Text) return n + " \"" + ((UnityEngine.UI.Text)c).text + "\"";
