@@ -119,7 +119,7 @@ namespace Host {
 				{ "Army", start._mArmy }, { "Shop", start._mShop }, { "ShopSeeds", start._mSeed }, { "Inventary", start._mInventory },
 				{ "Quest", start._mQuest }, { "Process", start._mProcess }, { "GetLevel", start._mLevelNew }, { "Story", start._mStory },
 				{ "PlayerInfo", start._mPlayerInfo }, { "BattleFinish", start._mWinLostBattle }, { "AttackEnemy", start._mmDetachmentEnemies },
-				{ "TooltipTrader", start._mTooltipTrader }, { "SubSplitSlider", start._mSellSlider }, { "TooltipWorldObject", start._mTooltipWorldDefault } };
+				{ "TooltipTrader", start._mTooltipTrader }, { "Sell", start._mSellSlider }, { "TooltipWorldObject", start._mTooltipWorldDefault } };
 			var list = new _WindowPanel.myWindowsGUI[Enum.GetValues(typeof(_WindowPanel.Window)).Length - 1];
 			for (int i = 0; i < list.Length; i++) {
 				string name = ((_WindowPanel.Window)i).ToString();
@@ -165,6 +165,7 @@ namespace Host {
 			Set(start._mPlayerInfo, "indexesXML", new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 });   // the hero window's nine captions
 			start.windowComics.gameObject.SetActive(false);
 			Windows(win, go);
+			BuildArmy(win, go);
 			Put<myInput>(go);
 			Put<mCursor>(go);
 		}

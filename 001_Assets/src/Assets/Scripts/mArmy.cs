@@ -253,6 +253,7 @@ public class mArmy : MonoBehaviour
                                 {
                                     itemsWarriors[upWar.num].AvailableWarrior.count
                                         += pItemWarrior.Selected.AvailableWarrior.count;
+                                    pItemWarrior.Selected.AvailableWarrior.count = 0;
                                 }
                                 else
                                 {
@@ -894,7 +895,9 @@ public class mArmy : MonoBehaviour
 
             if (getLosses != null)
             {
-                for (int j = 0; j < itemsWarriors.Length; j++)
+                int count = getLosses.count;
+
+                for (int j = 0; j < itemsWarriors.Length && count > 0; j++)
                 {
                     if (itemsWarriors[j] == null
                         || itemsWarriors[j].AvailableWarrior == null)
@@ -905,12 +908,13 @@ public class mArmy : MonoBehaviour
                     if (itemsWarriors[j].AvailableWarrior.IndexWarrior
                         == (int)getLosses.tag)
                     {
-                        itemsWarriors[j].AvailableWarrior.count -= getLosses.count;
+                        itemsWarriors[j].AvailableWarrior.count -= count;
+
+                        count = -itemsWarriors[j].AvailableWarrior.count;
 
                         if (itemsWarriors[j].AvailableWarrior.count < 1)
                         {
                             itemsWarriors[j].AvailableWarrior = null;
-                            break;
                         }
                     }
                 }

@@ -1,7 +1,8 @@
 namespace _WindowPanel {
 	public enum typeWindow {
 		Main,
-		Tooltip
+		Tooltip,
+		Sub	// myWin.subPanels: shown beside a main window
 	}
 
 	/// <summary>UI window ids; the number is the index in myWin.list and in the close colliders "C_n".</summary>

@@ -1,0 +1,91 @@
+// Job 6: the army (buy, drag, split, save, battle losses).
+using System.Collections.Generic;
+using System.Linq;
+using EntitiesDataBattle;
+using EntitiesDataPlayer;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+public class ArmyTests {
+	const string Army = "Game_GUI/listStartingWindows/_mArmy/";
+
+	/// <summary>The game after Play, on the map, with a level-2 barrack in the village (until issue 6 loads one).</summary>
+	static void ToMap() {
+		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow");
+		GameObject barrack = new GameObject("Barrack");
+		barrack.SetActive(false);
+		Build build = barrack.AddComponent<Build>();
+		build.prefabName = "Barrack";
+		build.Level = 2;
+		gDataLocations.AddSavingObject(build);
+		Run("call _Manager.Manager.Load Map Map", "wait 1");
+	}
+
+	static string Mouse(int slot) {
+		Vector3 p = gCamera.Get("MainGUICamera").WorldToScreenPoint(Find("T_" + slot).GetComponent<Collider>().bounds.center);
+		return "mouse " + p.x + " " + p.y;
+	}
+
+	static void Drag(int from, int to) { Run(Mouse(from), "down", Mouse(to), "up"); }
+
+	/// <summary>Slot contents as "slot:kind:count".</summary>
+	static string Squads() {
+		return string.Join(" ", Enumerable.Range(0, 6).Select(i => Find("Game_GUI/activeArmy/item" + i).GetComponent<pItemWarrior>())
+			.Select((w, i) => w.AvailableWarrior == null ? null : i + ":" + mArmy.GetWarrior(w.AvailableWarrior.IndexWarrior).tag + ":" + w.AvailableWarrior.count)
+			.Where(s => s != null));
+	}
+
+	[Fact]
+	public void BoughtMovedSwappedMergedAndSplitSquadsAreKeptAcrossARestart() {
+		string save = Start();
+		ToMap();
+		Run("click O_5");
+		Assert.Equal("0:Defender:4", Squads());
+		Assert.Equal("4/9", Label("Game_GUI/activeArmy/item0/label"));
+
+		Player.Set(pResources.Money, 30);
+		Run("click T_51");   // a hunter costs 40: refused
+		Assert.False(Find("Game_GUI/listStartingWindows/_mSellSlider").activeSelf);
+		Player.Set(pResources.Money, 100);
+		Run("click T_51");
+		Assert.Equal(LangXML.Label(124) + " 2", Label("Game_GUI/listStartingWindows/_mSellSlider/labels0"));
+		Run("click S_0");
+		Assert.Equal(20, Player.Get(pResources.Money));
+		Assert.Equal("0:Defender:4 1:Hunter:2", Squads());
+
+		Drag(0, 1);   // swap
+		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
+		Run("click T_31", "click T_44", "click T_43");   // split off one less than half
+		Assert.Equal("0:Hunter:2 1:Defender:3 2:Defender:1", Squads());
+		Drag(2, 4);   // move
+		Assert.Equal("0:Hunter:2 1:Defender:3 4:Defender:1", Squads());
+		Drag(4, 1);   // merge
+		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
+
+		Run("quit");
+		Start(save);
+		ToMap();
+		Run("click O_5");
+		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
+	}
+
+	[Fact]
+	public void ABattleLossIsTakenOnceFromTheSquadsOfItsKind() {
+		Start();
+		ToMap();
+		Run("click O_5", "click T_30", "click T_43");   // 4 defenders split into 2 + 2
+		Assert.Equal("0:Defender:2 1:Defender:2", Squads());
+		Loss(1);
+		Assert.Equal("0:Defender:1 1:Defender:2", Squads());
+		Loss(2);   // more than the first squad holds: the rest from the next one
+		Assert.Equal("1:Defender:1", Squads());
+	}
+
+	/// <summary>The end of a lost battle in which n defenders died (the battle registers the dead, the end screen takes them off).</summary>
+	static void Loss(int n) {
+		Statistic.Clear();
+		Statistic.Register(Statistic.Type_1, false, WarriorTag.Defender, n);
+		Run("call Game_GUI/listStartingWindows/_mWinLostBattle.mWinLostBattle.Initiate False True");
+	}
+}
