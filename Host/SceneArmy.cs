@@ -43,6 +43,9 @@ namespace Host {
 			for (int i = 0; i < 2; i++) useLabels[i].transform.SetParent(split.transform, false);
 			for (int i = 43; i <= 46; i++) Add<BoxCollider>(Child(split, "T_" + i));
 
+			// the enemy squad and the chance against it (window AttackEnemy)
+			Items<pItemEnemy>(start._mmDetachmentEnemies.containerEnemies, 6);
+
 			// the buy slider: count, maximum, total and unit price captions; OK / all / minus / plus
 			SellSlider sell = start._mSellSlider;
 			SubWindow(list, Window.Sell, sell.gameObject);
