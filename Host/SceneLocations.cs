@@ -25,6 +25,7 @@ namespace Host {
 			data.gameLocations = new _DataWorldObjects.GameLocation[count];
 			foreach (Transform t in manager.transform.Cast<Transform>().ToList())   // the placeholders filled before the locations were set
 				if (t.name.StartsWith("gameLocations") || t.name.StartsWith("locations") || t.name.StartsWith("coverages")) UnityEngine.Object.DestroyImmediate(t.gameObject);
+			data.scrNagScreen.gameObject.SetActive(false);   // shown by its Init when the trial ends; while on, no sound plays
 			GameObject scripts = Child(manager, "Locations");
 			foreach (ListLocation l in Enum.GetValues(typeof(ListLocation))) {
 				int i = (int)l;
