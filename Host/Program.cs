@@ -145,11 +145,29 @@ namespace Host {
 			MethodInfo mi = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
 			if (mi == null) { output.WriteLine("no method " + method + " on " + compName); return; }
-			object[] values = mi.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
-				: Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+			object[] values = mi.GetParameters().Select((p, i) => Arg(p.ParameterType, args[i])).ToArray();
 			object result = mi.Invoke(mi.IsStatic ? null : comp, values);
 			if (result != null) output.WriteLine(result);
 			Frames(1);
+		}
+
+		/// <summary>An argument from its text: an enum by name, an array as "a;b", a game value (class or struct) as
+		/// "field=value,field=value" (e.g. a cResource "type=Money,count=50", a Vector3 "x=0,y=0,z=0").</summary>
+		static object Arg(Type t, string s) {
+			if (t.IsEnum) return Enum.Parse(t, s);
+			if (t.IsArray) {
+				string[] items = s.Split(';');
+				Array a = Array.CreateInstance(t.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++) a.SetValue(Arg(t.GetElementType(), items[i]), i);
+				return a;
+			}
+			if (t.IsPrimitive || t == typeof(string)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+			object o = Activator.CreateInstance(t);
+			foreach (string[] kv in s.Split(',').Select(x => x.Split('='))) {
+				FieldInfo f = t.GetField(kv[0]);
+				f.SetValue(o, Arg(f.FieldType, kv[1]));
+			}
+			return o;
 		}
 	}
 }

@@ -31,6 +31,7 @@ namespace Host {
 			BuildManagers();
 			BuildMenu();
 			BuildGameGUI();
+			BuildPlayer();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}

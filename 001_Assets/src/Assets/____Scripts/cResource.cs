@@ -38,6 +38,7 @@ public class cResource {
 	public cResource(cResource clone) {
 		type = clone.type;
 		count = clone.count;
+		id = clone.id;
 	}
     /// <summary>
     ///  Получить строковое описание объекта

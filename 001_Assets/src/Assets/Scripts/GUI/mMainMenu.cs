@@ -22,6 +22,7 @@ public class mMainMenu : MonoBehaviour {
     gDataLocations.GameIsLoad = true;
     debugCoverage.UpdateCoverages(false);
     gDataLocations.Instance.LoadProfileData(Player.ProfileName);
+    Player.LoadSkillsAndParameters();
     Manager.Load(_DataLocation.TypeLocation.FirstRun, _DataLocation.ListLocation.Main);
   }
 

@@ -117,7 +117,7 @@ public static class LevelAP
     private static Int32 GetSumFromNumberAProgression(Int32 a1, Int32 d, Int32 number)
     {
 
-        Int32 result = (number > 0) ? (a1 + d * (number - 1) / 2) * number : 0;
+        Int32 result = (number > 0) ? (2 * a1 + d * (number - 1)) * number / 2 : 0;
         return result;
     }
     /// <summary>

@@ -15,6 +15,7 @@ public static class Player
 	
 	// profile
 	private static string profileName = "Base";
+	private static string loadedProfile = null;
 	
 	// artefacts
 	private static List<dataArtefact> artefacts = new List<dataArtefact>();
@@ -37,6 +38,7 @@ public static class Player
 	{
 		
 		skills = new List<dataSkill>();
+		loadedProfile = null;
 		Artefacts = new List<dataArtefact>();
 		
 		//  начальные скилы
@@ -295,6 +297,29 @@ public static class Player
 			skills.Add(skillNxt);
 		}
 		UpdateActionsSkill(skillNxt);
+	}
+
+	// навыки и параметры героя, сохранённые в профиле (mLevelNew, AddSkill)
+	public static void LoadSkillsAndParameters()
+	{
+		if (loadedProfile == ProfileName) return;
+		loadedProfile = ProfileName;
+		BrameroPlayerPrefs prefs = BrameroPlayerPrefs.Instance;
+		foreach (pID id in Enum.GetValues(typeof(pID)))
+		{
+			// AddSkill снова считает взятые разы
+			int count = prefs.GetInt(ProfileName + BrameroPlayerPrefs.SaveKey.Skill + id);
+			if (count < 1) continue;
+			prefs.SetInt(ProfileName + BrameroPlayerPrefs.SaveKey.Skill + id, 0);
+			while (count-- > 0) AddSkill(id);
+		}
+		dataAttack.attack = prefs.GetFloat(ProfileName + BrameroPlayerPrefs.SaveKey.Attack, dataAttack.attack);
+		dataAttack.defence = prefs.GetFloat(ProfileName + BrameroPlayerPrefs.SaveKey.Defense, dataAttack.defence);
+		dataAttack.willPower = prefs.GetFloat(ProfileName + BrameroPlayerPrefs.SaveKey.WillPower, dataAttack.willPower);
+		dataAttack.luck = prefs.GetFloat(ProfileName + BrameroPlayerPrefs.SaveKey.Luck, dataAttack.luck);
+		dataAttack.minimumDamage = prefs.GetFloat(ProfileName + BrameroPlayerPrefs.SaveKey.MinimumDamage, dataAttack.minimumDamage);
+		dataAttack.maximumDamage = prefs.GetFloat(ProfileName + BrameroPlayerPrefs.SaveKey.MaximumDamage, dataAttack.maximumDamage);
+		dataAttack.minimumDamageAttack = prefs.GetFloat(ProfileName + BrameroPlayerPrefs.SaveKey.MinimumDamageAttack, dataAttack.minimumDamageAttack);
 	}
 	
 	// получил боевые умения
