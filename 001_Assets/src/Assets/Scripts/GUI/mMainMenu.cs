@@ -115,6 +115,7 @@ public class mMainMenu : MonoBehaviour {
 
     if (profiles.Length == 0) {
       PlayerPrefs.DeleteAll();
+      PlayerPrefs.SetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.UniqIdUser, BrameroPlayerPrefs.Instance.UniqIdUser);
       curProfile = LangXML.Label(151);
     }
 
