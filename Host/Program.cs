@@ -80,8 +80,6 @@ namespace Host {
 
 		static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-		static object Value(Type t, string s) { return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture); }
-
 		public static void Frames(int n) {
 			for (int i = 0; i < n && !EngineLoop.QuitRequested; i++) EngineLoop.Frame();
 		}
@@ -172,7 +170,7 @@ namespace Host {
 				PropertyInfo p = f == null ? type.GetProperty(names[n], any) : null;
 				if (f != null || p != null) {
 					if (n == names.Length - 1 && given > 0) {   // set, as in the inspector
-						object v = Value(f != null ? f.FieldType : p.PropertyType, string.Join(" ", args.Skip(args.Length - given)));
+						object v = Arg(f != null ? f.FieldType : p.PropertyType, string.Join(" ", args.Skip(args.Length - given)));
 						if (f != null) f.SetValue(obj, v); else p.SetValue(obj, v);
 						obj = null;
 					} else obj = f != null ? f.GetValue(obj) : p.GetValue(obj);
@@ -183,7 +181,7 @@ namespace Host {
 					MethodInfo mi = fit(take);
 					while (mi == null && take > 0) mi = fit(--take);
 					if (mi == null) { output.WriteLine("no method " + names[n] + " on " + type.Name); return; }
-					object[] values = mi.GetParameters().Select((q, i) => i < take ? Value(q.ParameterType, args[args.Length - given + i]) : q.DefaultValue).ToArray();
+					object[] values = mi.GetParameters().Select((q, i) => i < take ? Arg(q.ParameterType, args[args.Length - given + i]) : q.DefaultValue).ToArray();
 					given -= take;
 					obj = mi.Invoke(mi.IsStatic ? null : obj, values);
 				}
@@ -192,6 +190,25 @@ namespace Host {
 			}
 			if (obj != null) output.WriteLine(obj);
 			Frames(1);
+		}
+
+		/// <summary>An argument from its text: an enum by name, an array as "a;b", a game value (class or struct) as
+		/// "field=value,field=value" (e.g. a cResource "type=Money,count=50", a Vector3 "x=0,y=0,z=0").</summary>
+		static object Arg(Type t, string s) {
+			if (t.IsEnum) return Enum.Parse(t, s);
+			if (t.IsArray) {
+				string[] items = s.Split(';');
+				Array a = Array.CreateInstance(t.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++) a.SetValue(Arg(t.GetElementType(), items[i]), i);
+				return a;
+			}
+			if (t.IsPrimitive || t == typeof(string)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+			object o = Activator.CreateInstance(t);
+			foreach (string[] kv in s.Split(',').Select(x => x.Split('='))) {
+				FieldInfo f = t.GetField(kv[0]);
+				f.SetValue(o, Arg(f.FieldType, kv[1]));
+			}
+			return o;
 		}
 	}
 }

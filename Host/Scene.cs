@@ -35,6 +35,7 @@ namespace Host {
 			BuildSound();
 			BuildConfigs();
 			BuildLocations();
+			BuildPlayer();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}

@@ -19,10 +19,6 @@ namespace Host {
 			Set(start._mPlayerInfo, "labels", new UILabel[12]);   // title, name, level, experience, to next level, four stats, damage, two captions
 			Fill(start._mPlayerInfo, start._mPlayerInfo.gameObject);
 
-			// the hero window reads the experience table (issue 8 puts gDataPrefabs in the scene too)
-			GameObject manager = singles[typeof(Manager)].gameObject;
-			if (manager.GetComponent<gDataPrefabs>() == null) Add<gDataPrefabs>(manager).CalculateLevelsTable(99, 3000, 400);
-
 			myWindowsGUI[] list = Get<myWindowsGUI[]>(win, "list");
 			Put<mTooltipArtefact>(list[(int)Window.TooltipArtefact].parent);
 			mTooltipSkillPlayer skillTip = Add<mTooltipSkillPlayer>(list[(int)Window.TooltipSkillPlayer].parent);

@@ -22,6 +22,7 @@ public class mMainMenu : MonoBehaviour {
     gDataLocations.GameIsLoad = true;
     debugCoverage.UpdateCoverages(false);
     gDataLocations.Instance.LoadProfileData(Player.ProfileName);
+    Player.LoadSkillsAndParameters();
     Manager.Load(_DataLocation.TypeLocation.FirstRun, _DataLocation.ListLocation.Main);
   }
 
@@ -114,6 +115,7 @@ public class mMainMenu : MonoBehaviour {
 
     if (profiles.Length == 0) {
       PlayerPrefs.DeleteAll();
+      PlayerPrefs.SetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.UniqIdUser, BrameroPlayerPrefs.Instance.UniqIdUser);
       curProfile = LangXML.Label(151);
     }
 
