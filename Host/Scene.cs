@@ -25,6 +25,7 @@ namespace Host {
 				save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".program-save");
 			Application.SetPersistentDataPath(Path.GetFullPath(save));
 			foreach (GameObject old in EngineLoop.SceneRoots.ToList()) UnityEngine.Object.DestroyImmediate(old);   // a new start
+			ResetStatics();
 			EngineLoop.QuitRequested = false;
 			singles.Clear(); roots.Clear(); slot = 0;
 			BuildCameras();
@@ -38,6 +39,30 @@ namespace Host {
 			BuildPlayer();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
+		}
+
+		static Dictionary<FieldInfo, object> initialStatics;
+
+		/// <summary>A new start is a new process: the game's static fields go back to what their initializers gave them
+		/// (kept from the first start; lists, arrays and plain objects are copied again, so nothing of the last run is kept).</summary>
+		static void ResetStatics() {
+			if (initialStatics == null) {
+				initialStatics = new Dictionary<FieldInfo, object>();
+				foreach (Type t in typeof(Manager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)) {
+					RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = Copy(f.GetValue(null));
+				}
+				return;
+			}
+			foreach (var kv in initialStatics) kv.Key.SetValue(null, Copy(kv.Value));
+		}
+
+		static object Copy(object v) {
+			if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum || v is Delegate || v is UnityEngine.Object) return v;
+			if (v is Array) return ((Array)v).Clone();
+			if (v is ICollection) return Activator.CreateInstance(v.GetType(), v);   // List<>, Queue, Dictionary<,> … from the kept one
+			return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 		}
 
 		// ---- building blocks ----

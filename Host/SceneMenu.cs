@@ -40,7 +40,7 @@ namespace Host {
 			GameObject go = Root("_Manager");
 			Add<BrameroPlayerPrefs>(go);
 			SoundManager sound = Add<SoundManager>(go);
-			sound.arClips = Clips("Sound", 130);
+			sound.arClips = Clips("Sound", 151);
 			sound.arMusicClips = Clips("Music", 8);
 			Add<ScreenManager>(go);
 			Add<BrameroDebug>(go).BuildType = BuildType.Debug;

@@ -111,15 +111,15 @@ public class mMainMenu : MonoBehaviour {
     string[] profiles = new string[p.Count];
     p.CopyTo(profiles);
 
-    string curProfile = BrameroPlayerPrefs.Instance.GetString(BrameroPlayerPrefs.SaveKey.StartProfileName.ToString(), LangXML.Label(151));
+    string curProfile = BrameroPlayerPrefs.Instance.GetString(BrameroPlayerPrefs.SaveKey.StartProfileName.ToString(), LangXML.Label(151), false);
 
     if (profiles.Length == 0) {
       PlayerPrefs.DeleteAll();
-      PlayerPrefs.SetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.UniqIdUser, BrameroPlayerPrefs.Instance.UniqIdUser);
       curProfile = LangXML.Label(151);
     }
 
     Player.ProfileName = curProfile;
+    BrameroPlayerPrefs.Instance.UniqIdUser = -1;
 
     float Sound = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Sound.ToString(), 0.5f);
     float Music = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Music.ToString(), 0.5f);
@@ -424,7 +424,7 @@ public class mMainMenu : MonoBehaviour {
           BrameroPlayerPrefs.Instance.UniqIdUser = -1;
           int p = BrameroPlayerPrefs.Instance.UniqIdUser;
           Instance.window_mainPanel.button_Profiles.label.text = Player.ProfileName;
-          BrameroPlayerPrefs.Instance.SetString(BrameroPlayerPrefs.SaveKey.StartProfileName.ToString(), Player.ProfileName);
+          BrameroPlayerPrefs.Instance.SetString(BrameroPlayerPrefs.SaveKey.StartProfileName.ToString(), Player.ProfileName, false);
           Panel(WindowID.Profiles, false);
           if (isChangeProfile)
             Save();

@@ -75,21 +75,11 @@ public class gDataLocations : MonoBehaviour{
 			}
 		}
 		ResourcesIsLoading = true;
-		LoadSkillsAndArtefacts( profile );
+		LoadArtefacts( profile );
 	}
 
-	//the profile's skills (Player.AddSkill counts each learnt level under <P>Skill<id>) and artefacts, in the bag and worn
-	private static void LoadSkillsAndArtefacts(string profile){
-		foreach(pSkills.pID id in System.Enum.GetValues( typeof(pSkills.pID) )){
-			string key = profile + BrameroPlayerPrefs.SaveKey.Skill + id;
-			int learnt = BrameroPlayerPrefs.Instance.GetInt( key, 0 );
-			if( learnt > 0 ){
-				BrameroPlayerPrefs.Instance.SetInt( key, 0 );	//AddSkill counts them again
-			}
-			for(int i=0;i<learnt;i++){
-				Player.AddSkill( id );
-			}
-		}
+	//the profile's artefacts, in the bag and worn (its skills: Player.LoadSkillsAndParameters)
+	private static void LoadArtefacts(string profile){
 		Player.LoadArtefacts();
 		Player.SetArtefactsToWarrior();
 	}
