@@ -119,7 +119,7 @@ namespace Host {
 				{ "Army", start._mArmy }, { "Shop", start._mShop }, { "ShopSeeds", start._mSeed }, { "Inventary", start._mInventory },
 				{ "Quest", start._mQuest }, { "Process", start._mProcess }, { "GetLevel", start._mLevelNew }, { "Story", start._mStory },
 				{ "PlayerInfo", start._mPlayerInfo }, { "BattleFinish", start._mWinLostBattle }, { "AttackEnemy", start._mmDetachmentEnemies },
-				{ "TooltipTrader", start._mTooltipTrader }, { "SubSplitSlider", start._mSellSlider }, { "TooltipWorldObject", start._mTooltipWorldDefault } };
+				{ "TooltipTrader", start._mTooltipTrader }, { "SubSplitSlider", start._mSellSlider }, { "TooltipDefault", start._mTooltipWorldDefault } };
 			var list = new _WindowPanel.myWindowsGUI[Enum.GetValues(typeof(_WindowPanel.Window)).Length - 1];
 			for (int i = 0; i < list.Length; i++) {
 				string name = ((_WindowPanel.Window)i).ToString();
@@ -167,6 +167,7 @@ namespace Host {
 			Windows(win, go);
 			Put<myInput>(go);
 			Put<mCursor>(go);
+			BuildTooltips(win, go);
 		}
 	}
 }

@@ -43,7 +43,7 @@ public class LangXML : MonoBehaviour {
 
     public static string Label(int index, string text)
     { 
-        return text; 
+        return index > -1 && index < CountLabel ? po.content[index].value : text; 
     }
 
     static Dictionary<string, int> hf;
