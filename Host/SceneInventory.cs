@@ -1,5 +1,5 @@
 // The scene's parts for the hero's skills and artefacts (jobs 10 and 11): the inventory's cells with the collider ids
-// its filling gives them, the hero window's skill list and labels, the artefact and skill tooltips, and the buttons
+// its filling gives them, the hero window's skill list and labels, and the buttons
 // that open, close and confirm (HUD "O_8" hero, "O_9" inventory; "C_n" closes window n; "O_7" the question's yes).
 using UnityEngine;
 using _WindowPanel;
@@ -20,12 +20,6 @@ namespace Host {
 			Fill(start._mPlayerInfo, start._mPlayerInfo.gameObject);
 
 			myWindowsGUI[] list = Get<myWindowsGUI[]>(win, "list");
-			Put<mTooltipArtefact>(list[(int)Window.TooltipArtefact].parent);
-			mTooltipSkillPlayer skillTip = Add<mTooltipSkillPlayer>(list[(int)Window.TooltipSkillPlayer].parent);
-			skillTip.labels_parameters = new UILabel[5];   // a combat skill has five parameters (damage, chance, speed, CD, GCD)
-			skillTip.labels_valuesParameters = new UILabel[5];
-			Fill(skillTip, skillTip.gameObject);
-
 			Transform hud = Get<Transform[]>(win, "panelMainGUI")[0];
 			Add(Child(hud.gameObject, "O_8"), typeof(BoxCollider));
 			Add(Child(hud.gameObject, "O_9"), typeof(BoxCollider));

@@ -33,12 +33,7 @@ namespace Host {
 				Add<pTooltipGUILabel>(icon);
 			}
 
-			// the inventory cells listen for hover on their own object, which carries their collider (NGUI hovers the collider's object)
 			mInventory inventory = win.listStartingWindows._mInventory;
-			OwnColliders(inventory.containerArtefacts, "collider");
-			OwnColliders(inventory.slotsUsedArtefacts, "collider");
-			OwnColliders(Get<pContainerItems>(inventory, "containerSkills"), "item_collider");
-
 			Caption(inventory.gameObject, 38);
 			Caption(win.listStartingWindows._mShop.gameObject, 31);
 			Caption(win.listStartingWindows._mArmy.gameObject, 171);
@@ -51,15 +46,6 @@ namespace Host {
 		/// <summary>A tooltip window: its mTooltip component on the window's object, with its labels and sprites.</summary>
 		static void Tooltip<T>(myWindowsGUI[] list, Window window) where T : mTooltip {
 			Put<T>(list[(int)window].parent);
-		}
-
-		static void OwnColliders(pContainerItems container, string field) {
-			foreach (pItem item in container.GetComponentsInChildren<pItem>(true)) {
-				Collider c = Get<Collider>(item, field);
-				if (c == null || c.gameObject == item.gameObject) continue;
-				Object.DestroyImmediate(c.gameObject);
-				Set(item, field, Add<BoxCollider>(item.gameObject));
-			}
 		}
 
 		/// <summary>A window's caption: a label whose text SetText takes from the localisation file.</summary>

@@ -26,7 +26,7 @@ public class TextsTests {
 		Player.AddArtefact(pArtefacts.pIdArtefact.IronDagger);   // as an award would give it
 		Run("call Game_GUI.myWin.Panel Inventary True");
 		Assert.Equal("Inventory", Label(Inventory + "caption"));
-		Run(Over(Inventory + "containerArtefacts/item0"), "wait 1");
+		Run(Over(Inventory + "containerArtefacts/I_30"), "wait 1");
 		Assert.True(Find(Gui + "Window_TooltipArtefact").activeSelf);
 		Assert.Equal("Iron Dagger", Label(Gui + "Window_TooltipArtefact/label_title"));
 		Assert.Equal("Attack + 1\nDamage + 1\n", Label(Gui + "Window_TooltipArtefact/label_description"));
