@@ -188,7 +188,7 @@ namespace Host {
 				if (obj == null) break;
 				type = obj.GetType();
 			}
-			if (obj != null) output.WriteLine(obj);
+			if (obj != null) output.WriteLine(obj is Array ? string.Join("; ", ((Array)obj).Cast<object>()) : obj);   // an array: its items
 			Frames(1);
 		}
 

@@ -35,7 +35,8 @@ namespace _DataLocation {
 		Additional,
 		Battle,
 		Battle_Totem4,
-		MapOfBattle,
-		Outpost
+		// the older names the trade code uses (Trader, InterfaceTrader): the world map, the village
+		MapOfBattle = Map,
+		Outpost = Main
 	}
 }

@@ -80,7 +80,7 @@ public class TimerText : MonoBehaviour
     {
         get
         {
-            return startSeconds - BalanceTime;
+            return Math.Abs(startSeconds - BalanceTime);
         }
     }
 
@@ -102,7 +102,7 @@ public class TimerText : MonoBehaviour
             seconds = 0;
         }
         startSeconds = seconds;
-        _Update();
+        label.text = SecondsToString(seconds);
         label.enabled = true;
         InvokeRepeating("_Update", 1, 1);
     }
