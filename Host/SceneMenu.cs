@@ -170,6 +170,7 @@ namespace Host {
 			Put<myInput>(go);
 			Put<mCursor>(go);
 			BuildTooltips(win, go);
+			BuildQuests(win, go);
 		}
 	}
 }

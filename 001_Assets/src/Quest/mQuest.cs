@@ -34,7 +34,7 @@ public class mQuest : MonoBehaviour
 				case "IsWorldObjects":
 					
 					int[] count = gDataLocations.CountObjects(temp[1]);
-					return count[0] >= neededCount;
+					return count[0] < neededCount;
 					
 				case "BuyWarrior":
 					int indWarrior = 0;	

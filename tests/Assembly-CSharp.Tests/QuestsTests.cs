@@ -1,0 +1,75 @@
+// Job 12: quests.
+using UnityEngine;
+using Xunit;
+using static Play;
+
+public class QuestsTests {
+	const string Gui = "Game_GUI/", Icon = "Game_GUI/linkListIcons/containerIcons/Q_0", Finish = "Game_GUI/windowFinishQuest";
+	const string Tooltip = "Game_GUI/Window_TooltipQuestProgress/win_conditions0/";
+	const string Firewood = "call pStoryLine.Run 5", ToTheMap = "call pStoryLine.Run 6";   // the story's events of the two quests
+
+	static string PlayVillage(string save = null) {
+		save = Start(save);
+		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1");
+		return save;
+	}
+
+	/// <summary>Awards dropped in the village and collected, as the player gathers them (each a Resource event).</summary>
+	static void Gather(string awards) {
+		Run("call _myAwards.myAwards.BonusWorld " + awards + " x=0,y=-50,z=50", "wait 1");
+		for (int i = 0; i < 5 && Find("BonusResource(Clone)") != null; i++) Run("click BonusResource(Clone)", "wait 0.3");
+	}
+
+	static string Progress() {   // the quest icon's tooltip
+		Vector3 p = gCamera.Get("MainGUICamera").WorldToScreenPoint(Find(Icon).GetComponent<Collider>().bounds.center);
+		Run("mouse " + p.x + " " + p.y, "wait 1");
+		string text = Label(Tooltip + "label") + " " + Label(Tooltip + "counter");
+		Run("mouse 960 540", "frames 2");
+		return text;
+	}
+
+	[Fact]
+	public void AQuestStartsCountsWhatItAsksAndFinishesWithItsAwards() {
+		PlayVillage();
+		Run(Firewood, "click Q_0");
+		Assert.True(Find(Gui + "listStartingWindows/_mQuest").activeSelf);
+		Assert.Equal("Firewood", Label(Gui + "listStartingWindows/_mQuest/window/title"));
+		Assert.Equal("0/10", Label(Gui + "listStartingWindows/_mQuest/window/conditions0/counter"));
+		Run("click C_20");
+
+		Gather("type=Money,count=20;type=Wood,count=4");   // the money is not asked for
+		Assert.Equal("Gather wood 4/10", Progress());
+		Assert.False(Find(Finish).activeSelf);
+		Gather("type=Wood,count=6");
+		Assert.True(Find(Finish).activeSelf);
+		Assert.Equal("Firewood", Label(Finish + "/title"));
+		Assert.Equal("70", Label(Gui + "labelsGameResource0"));   // 20 gathered + 50 awarded
+		Assert.Equal(20, Player.Exp);
+		Run("click C_13");
+		Assert.False(Find(Finish).activeSelf);
+		Assert.False(Find(Icon).GetComponent<Collider>().enabled);   // its icon has left the list
+	}
+
+	[Fact]
+	public void ProgressIsKeptAfterARestart() {
+		string save = PlayVillage();
+		Run(Firewood);
+		Gather("type=Wood,count=3");
+		Run("quit");
+		PlayVillage(save);
+		Run(Firewood);
+		Assert.Equal("Gather wood 3/10", Progress());
+	}
+
+	[Fact]
+	public void AConditionOnWorldObjectsIsMetAtTheStartOnlyWhenThereAreEnough() {
+		PlayVillage();   // the village has one hut
+		pQuest.list[1].conditions[0].requiredObjects = "IsWorldObjects,Hut";   // asks for 10
+		pQuest.list[2].conditions[0].requiredObjects = "IsWorldObjects,Hut";   // asks for 1
+		Run(Firewood);
+		Assert.False(pQuest.list[1].isFinish);
+		Run(ToTheMap);
+		Assert.True(pQuest.list[2].isFinish);
+		Assert.True(Find(Finish).activeSelf);
+	}
+}
