@@ -10,7 +10,7 @@ using _DataLocation;
 namespace Host {
 	public static partial class Scene {
 		/// <summary>gDataPrefabs' list: the number of a prefab is its kind in the save text (Base.txt).</summary>
-		public static readonly string[] LocationPrefabs = { "Worker", "Shaman", "mapUnit", "Hut", "Elders_tent", "Trees_collect1", "Stones1" };
+		public static readonly string[] LocationPrefabs = { "Worker", "Shaman", "mapUnit", "Hut", "Elders_tent", "Trees_collect1", "Stones1", "Fishing1", "Plot" };
 		const int LayerWorld = 14;
 
 		static void BuildLocations() {
@@ -98,8 +98,8 @@ namespace Host {
 				unit.id = id;
 				Fill(unit, go);
 			} else {
-				bool building = name == "Hut" || name == "Elders_tent";
-				worldObject obj = (worldObject)Add(go, building ? typeof(Build) : typeof(resourceReUsableObject), false);
+				bool building = name == "Hut" || name == "Elders_tent" || name == "Plot";
+				worldObject obj = (worldObject)Add(go, name == "Plot" ? typeof(Plot) : building ? typeof(Build) : name == "Fishing1" ? typeof(Fishing) : typeof(resourceReUsableObject), false);
 				obj.Id = id;
 				obj.prefabName = name;
 				obj.location = ListLocation.Main;
@@ -107,7 +107,7 @@ namespace Host {
 				box.size = new Vector3(10, 10, 10);
 				obj.cachedCollider = box;
 				acPlaceBuild place = (acPlaceBuild)Add(Child(go, "Place"), typeof(acPlaceBuild), false);
-				place.width = place.height = building ? 3 : 1;
+				place.width = place.height = 3;   // the object on the middle cell, its worker on the edge (acPlaceBuild.pointWorker)
 				place.cells = new Renderer[] { Add<MeshRenderer>(Child(place.gameObject, "0")) };
 				obj.placeSet = place;
 				if (building) foreach (string f in new[] { "useRenderers", "useParticles", "useColliders", "useTextures" })

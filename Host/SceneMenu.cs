@@ -40,7 +40,7 @@ namespace Host {
 			GameObject go = Root("_Manager");
 			Add<BrameroPlayerPrefs>(go);
 			SoundManager sound = Add<SoundManager>(go);
-			sound.arClips = Clips("Sound", 151);
+			sound.arClips = Clips("Sound", 159);   // 151..158: the workers' speech
 			sound.arMusicClips = Clips("Music", 8);
 			Add<ScreenManager>(go);
 			Add<BrameroDebug>(go).BuildType = BuildType.Debug;

@@ -552,6 +552,7 @@ public abstract class worldObject : MonoBehaviour, _DataWorldObjects.StateData, 
         if (isWorkerProcess)
         {
             Build.Selected = this as Build;
+            Selected = this;
             
             if (currentProcess.allowSpeedUp)
             {

@@ -256,7 +256,7 @@ public class myInput : MonoBehaviour
         }
 
         // Разрешение нажатий не только для игровой камеры
-        if ( Manager.currentLocation != _DataLocation.ListLocation.Map && Manager.currentLocation != _DataLocation.ListLocation.MapBattle ) return;
+        if ( Manager.currentLocation != _DataLocation.ListLocation.Main && Manager.currentLocation != _DataLocation.ListLocation.Map && Manager.currentLocation != _DataLocation.ListLocation.MapBattle ) return;
 
         // Клавиша мыши была оторвана
         if ( Input.GetMouseButtonUp( 0 ) )
@@ -410,7 +410,6 @@ public class myInput : MonoBehaviour
                         case 0:
 
                         {
-                            worldObject.Selected = Build.Selected;
                             if ( Player.isEnough( worldObject.Selected.currentProcess.costSpeedUp, true ) )
                             {
                                 SoundManager.StartSound( 21, false, SoundManager.SoundType.GameEvent );

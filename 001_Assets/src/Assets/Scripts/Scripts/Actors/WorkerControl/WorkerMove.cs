@@ -86,6 +86,7 @@ public class WorkerMove : MonoBehaviour
             }
             else if (!NextIndexPath())
             {
+                isRun = false;
                 yield break;
             }
             //  разворот
