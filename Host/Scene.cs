@@ -36,6 +36,7 @@ namespace Host {
 			BuildSound();
 			BuildConfigs();
 			BuildLocations();
+			BuildWorkers();
 			BuildPlayer();
 			BuildTrade();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
