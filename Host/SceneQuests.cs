@@ -21,8 +21,8 @@ namespace Host {
 			for (int i = 0; i < 5; i++) {
 				pItem item = quest.containerIcons[i];
 				item.name = "Q_" + i;   // myInput: 'Q' n → mQuest.Click = n
-				Add<MovedPingPong>(Get<UISprite>(item, "arrow").gameObject);
-				Add<pTooltipItemQuest>(item.gameObject);
+				Add(Get<UISprite>(item, "arrow").gameObject, typeof(MovedPingPong), false);   // one a cell: not a scene single
+				Add(item.gameObject, typeof(pTooltipItemQuest), false);
 			}
 			Add(Child(quest.gameObject, "C_" + (int)Window.Quest), typeof(BoxCollider));
 
