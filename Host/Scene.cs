@@ -27,6 +27,7 @@ namespace Host {
 			foreach (GameObject old in EngineLoop.SceneRoots.ToList()) UnityEngine.Object.DestroyImmediate(old);   // a new start
 			ResetStatics();
 			EngineLoop.QuitRequested = false;
+			Time.timeScale = 1;   // a new process runs at normal speed (the nag screen stops time)
 			singles.Clear(); roots.Clear(); slot = 0;
 			BuildCameras();
 			BuildManagers();
@@ -37,6 +38,7 @@ namespace Host {
 			BuildConfigs();
 			BuildLocations();
 			BuildPlayer();
+			BuildStory();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}

@@ -120,7 +120,7 @@ public static class pStoryLine
 				{
 					for (int j = 0; j < newPlots.Length && newPlots[j]>0; j++) 
 					{
-						Run (newPlots [j]);
+						if (isAvailableRunningEtap (newPlots [j])) Run (newPlots [j]);
 					}
 				}
 				else

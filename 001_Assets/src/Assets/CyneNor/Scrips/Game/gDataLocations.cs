@@ -76,12 +76,31 @@ public class gDataLocations : MonoBehaviour{
 		}
 		ResourcesIsLoading = true;
 		LoadArtefacts( profile );
+		LoadStoryLine( profile );
 	}
 
 	//the profile's artefacts, in the bag and worn (its skills: Player.LoadSkillsAndParameters)
 	private static void LoadArtefacts(string profile){
 		Player.LoadArtefacts();
 		Player.SetArtefactsToWarrior();
+	}
+
+	//the profile's story stage (kept by pStoryLine.Run): the stages before it are done (their unlocks applied again),
+	//its unlocks, gifts and squads were given when it started; its dialogues and quests start again
+	private static void LoadStoryLine(string profile){
+		int etap = BrameroPlayerPrefs.Instance.GetInt( profile + BrameroPlayerPrefs.SaveKey.LastEtap, 0 );
+		foreach(GameStoryLine.StoryEvent e in pStoryLine.events){
+			bool done = e.etap < etap || ( e.etap == etap && e.type != GameStoryLine.typeEvent.Story && e.type != GameStoryLine.typeEvent.Quest && e.type != GameStoryLine.typeEvent.Training );
+			e.State = done ? GameStoryLine.typeState.Finished : GameStoryLine.typeState.NotStarting;
+			if( done && e.type == GameStoryLine.typeEvent.UnLock ){
+				pUnLock.Apply( e.id );
+			}
+		}
+		if( Survey.Instance.isSurvey && etap > 23 && etap < 200 ){	//the trial ended there (pStoryLine.EventFinish)
+			Instance.scrNagScreen.Init();
+			return;
+		}
+		pStoryLine.Run( pStoryLine.ConvertEtapToIndex( etap ) );
 	}
 	#endregion
 
