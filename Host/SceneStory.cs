@@ -42,6 +42,11 @@ namespace Host {
 				entry.type = _WindowPanel.typeWindow.Sub;
 			}
 
+			// the help button (its Press is wired to the button) and the help window it opens, a page for home and one for the map
+			GameObject gui = win.gameObject;
+			Put<Help_button_add>(Child(gui, "Help_button"));
+			Put<UIWindowHelpAddon>(Child(gui, "WindowHelp"));
+
 			// the tutorial arrows: on a GUI button and in the world
 			Resources.Register("Prefabs/Parts/ArrowHelpGUI", Arrow("ArrowHelpGUI", LayerGUI));
 			Resources.Register("Prefabs/Parts/ArrowHelp", Arrow("ArrowHelp", 0));
