@@ -1,7 +1,6 @@
 // The scene's parts for quests (job 12): the HUD's list of quest icons (mQuest.linkListIcons with mQuest.containerIcons,
 // five cells "Q_0".."Q_4" that open the quest window and show the progress tooltip on hover), the quest window
-// (Window.Quest: the _mQuest object) and the finish window (Window.FinishQuest), each closed by its "C_n" button,
-// and the build setting Survey that the story line reads when a quest finishes.
+// (Window.Quest: the _mQuest object) and the finish window (Window.FinishQuest), each closed by its "C_n" button.
 using UnityEngine;
 using _WindowPanel;
 
@@ -33,8 +32,6 @@ namespace Host {
 			finish.SetActive(false);
 			list[(int)Window.FinishQuest].parent = finish;
 			Add(Child(finish, "C_" + (int)Window.FinishQuest), typeof(BoxCollider));
-
-			Add<Survey>(Child(gui, "Survey"));
 		}
 	}
 }

@@ -6,7 +6,7 @@ using static Play;
 public class QuestsTests {
 	const string Gui = "Game_GUI/", Icon = "Game_GUI/linkListIcons/containerIcons/Q_0", Finish = "Game_GUI/windowFinishQuest";
 	const string Tooltip = "Game_GUI/Window_TooltipQuestProgress/win_conditions0/";
-	const string Firewood = "call pStoryLine.Run 5", ToTheMap = "call pStoryLine.Run 6";   // the story's events of the two quests
+	const string Firewood = "call pStoryLine.Run 14", ToTheMap = "call pStoryLine.Run 15";   // the story's events of the two quests
 
 	static string PlayVillage(string save = null) {
 		save = Start(save);
