@@ -28,6 +28,7 @@ namespace Host {
 			ResetStatics();
 			EngineLoop.QuitRequested = false;
 			Time.timeScale = 1;   // a new process runs at normal speed (the nag screen stops time)
+			Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));   // the mouse rests mid-screen, not where the last run left it
 			singles.Clear(); roots.Clear(); slot = 0;
 			BuildCameras();
 			BuildManagers();

@@ -30,6 +30,7 @@ namespace Host {
 				var data = processes.FirstOrDefault(d => d.assetPath == prefab.name);
 				if (data != null) obj.listProcesses = data.data;
 				GameObject icon = Get<MonoBehaviour>(obj, "IconAward").gameObject;
+				Set(icon.GetComponent<MovedPingPong>(), "endPosition", new Vector3(0, 2, 0));   // it bobs up and down (MovedUpDown)
 				icon.layer = ClickIconInWorld.layerClickable;
 				icon.AddComponent<BoxCollider>();
 				icon.AddComponent<ClickIconInWorld>();

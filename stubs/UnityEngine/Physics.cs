@@ -71,6 +71,7 @@ namespace UnityEngine
             Ray local = new Ray(ToLocal(ray.origin, false), ToLocal(ray.direction, true));
             if (!new Bounds(LocalCenter, LocalSize).IntersectRay(local, out float d)) return false;
             Vector3 lp = local.GetPoint(d), wp = Point(lp);
+            if (float.IsNaN(lp.x + lp.y + lp.z)) return false;   // an object whose transform went NaN is hit by nothing
             Vector3 n = (lp - LocalCenter);
             Vector3 e = LocalSize * 0.5f; // face normal: axis where the point is nearest a face
             float nx = Math.Abs(Math.Abs(n.x) - e.x), ny = Math.Abs(Math.Abs(n.y) - e.y), nz = Math.Abs(Math.Abs(n.z) - e.z);

@@ -6,11 +6,12 @@ using static Play;
 public class QuestsTests {
 	const string Gui = "Game_GUI/", Icon = "Game_GUI/linkListIcons/containerIcons/Q_0", Finish = "Game_GUI/windowFinishQuest";
 	const string Tooltip = "Game_GUI/Window_TooltipQuestProgress/win_conditions0/";
-	const string Firewood = "call pStoryLine.Run 14", ToTheMap = "call pStoryLine.Run 15";   // the story's events of the two quests
+	const string Firewood = "call pStoryLine.Run 15", ToTheMap = "call pStoryLine.Run 16";   // the story's events of the two quests
 
 	static string PlayVillage(string save = null) {
 		save = Start(save);
-		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1");
+		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1",
+			"click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6", "click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6");   // the opening dialogue, read through
 		return save;
 	}
 
@@ -43,7 +44,7 @@ public class QuestsTests {
 		Gather("type=Wood,count=6");
 		Assert.True(Find(Finish).activeSelf);
 		Assert.Equal("Firewood", Label(Finish + "/title"));
-		Assert.Equal("70", Label(Gui + "labelsGameResource0"));   // 20 gathered + 50 awarded
+		Assert.Equal("170", Label(Gui + "labelsGameResource0"));   // 100 from the opening story + 20 gathered + 50 awarded
 		Assert.Equal(20, Player.Exp);
 		Run("click C_13");
 		Assert.False(Find(Finish).activeSelf);

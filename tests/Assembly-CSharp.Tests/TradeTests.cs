@@ -10,7 +10,8 @@ public class TradeTests {
 
 	static void Village() {
 		Start();
-		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1");
+		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1",
+			"click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6", "click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6");   // the opening dialogue, read through
 	}
 
 	/// <summary>The frames until the boat has moored and shows its offer.</summary>
@@ -37,10 +38,11 @@ public class TradeTests {
 
 		cResource goods = stand.offering[0], price = stand.offering[1];
 		Assert.NotEqual(pResources.Artefact, goods.type);
+		int left0 = Player.Get(price.type);   // what the story's rewards gave
 		Player.Add(price.type, price.count + 5);
 		int had = Player.Get(goods.type);
 		Run("click " + Offer, "wait 7");   // the goods fly to the HUD
-		Assert.Equal(5, Player.Get(price.type));
+		Assert.Equal(left0 + 5, Player.Get(price.type));
 		Assert.Equal(had + goods.count, Player.Get(goods.type));
 		Assert.Equal((had + goods.count).ToString(), Label("Game_GUI/labelsGameResource" + (int)goods.type));
 		Assert.Equal(stand.offering[2].count, Player.Exp);
@@ -59,6 +61,7 @@ public class TradeTests {
 		cResource artefact = stand.offering[0], price = stand.offering[1];
 		Assert.Equal(pResources.Artefact, artefact.type);
 
+		Player.Add(price.type, -Player.Get(price.type));   // nothing left of what the story gave
 		Run("click " + Offer);
 		Assert.Equal(LangXML.Label(109), Label("Game_GUI/BrameroSpeak/line0/label"));
 		Assert.False(Find("Game_GUI/Window_Question").activeSelf);
