@@ -278,17 +278,17 @@ public static class ExUnitBattle {
 			int count = selected.Count;
 			if(count > 0) {
 
-				//удаляем часть, если превышено количество элементов в списке
-				if(count > maxCount) {
-					selected.RemoveRange(maxCount, (count - maxCount));
-				}
-
 				//сортируем список по удаленности
 				selected.Sort((a, b) => {
 					int aV = MathBattle.ValueMagnitude(a.indexPoint, x, y);
 					int bV = MathBattle.ValueMagnitude(b.indexPoint, x, y);
 					return aV - bV;
 				});
+
+				//удаляем часть, если превышено количество элементов в списке
+				if(count > maxCount) {
+					selected.RemoveRange(maxCount, (count - maxCount));
+				}
 
 			}
 			return selected;
@@ -436,7 +436,7 @@ public static class ExUnitBattle {
 		EntitiesDataBattle.HeroAttack whoAttackRates = whoattacks.heroAttack();
 
 		//изменение шанса уклонения у атакуемого юнита по его удаче
-		dd.chanceEvasion = whovictim.currentLuck * 0.001f + whovictim.heroEnemyAttack().chanceEvasion;
+		dd.chanceEvasion = whovictim.currentLuck * 0.001f + whovictim.heroAttack().chanceEvasion;
 
 		//изменение шанса критического удара в зависимости от удачи юнита
 		dd.chanceCritical = whoattacks.currentLuck * 0.005f + whoAttackRates.chanceCriticalDamage + whoattacks.main.attack.criticalRate;
@@ -502,6 +502,7 @@ public static class ExUnitBattle {
 		}
 
 		if(dd.minDamage > dd.maxDamage) { dd.minDamage = dd.maxDamage; }
+		r = UnityEngine.Random.Range(0F, 1F);
 		dd.damage = dd.minDamage < dd.maxDamage ? dd.minDamage + r * (dd.maxDamage - dd.minDamage) : dd.maxDamage;
 
 		dd.CalculateApplyDamage(whovictim.currentHealth, whovictim.healthCreature, whovictim.currentCountCreatures, true);

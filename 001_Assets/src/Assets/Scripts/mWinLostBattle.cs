@@ -50,7 +50,6 @@ public class mWinLostBattle : MonoBehaviour {
 						string _key = Player.ProfileName +  BrameroPlayerPrefs.SaveKey.SquadNumber +  worldBattle.CurrentMapFlag.myEtap +  worldBattle.CurrentMapFlag.Idd;
 						BrameroPlayerPrefs.Instance.SetInt(_key, worldBattle.CurrentMapFlag.Idd, true);
 						worldBattle.CurrentMapFlag.DestroyGameObject ();
-					}
 					string sFlagName = worldBattle.CurrentMapFlag.gameObject.name;
 					string sFlagFindKey = "EnemyMapFlag" + globalMapFlag.LastEtap;
 					sFlagName = sFlagName.Substring (0, sFlagFindKey.Length);
@@ -62,6 +61,7 @@ public class mWinLostBattle : MonoBehaviour {
 	                        caveEntered.Restart();
 	                    }
 					} 
+					}
 				}
        
 				break;

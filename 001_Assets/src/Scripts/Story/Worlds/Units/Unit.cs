@@ -933,7 +933,7 @@ public class Unit : MonoBehaviour
         }
 
 		Vector3 effBulletPosition = targetBullet.position.OffsetY(6);
-		VectorEx.OffsetX(effBulletPosition, UnityEngine.Random.Range(-5f, 5f));
+		effBulletPosition = VectorEx.OffsetX(effBulletPosition, UnityEngine.Random.Range(-5f, 5f));
 
 		currentHealth=info.afterApply.currentHealth;
 		currentCountCreatures = info.afterApply.balanceCountCreatures;

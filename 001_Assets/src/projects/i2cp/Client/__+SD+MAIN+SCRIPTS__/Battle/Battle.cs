@@ -1264,7 +1264,7 @@ public class worldBattle : MonoBehaviour
 
 
         skillPlayer = id_cskill;
-        dataSkillPlayer = Player.GetSkill(skillPlayer);
+        dataSkillPlayer = GetPlayerSkill(skillPlayer);
 
         Instance.StartCoroutine(
             _RunAction(EntitiesDataBattle.ActionBattle.ApplySkillPlayer, null, null, -1)
