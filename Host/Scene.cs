@@ -42,6 +42,7 @@ namespace Host {
 			BuildPlayer();
 			BuildTrade();
 			BuildStory();
+			BuildBattle();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}
