@@ -70,6 +70,7 @@ public class TradeTests {
 		Player.Add(price.type, price.count);
 		Run("click " + Offer, "click O_7", "wait 6");
 		Assert.Equal(0, Player.Get(price.type));
+		for (int i = 0; i < 20 && Find("BonusArtefact(Clone)") != null; i++) Run("wait 0.5");   // the artefact flies to the bag
 		Run("click O_9");
 		Assert.Equal(((pArtefacts.pIdArtefact)artefact.id).ToString(),
 			Find("Game_GUI/listStartingWindows/_mInventory/containerArtefacts/I_30").GetComponentInChildren<UITexture>().mainTexture.name);
