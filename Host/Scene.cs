@@ -37,6 +37,7 @@ namespace Host {
 			BuildConfigs();
 			BuildLocations();
 			BuildPlayer();
+			BuildBuildings();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}

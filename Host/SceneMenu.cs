@@ -31,7 +31,7 @@ namespace Host {
 			cam.orthographicSize = Screen.height / 2f;
 			cam.cullingMask = 1 << layer;
 			cam.depth = depth;
-			go.transform.position = new Vector3(0, 0, -100);
+			go.transform.position = new Vector3(0, 0, -1000);   // in front of the windows myWin.setPosWindow puts at z -200
 			Add<UICamera>(go);
 			return cam;
 		}
@@ -40,7 +40,7 @@ namespace Host {
 			GameObject go = Root("_Manager");
 			Add<BrameroPlayerPrefs>(go);
 			SoundManager sound = Add<SoundManager>(go);
-			sound.arClips = Clips("Sound", 151);
+			sound.arClips = Clips("Sound", 159);
 			sound.arMusicClips = Clips("Music", 8);
 			Add<ScreenManager>(go);
 			Add<BrameroDebug>(go).BuildType = BuildType.Debug;

@@ -68,6 +68,6 @@ public class LocationsTests {
 		Run("click Play", ComicsEnd);
 		Assert.Equal(new[] { 5020 }, Cells("Main", "Hut"));
 		Assert.Equal(new[] { 6010, 6050 }, Cells("Main", "Trees_collect1"));
-		Assert.StartsWith("?0\n3,5020<<0/0/,\n4,5030<<0/0/,\n", File.ReadAllText(Path.Combine(save, "Profiles", "Bob.txt")));
+		Assert.StartsWith("?0\n3,5020<3//0/<0/0/,\n4,5030<3//0/<0/0/,\n", File.ReadAllText(Path.Combine(save, "Profiles", "Bob.txt")));   // the buildings make their product (process 3)
 	}
 }

@@ -105,7 +105,7 @@ public class acCoverage
                 return false;
             if (_x + 1 == W)
             {
-                index += debugCoverage.Width;
+                index += Width;
                 _x = 0;
             }
             else
@@ -130,7 +130,7 @@ public class acCoverage
             }
             if (_x + 1 == W)
             {
-                index += debugCoverage.Width;
+                index += Width;
                 _x = 0;
             }
             else

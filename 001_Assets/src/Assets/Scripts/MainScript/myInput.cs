@@ -256,7 +256,7 @@ public class myInput : MonoBehaviour
         }
 
         // Разрешение нажатий не только для игровой камеры
-        if ( Manager.currentLocation != _DataLocation.ListLocation.Map && Manager.currentLocation != _DataLocation.ListLocation.MapBattle ) return;
+        if ( Manager.currentLocation != _DataLocation.ListLocation.Main && Manager.currentLocation != _DataLocation.ListLocation.Map && Manager.currentLocation != _DataLocation.ListLocation.MapBattle ) return;
 
         // Клавиша мыши была оторвана
         if ( Input.GetMouseButtonUp( 0 ) )
