@@ -43,6 +43,7 @@ namespace Host {
 			BuildTrade();
 			BuildStory();
 			BuildBattle();
+			BuildBuildings();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}
