@@ -14,6 +14,7 @@ namespace Host {
 			string save = null;
 			for (int i = 0; i < args.Length - 1; i++) {
 				if (args[i] == "--save") save = args[i + 1];
+				if (args[i] == "--seed") Scene.Seed = int.Parse(args[i + 1]);
 				if (args[i] == "--screen") {   // the monitor's resolution, WxH
 					string[] wh = args[i + 1].Split('x');
 					Screen.SetCurrentResolution(int.Parse(wh[0]), int.Parse(wh[1]));

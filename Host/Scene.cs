@@ -29,6 +29,7 @@ namespace Host {
 			EngineLoop.QuitRequested = false;
 			Time.timeScale = 1;   // a new process runs at normal speed (the nag screen stops time)
 			Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));   // the mouse rests mid-screen, not where the last run left it
+			UnityEngine.Random.InitState(Seed);   // each start draws the same random numbers, so a run can be repeated
 			singles.Clear(); roots.Clear(); slot = 0;
 			BuildCameras();
 			BuildManagers();
@@ -48,6 +49,8 @@ namespace Host {
 			EngineLoop.Frame();                                       // Start, then the first Update
 		}
 
+		/// <summary>The random numbers' seed of a start (Host's --seed N).</summary>
+		public static int Seed = 1;
 		static Dictionary<FieldInfo, object> initialStatics;
 
 		/// <summary>A new start is a new process: the game's static fields go back to what their initializers gave them

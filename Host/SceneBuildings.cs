@@ -26,18 +26,13 @@ namespace Host {
 			prefabs[prefabs.Length - 1] = new gDataPrefabs.DataPrefabs { Id = prefabs.Length - 1, name = hunters.name, prefab = hunters };
 			Set(data, "list", prefabs);
 			BuildShop(win, list, prefabs.Length - 1);
-			foreach (var p in prefabs.Where(p => p.prefab.GetComponent<global::Build>() != null)) BuildingParts(p.prefab.GetComponent<global::Build>());
+			foreach (var p in prefabs.Where(p => p.prefab.GetComponent<global::Build>() != null && !(p.prefab.GetComponent<global::Build>() is Plot)))
+				BuildingParts(p.prefab.GetComponent<global::Build>());   // the plot has its own processes (SceneWorkers)
 
 			// the radial menu: its buttons, the sell price (label 3, sprite 0) and the upgrade cost (label 4, sprite 1)
 			GameObject menu = list[(int)Window.MenuBuild].parent;
-			foreach (int n in new[] { 2, 3, 4 }) Add(Child(menu, "A_" + n), typeof(BoxCollider));
+			foreach (int n in new[] { 3, 4 }) Add(Child(menu, "A_" + n), typeof(BoxCollider));   // "A_2", upgrade, is its button's (SceneWorkers)
 			Add(Child(list[(int)Window.MenuBuild].parent, "C_" + (int)Window.MenuBuild), typeof(BoxCollider));
-			var buttons = Get<System.Array>(win, "buttonsWindows");
-			var more = System.Array.CreateInstance(buttons.GetType().GetElementType(), 2);
-			for (int i = 0; i < 2; i++) more.SetValue(Make(more.GetType().GetElementType(), null, menu, i == 0 ? "UpgradeBuild" : "SowSeed", 0, false), i);
-			Set(more.GetValue(0), "id", "UpgradeBuild");
-			Set(more.GetValue(1), "id", "SowSeed");
-			Set(win, "buttonsWindows", more);
 			Set(win, "txtQuestion", Add<UILabel>(Child(list[(int)Window.Question].parent, "txtQuestion")));
 
 			// what Build and MainLocation load

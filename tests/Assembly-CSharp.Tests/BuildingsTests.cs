@@ -110,7 +110,9 @@ public class BuildingsTests {
 		Run("click Main/Hunters", "click A_2");
 		Assert.Equal(money - 200, Player.Get(pResources.Money));
 		for (int i = 0; i < 20 && b.Level < 2; i++) Run("wait 5");
-		Run("click Main/Hunters", "click A_2");
-		Assert.Equal(LangXML.Label(97), Label("Game_GUI/BrameroSpeak/line0/label"));
+		Assert.Equal(2, b.Level);
+		Run("click Main/Hunters", "click A_2");   // at the top level the menu hides the upgrade button (myWin.OpenmenuBuild)
+		Assert.False(Find("A_2").GetComponent<Collider>().enabled);
+		Assert.Equal(2, b.Level);
 	}
 }

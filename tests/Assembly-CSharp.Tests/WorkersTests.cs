@@ -35,7 +35,9 @@ public class WorkersTests {
 		Assert.Equal(10, Player.Get(pResources.Wood));
 
 		// a planted seed grows and is harvested
-		Run("call Player.Add Food 10", "click Main/Plot", "click A_5", "click B_20", "wait 25", "click Main/Plot/IconAward", "wait 1");
+		Run("call Player.Add Food 10", "click Main/Plot", "click A_5", "click B_20", "wait 25");
+		for (int i = 0; i < 30 && !(Find("Main/Plot/IconAward")?.activeInHierarchy ?? false); i++) Run("wait 1");   // a worker plants it when one is free
+		Run("click Main/Plot/IconAward", "wait 1");
 		Collect();
 		Assert.Equal(25, Player.Get(pResources.Food));
 	}
