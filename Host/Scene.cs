@@ -36,6 +36,7 @@ namespace Host {
 			BuildSound();
 			BuildConfigs();
 			BuildLocations();
+			BuildMap();
 			BuildPlayer();
 			foreach (GameObject root in roots) root.SetActive(true);   // Awake/OnEnable, as when the scene opens
 			EngineLoop.Frame();                                       // Start, then the first Update

@@ -10,7 +10,7 @@ using _DataLocation;
 namespace Host {
 	public static partial class Scene {
 		/// <summary>gDataPrefabs' list: the number of a prefab is its kind in the save text (Base.txt).</summary>
-		public static readonly string[] LocationPrefabs = { "Worker", "Shaman", "mapUnit", "Hut", "Elders_tent", "Trees_collect1", "Stones1" };
+		public static readonly string[] LocationPrefabs = { "Worker", "Shaman", "mapUnit", "Hut", "Elders_tent", "Trees_collect1", "Stones1", "mapCaveEntry", "Cave" };
 		const int LayerWorld = 14;
 
 		static void BuildLocations() {
@@ -76,6 +76,7 @@ namespace Host {
 			GameObject go = new GameObject(name);
 			EngineLoop.MarkAsPrefab(go);
 			go.layer = LayerWorld;
+			if (MapObject(go, name, id)) return go;
 			if (name == "Worker" || name == "Shaman") {
 				Animation anim = Add<Animation>(Child(go, "body"));
 				foreach (string state in Enum.GetNames(typeof(_DataWorldObjects.animations))) anim.AddClip(new AnimationClip(), state);
@@ -96,6 +97,7 @@ namespace Host {
 			} else if (name == "mapUnit") {
 				mapUnit unit = (mapUnit)Add(go, typeof(mapUnit), false);
 				unit.id = id;
+				MapUnit(unit);
 				Fill(unit, go);
 			} else {
 				bool building = name == "Hut" || name == "Elders_tent";

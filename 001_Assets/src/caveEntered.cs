@@ -40,9 +40,9 @@ public class caveEntered : worldObject
     /// <summary>Начало перезарядки.</summary>
     public static void Restart()
     {
-        balanceTimeRestart = allTimeRestart;
         enemies = mArmy.Instance.RandomSquadOfEnemies;
         if (Instance != null && !Instance.isRestarting) Instance._Restart();
+        balanceTimeRestart = allTimeRestart;
     }
 
     void Start()
@@ -81,7 +81,7 @@ public class caveEntered : worldObject
     /// <summary> checks whether object is selected ilibd, clicked by mouse, touched on android phone and if so handles it accordingly</summary>
     public override bool OnClickUp(int id, bool autoClick = false, bool getProductOnly = false)
     {
-        if (isRestarting) BrameroSpeak.ShowMessage(LangXML.Label(96));
+        if (isRestarting) { BrameroSpeak.ShowMessage(LangXML.Label(96)); return false; }
 
         Instance = this;
         globalMapFlag.Instance = null;

@@ -51,7 +51,7 @@ public class LocationsTests {
 		Assert.True(Find("Main_menu/window_mainPanel/panel").activeSelf);
 		string saved = File.ReadAllText(Path.Combine(save, "Profiles", "Alice.txt"));
 		Assert.Contains("\n0," + string.Join(",", workers) + ",\n", saved);
-		Assert.Contains("?1\n2,607,\n", saved);
+		Assert.Contains("?1\n7,1020,\n2,607,\n", saved);   // the cave entry, then the token
 
 		Start(save);
 		Run("click Profiles", "click Profile1", "click selectProfile", "click Play");

@@ -43,6 +43,7 @@ public class globalMapObject : worldObject
 		if (!isUnLock) return false;
 
 		current = this;
+		if (typeLocationLoad == _DataLocation.TypeLocation.Additional) { myWin.QuestionOpen(LangXML.Label(idXMLDescription, "Description"), "enterLocation"); return false; }
 
 		globalMapFlag flag = GetComponent<globalMapFlag>();
 		if (flag == null)
