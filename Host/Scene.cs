@@ -40,6 +40,7 @@ namespace Host {
 			BuildConfigs();
 			BuildLocations();
 			BuildWorkers();
+			BuildMap();
 			BuildPlayer();
 			BuildTrade();
 			BuildStory();
