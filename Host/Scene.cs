@@ -26,6 +26,7 @@ namespace Host {
 			Application.SetPersistentDataPath(Path.GetFullPath(save));
 			foreach (GameObject old in EngineLoop.SceneRoots.ToList()) UnityEngine.Object.DestroyImmediate(old);   // a new start
 			ResetStatics();
+			EngineLoop.ResetTime();
 			EngineLoop.QuitRequested = false;
 			Time.timeScale = 1;   // a new process runs at normal speed (the nag screen stops time)
 			Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));   // the mouse rests mid-screen, not where the last run left it

@@ -252,6 +252,9 @@ namespace UnityEngine
 
         // ---- the frame ----
         static bool Runnable(MonoBehaviour b) { return !b.destroyed && b._enabled && b.awoken && IsLive(b.go); }
+        /// <summary>Stand-in only: a new start (Host) begins at time 0, as a new process does.</summary>
+        public static void ResetTime() { Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0f; Time.frameCount = 0; }
+
         public static void Frame()
         {
             Time.dt = FrameTime * Time.timeScale; Time.udt = FrameTime;

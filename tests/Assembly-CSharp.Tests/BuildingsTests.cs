@@ -99,7 +99,7 @@ public class BuildingsTests {
 		Player.Set(pResources.Money, 99);
 		Run("click Main/Hunters", "click A_2");
 		Assert.Equal(LangXML.Label(108), Label("Game_GUI/BrameroSpeak/line0/label"));
-		Assert.Equal(99, Player.Get(pResources.Money));
+		Assert.True(Player.Get(pResources.Money) >= 99);   // nothing taken (its product may still fly in)
 		Assert.Equal(0, b.Level);
 
 		Player.Set(pResources.Money, 300);
