@@ -12,8 +12,9 @@ namespace Host {
 			mArmy army = start._mArmy;
 			myWindowsGUI[] list = Get<myWindowsGUI[]>(win, "list");
 
-			// the HUD's army button (myInput: 'O' 5 opens Window.Army)
+			// the HUD's army button (myInput: 'O' 5 opens Window.Army) and the window's close button ('C' 3)
 			Add<BoxCollider>(Child(gui, "O_5"));
+			Add<BoxCollider>(Child(army.gameObject, "C_" + (int)Window.Army));
 
 			// the active army bar is its own window (ActiveArmy): shown with the army window and on the map
 			pContainerItems active = Get<pContainerItems>(army, "activeArmy");
@@ -46,12 +47,13 @@ namespace Host {
 			// the enemy squad and the chance against it (window AttackEnemy)
 			Items<pItemEnemy>(start._mmDetachmentEnemies.containerEnemies, 6);
 
-			// the buy slider: count, maximum, total and unit price captions; OK / all / minus / plus
+			// the buy slider: count, maximum, total and unit price captions; OK / all / minus / plus, and its close button
 			SellSlider sell = start._mSellSlider;
 			SubWindow(list, Window.Sell, sell.gameObject);
 			sell.labels = new[] { sell.labels[0], sell.labels[1], sell.labels[2], Add<UILabel>(Child(sell.gameObject, "labels3")) };
 			Wire(sell.slider, sell.gameObject, "SliderClick");
 			for (int i = 0; i < 4; i++) Add<BoxCollider>(Child(sell.gameObject, "S_" + i));
+			Add<BoxCollider>(Child(sell.gameObject, "C_" + (int)Window.Sell));
 		}
 
 		/// <summary>A window opened beside a main window (myWin.subPanels): neither a main window nor a tooltip.</summary>

@@ -198,6 +198,7 @@ namespace Host {
 			pContainerItems spells = Get<pContainerItems>(gui, "containerSkillsPlayer");
 			spells.transform.SetParent(list[(int)Window.BattleBookHeroSkills].parent.transform, false);
 			Items<pItemSkillPlayerBattle>(spells, 8);
+			Add(Child(list[(int)Window.BattleBookHeroSkills].parent, "C_" + (int)Window.BattleBookHeroSkills), typeof(BoxCollider));   // the book's close button
 			foreach (string panel in new[] { "panelUnit", "panelPlayer" }) {
 				object info = Get<object>(gui, panel);
 				pContainerItems[] containers = Get<pContainerItems[]>(info, "containerItems");

@@ -2,7 +2,8 @@
 // DataWorldObjects.xml, by prefab), each object's award icon that the player clicks (ClickIconInWorld, layer 17) and its
 // button that cancels a queued task ("DenyProcess", layer 9), the worker's tools and effects its animations switch on,
 // GameWorld (the task queue and the random growth of new trees and stones), the plot's growing points and the plant
-// it grows, the seed shop's seeds and the plot's radial menu ("A_5" sow), and the process window's speed-up ("P_0").
+// it grows, the seed shop's seeds and the plot's radial menu ("A_5" sow), and the process window's speed-up ("P_0");
+// the plot's radial menu, the process window and the seed shop close by their "C_n" buttons.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -66,6 +67,8 @@ namespace Host {
 				buttons.Add(button);
 			}
 			Set(win, "buttonsWindows", buttons.ToArray());
+			foreach (Window w in new[] { Window.MenuPlot, Window.Process, Window.ShopSeeds })
+				Add(Child(windows[(int)w].parent, "C_" + (int)w), typeof(BoxCollider));
 		}
 
 		/// <summary>The plot: where its plants grow (one to four by its level), the renderers and effects they use, and the

@@ -62,6 +62,8 @@ public class ArmyTests {
 		Assert.Equal("0:Hunter:2 1:Defender:3 4:Defender:1", Squads());
 		Drag(4, 1);   // merge
 		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
+		Run("click C_" + (int)_WindowPanel.Window.Army, "click Map/mapCaveEntry");   // closed, the map takes clicks again
+		Assert.True(Find("Game_GUI/Window_Question").activeSelf);
 
 		Run("quit");
 		Start(save);
