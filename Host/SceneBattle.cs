@@ -204,6 +204,10 @@ namespace Host {
 				pContainerItems[] containers = Get<pContainerItems[]>(info, "containerItems");
 				containers[0].transform.parent.SetParent(list[(int)(panel == "panelUnit" ? Window.BattleWarriorInfo : Window.BattleHeroInfo)].parent.transform, false);
 			}
+			// the warrior's info: name, level, attack, defence, luck, speed, damage and health (mGUIBattle.OpenInfoPanel)
+			object unitInfo = Get<object>(gui, "panelUnit");
+			UILabel[] infoLabels = Get<UILabel[]>(unitInfo, "infoLabels");
+			Set(unitInfo, "infoLabels", infoLabels.Append(Child(infoLabels[0].transform.parent.gameObject, "infoLabels7").AddComponent<UILabel>()).ToArray());
 
 			mWinLostBattle end = start._mWinLostBattle;
 			Items<pItemAward>(Get<pContainerItems>(end, "awards"), 4);

@@ -29,6 +29,12 @@ public class BattleTests {
 		Unit gnoblin = Unit("Gnoblin");
 		Assert.Equal(11, gnoblin.localIndexPoint);   // allies on the left, enemies on the right of the 12x8 arena
 
+		Vector3 p = Camera.main.WorldToScreenPoint(gnoblin.GetComponent<Collider>().bounds.center);
+		Run("mouse " + p.x + " " + p.y, "down 1", "up 1");   // a right-click on a warrior: its info window
+		Assert.Equal("20(20)", Label("Game_GUI/Window_BattleWarriorInfo/panelUnit/infoLabels7"));   // its health
+		Run("click X_10");
+		Assert.False(Find("Game_GUI/Window_BattleWarriorInfo").activeSelf);
+
 		Run("click X_201", "click X_" + (70 + (int)pSkills.pID.FrostBolt), "click Gnoblin", "wait 3");   // the hero's spell
 		Assert.True(gnoblin.currentHealth < gnoblin.healthCreature || gnoblin.currentCountCreatures < 3);
 
