@@ -1,7 +1,8 @@
 // The locations (job 2): the home village, the world map, the cave entry and the battle arenas as the game's inspector
 // fields hold them (each location's grid, camera start and bounds, its BaseLocation script), the prefabs the locations
 // instantiate (the units under Prefabs/Units, the world objects of gDataPrefabs that the save text names by number),
-// the main buttons that switch home ↔ map, the workers' counter and the main panels that Manager sends "Update" to.
+// the main buttons that switch home ↔ map, the workers' counter, the main panels that Manager sends "Update" to and the
+// pause menu's buttons.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -69,6 +70,12 @@ namespace Host {
 			foreach (Transform panel in Get<Transform[]>(win, "panelMainGUI")) Add<UIAnchor>(panel.gameObject);
 			Add<UILabel>(Child(win.gameObject, "CountGirls"));
 			Add<SetCountGirls>(win.transform.Find("CountGirls").gameObject);
+
+			// the pause menu's buttons (Esc opens it), each sending its method to the menu as the inspector wires it:
+			// back to the game, the options, the main menu
+			PauseMenu pause = win.listStartingWindows._pauseMenu;
+			foreach (string method in new[] { "Hide", "ShowOptions", "ToМainMenu" })
+				UIEventListener.Get(Add<BoxCollider>(Child(pause.gameObject, method)).gameObject).onClick = go => pause.SendMessage(method);
 		}
 
 		/// <summary>A prefab: a unit (worker, shaman, the hero's map token) or a world object (building, resource).</summary>

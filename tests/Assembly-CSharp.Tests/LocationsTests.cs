@@ -8,6 +8,7 @@ using static Play;
 public class LocationsTests {
 	const string NewProfile = "type \\b\\b\\b\\b\\b\\b\\b\\b";
 	const string ComicsEnd = "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow";
+	const string Pause = "Game_GUI/listStartingWindows/_pauseMenu";
 
 	static string Music() {   // a location's music plays on SoundManager's second source (held game events)
 		AudioSource hold = Find("_Manager").GetComponents<AudioSource>()[1];
@@ -45,9 +46,12 @@ public class LocationsTests {
 		Assert.Null(Find("Additional_CaveEntry/Stones1"));
 
 		Run("key Escape");
-		Assert.True(Find("Game_GUI/listStartingWindows/_pauseMenu").activeSelf);
+		Assert.True(Find(Pause).activeSelf);
+		Run("click " + Pause + "/Hide");   // back to the game
+		Assert.False(Find(Pause).activeSelf);
+		Assert.Equal(1, Time.timeScale);
 		int[] workers = Cells("Main", "Worker");
-		Run("call Game_GUI/listStartingWindows/_pauseMenu.PauseMenu.ToМainMenu", "frames 2", "quit");
+		Run("key Escape", "click " + Pause + "/ToМainMenu", "frames 2", "quit");
 		Assert.True(Find("Main_menu/window_mainPanel/panel").activeSelf);
 		string saved = File.ReadAllText(Path.Combine(save, "Profiles", "Alice.txt"));
 		Assert.Contains("\n0," + string.Join(",", workers) + ",\n", saved);
