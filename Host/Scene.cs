@@ -24,7 +24,17 @@ namespace Host {
 			if (string.IsNullOrEmpty(save))
 				save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".program-save");
 			Application.SetPersistentDataPath(Path.GetFullPath(save));
-			foreach (GameObject old in EngineLoop.SceneRoots.ToList()) UnityEngine.Object.DestroyImmediate(old);   // a new start
+			Open(false);
+		}
+
+		static Scene() { Application.LevelLoadRequested += level => Open(true); }
+
+		/// <summary>Opens the scene: on a new start, in place of the whole last run; when the game loads its level again
+		/// (Application.LoadLevel), in the same run (save folder, PlayerPrefs), keeping the profile singleton that
+		/// DontDestroyOnLoad keeps (the other kept root, _Manager with SoundManager, is the scene's own and is built again).</summary>
+		static void Open(bool reload) {
+			foreach (GameObject old in EngineLoop.SceneRoots.ToList())
+				if (!reload || old.GetComponent<ProfileManager>() == null) UnityEngine.Object.DestroyImmediate(old);   // a new start
 			ResetStatics();
 			EngineLoop.ResetTime();
 			EngineLoop.QuitRequested = false;

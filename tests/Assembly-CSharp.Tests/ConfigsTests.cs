@@ -21,7 +21,8 @@ public class ConfigsTests {
 		Assert.False(profile.Options.IsFullScreen);
 		Assert.True(profile.wasStartComics);
 
-		Run("call ProfileManager.ProfileManager.ResetProfile");
+		Run("click Play", "wait 1", "call ProfileManager.ProfileManager.ResetProfile");   // the scene starts again, from the main menu
+		Assert.True(Find("Main_menu").activeSelf);
 		profile = Find("ProfileManager").GetComponent<ProfileManager>().CurrentProfile;
 		Assert.Equal("Alex", profile.Name);
 		Assert.Equal(0.25f, profile.Options.VolumeSound, 3);
