@@ -85,7 +85,8 @@ namespace Host {
 			GameObject panel = Get<GameObject>(options, "panel");
 			foreach (string id in new[] { "OptionsClose", "SoundMinusVolume", "SoundOn", "SoundAddVolume", "MusikMinusVolume", "MusikOn", "MusikAddVolume" })
 				Add<BoxCollider>(Child(panel, id));
-			// the options sliders are the menu's own sliders (their changes reach mMainMenu as NGUI's slider event)
+			// the options sliders are the menu's own sliders (their changes reach mMainMenu as NGUI's slider event), not placeholders of their own
+			foreach (string s in new[] { "slider_sound", "slider_musik" }) UnityEngine.Object.DestroyImmediate(Get<UISlider>(options, s).gameObject);
 			Set(options, "slider_sound", menu.soundValue);
 			Set(options, "slider_musik", menu.musicValue);
 			Wire(menu.soundValue, go, "SoundVolumeChanged");
