@@ -198,11 +198,16 @@ namespace Host {
 			pContainerItems spells = Get<pContainerItems>(gui, "containerSkillsPlayer");
 			spells.transform.SetParent(list[(int)Window.BattleBookHeroSkills].parent.transform, false);
 			Items<pItemSkillPlayerBattle>(spells, 8);
+			Add(Child(list[(int)Window.BattleBookHeroSkills].parent, "C_" + (int)Window.BattleBookHeroSkills), typeof(BoxCollider));   // the book's close button
 			foreach (string panel in new[] { "panelUnit", "panelPlayer" }) {
 				object info = Get<object>(gui, panel);
 				pContainerItems[] containers = Get<pContainerItems[]>(info, "containerItems");
 				containers[0].transform.parent.SetParent(list[(int)(panel == "panelUnit" ? Window.BattleWarriorInfo : Window.BattleHeroInfo)].parent.transform, false);
 			}
+			// the warrior's info: name, level, attack, defence, luck, speed, damage and health (mGUIBattle.OpenInfoPanel)
+			object unitInfo = Get<object>(gui, "panelUnit");
+			UILabel[] infoLabels = Get<UILabel[]>(unitInfo, "infoLabels");
+			Set(unitInfo, "infoLabels", infoLabels.Append(Child(infoLabels[0].transform.parent.gameObject, "infoLabels7").AddComponent<UILabel>()).ToArray());
 
 			mWinLostBattle end = start._mWinLostBattle;
 			Items<pItemAward>(Get<pContainerItems>(end, "awards"), 4);
