@@ -1,5 +1,5 @@
 // The scene's parts for the player's progress and rewards (job 5): the level table, the HUD's experience bar,
-// the reward icons thrown into the world (myAwards and its prefabs), the floating numbers, the level-up window's buttons.
+// the reward icons thrown into the world (myAwards and its prefabs, the artefact's flight), the floating numbers, the level-up window's buttons.
 using UnityEngine;
 
 namespace Host {
@@ -15,6 +15,9 @@ namespace Host {
 			Set(awards, "resourcesMesh", Meshes("resource", 8));
 			awards.prefabBonus = IconResource("BonusResource");
 			awards.prefabBonusArtefact = IconResource("BonusArtefact");
+			GameObject fly = Part("FX_Artefact");   // a collected artefact flies to the inventory button
+			fly.AddComponent<wFlyToButton>();
+			Resources.Register("Prefabs/Effects/FX_Artefact", fly);
 			Resources.Register(wNumber.PathLoading + wNumber.Type1, Number(wNumber.Type1));
 
 			LevelWindow(win.listStartingWindows._mLevelNew);

@@ -14,10 +14,13 @@ public static class Play {
 		return save;
 	}
 
-	/// <summary>Runs typed commands, one a line; returns what they printed.</summary>
+	/// <summary>Runs typed commands, one a line; returns what they printed, with what the game logged meanwhile.</summary>
 	public static string Run(params string[] lines) {
 		var output = new StringWriter();
+		Action<string> log = output.WriteLine;
+		Debug.Logged += log;
 		foreach (string line in lines) Host.Commands.Run(line, output);
+		Debug.Logged -= log;
 		return output.ToString();
 	}
 

@@ -68,9 +68,12 @@ public class TradeTests {
 		Assert.Equal(1, stand.currentCountGoods);
 
 		Player.Add(price.type, price.count);
-		Run("click " + Offer, "click O_7", "wait 6");
+		string output = Run("click " + Offer, "click O_7", "wait 6");
 		Assert.Equal(0, Player.Get(price.type));
-		for (int i = 0; i < 20 && Find("BonusArtefact(Clone)") != null; i++) Run("wait 0.5");   // the artefact flies to the bag
+		for (int i = 0; i < 20 && Find("BonusArtefact(Clone)") != null; i++) output += Run("wait 0.5");
+		output += Run("wait 2.5");   // the artefact flies to the bag's button
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("\"" + LangXML.Label(54) + "\"", Run("show Game_GUI/BrameroSpeak"));   // "New artefact!"
 		Run("click O_9");
 		Assert.Equal(((pArtefacts.pIdArtefact)artefact.id).ToString(),
 			Find("Game_GUI/listStartingWindows/_mInventory/containerArtefacts/I_30").GetComponentInChildren<UITexture>().mainTexture.name);
