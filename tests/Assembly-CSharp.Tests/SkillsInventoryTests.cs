@@ -14,8 +14,8 @@ public class SkillsInventoryTests {
 		return t.enabled && t.mainTexture != null ? t.mainTexture.name : "";
 	}
 
-	static void NewProfileAndPlay() {
-		Run("click Profiles", "click newProfile", "type \\b\\b\\b\\b\\b\\b\\b\\bAlice", "click NewProfileOk", "click selectProfile", "click Play",
+	static void NewProfileAndPlay(string name = "Alice") {
+		Run("click Profiles", "click newProfile", "type \\b\\b\\b\\b\\b\\b\\b\\b" + name, "click NewProfileOk", "click selectProfile", "click Play",
 			"call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1");   // the first play's comics, skipped
 	}
 
@@ -29,7 +29,7 @@ public class SkillsInventoryTests {
 	public void TheHeroWindowShowsLearntSkillsWithTooltipsUpToTheirLastLevelAcrossARestart() {
 		string save = Start();
 		NewProfileAndPlay();
-		Run("call Player.AddSkill FrostBolt", "call Player.AddSkill SpeedBuilding", "click O_8", "wait 1");
+		Run("call Player.AddSkill FrostBolt", "call Player.AddSkill SpeedBuilding", "call Player.AddArtefact IronDagger", "click O_8", "wait 1");
 		Assert.Equal(new[] { "FrostBolt", "1", "SpeedBuilding", "1" },
 			new[] { Icon(Hero + "containerSkills/item0"), Label(Hero + "containerSkills/item0/label_level"), Icon(Hero + "containerSkills/item1"), Label(Hero + "containerSkills/item1/label_level") });
 		Run("click " + Hero + "containerSkills/item0", "wait 1");   // hover shows the tooltip
@@ -45,6 +45,13 @@ public class SkillsInventoryTests {
 		Run("click O_8");
 		Assert.Equal(new[] { "FrostBolt", "3", "SpeedBuilding", "1" },
 			new[] { Icon(Hero + "containerSkills/item0"), Label(Hero + "containerSkills/item0/label_level"), Icon(Hero + "containerSkills/item1"), Label(Hero + "containerSkills/item1/label_level") });
+
+		Run("click C_18", "key Escape", "call Game_GUI/listStartingWindows/_pauseMenu.PauseMenu.ToМainMenu", "frames 2");
+		NewProfileAndPlay("Bob");   // a second profile in the same run: none of Alice's skills and artefacts
+		Run("click O_8");
+		Assert.Equal("", Icon(Hero + "containerSkills/item0"));
+		Run("click C_18", "click O_9");
+		Assert.Equal("", Icon(Inv + "containerArtefacts/I_30"));
 	}
 
 	[Fact]

@@ -64,6 +64,7 @@ public class gDataLocations : MonoBehaviour{
 			}
 		}
 		Player.gameLocations.Clear();
+		fishingSkill = null;	//the profile's own comes with its skills (Player.LoadSkillsAndParameters)
 
 		ResourcesIsLoading = false;
 		foreach(EntitiesDataPlayer.pResources type in System.Enum.GetValues( typeof(EntitiesDataPlayer.pResources) )){
@@ -81,6 +82,7 @@ public class gDataLocations : MonoBehaviour{
 
 	//the profile's artefacts, in the bag and worn (its skills: Player.LoadSkillsAndParameters)
 	private static void LoadArtefacts(string profile){
+		Player.ResetSlots();
 		Player.LoadArtefacts();
 		Player.SetArtefactsToWarrior();
 	}

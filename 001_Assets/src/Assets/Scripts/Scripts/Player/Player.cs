@@ -15,7 +15,6 @@ public static class Player
 	
 	// profile
 	private static string profileName = "Base";
-	private static string loadedProfile = null;
 	
 	// artefacts
 	private static List<dataArtefact> artefacts = new List<dataArtefact>();
@@ -38,7 +37,6 @@ public static class Player
 	{
 		
 		skills = new List<dataSkill>();
-		loadedProfile = null;
 		Artefacts = new List<dataArtefact>();
 		
 		//  начальные скилы
@@ -302,8 +300,10 @@ public static class Player
 	// навыки и параметры героя, сохранённые в профиле (mLevelNew, AddSkill)
 	public static void LoadSkillsAndParameters()
 	{
-		if (loadedProfile == ProfileName) return;
-		loadedProfile = ProfileName;
+		// с начальных: навыки заново из XML (AddSkill повышает их там), параметры из ConfigBattle
+		pDataSkills.Loading(false);
+		skills = new List<dataSkill>();
+		dataAttack = new HeroAttack(ConfigBattle.HeroDataAttack);
 		BrameroPlayerPrefs prefs = BrameroPlayerPrefs.Instance;
 		foreach (pID id in Enum.GetValues(typeof(pID)))
 		{
