@@ -70,7 +70,8 @@ public class SkillsInventoryTests {
 		Assert.Equal(new[] { "", "IronDagger", attack.ToString() },
 			new[] { Icon(Inv + "slotsUsedArtefacts/I_10"), Icon(Inv + "containerArtefacts/I_31"), Label(Inv + "labels0") });
 
-		Run("call " + Inv.TrimEnd('/') + ".mInventory.Click 30 1 -1", "click C_15", "wait 1");   // sell the rod: the question opens once the bag is closed
+		Vector3 rod = gCamera.Get("MainGUICamera").WorldToScreenPoint(Find(Inv + "containerArtefacts/I_30").GetComponent<Collider>().bounds.center);
+		Run(System.FormattableString.Invariant($"mouse {rod.x} {rod.y}"), "down 1", "up 1", "click C_15", "wait 1");   // the right button sells the rod: the question opens once the bag is closed
 		Assert.True(Find("Game_GUI/Window_Question").activeSelf);
 		Run("click O_7", "click O_9", "click I_30");
 		Assert.Equal("50", Label("Game_GUI/labelsGameResource0"));   // the rod's price

@@ -165,9 +165,9 @@ public class myInput : MonoBehaviour
             }
         }
 
-        idButtonDown = 0;
+        idButtonDown = Input.GetMouseButtonUp( 1 ) ? 1 : 0;
         //Обработка нажатия на GUI
-        if ( Input.GetMouseButtonUp( 0 ) && isCheckHitMainGUI )
+        if ( ( Input.GetMouseButtonUp( 0 ) || idButtonDown > 0 ) && isCheckHitMainGUI )
         {
             worldCamera.isCheckClickGUI = true;
             worldCamera.ResetInertion();
