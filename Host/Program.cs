@@ -46,6 +46,7 @@ namespace Host {
 					case "click": Click(arg, output); break;
 					case "mouse": {
 						string[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+						if (OffScreen(Float(p[0]), Float(p[1]))) { output.WriteLine("off screen: " + arg); break; }
 						Input.SetMousePosition(new Vector3(Float(p[0]), Float(p[1]), 0)); Frames(1);
 						break;
 					}
@@ -116,11 +117,14 @@ namespace Host {
 				.OrderByDescending(c => c.depth).FirstOrDefault();
 			if (cam == null) { output.WriteLine("no camera draws layer " + go.layer); return; }
 			Vector3 p = cam.WorldToScreenPoint(col.bounds.center);
+			if (OffScreen(p.x, p.y)) { output.WriteLine("off screen: " + path); return; }   // a player clicks only what is on the screen
 			Input.SetMousePosition(new Vector3(p.x, p.y, 0));
 			Frames(1);
 			Input.SetMouseButton(0, true); Frames(1);
 			Input.SetMouseButton(0, false); Frames(1);
 		}
+
+		static bool OffScreen(float x, float y) { return x < 0 || y < 0 || x > Screen.width || y > Screen.height; }
 
 		static void Show(GameObject go, int depth, TextWriter output) {
 			var sb = new System.Text.StringBuilder();

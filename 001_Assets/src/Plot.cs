@@ -649,6 +649,7 @@ namespace _DataWorldObjects
 
         public ProcessData Get(int index)
         {
+            data[index].index = index;
             return data[index];
         }
 

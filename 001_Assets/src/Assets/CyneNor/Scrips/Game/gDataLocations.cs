@@ -175,7 +175,7 @@ public class gDataLocations : MonoBehaviour{
 			Camera.main.transform.position = gameLocation.startPositionCamera;
 		}
 		if( gameLocation.mainAspect != null && worldCamera.Instance != null ){
-			worldCamera.ApplyAspectWindow( gameLocation.mainAspect );
+			WindomedAspects.UpdateWindomedAspect( gameLocation.mainAspect );
 		}
 	}
 
