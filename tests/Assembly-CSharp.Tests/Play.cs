@@ -23,5 +23,16 @@ public static class Play {
 
 	public static GameObject Find(string path) { return Host.Commands.FindPath(path); }
 
+	/// <summary>Brings a world object on screen as a player would: the mouse held at the screen's edge towards it.</summary>
+	public static void Look(string path) {
+		for (int i = 0; i < 3000; i++) {
+			Vector3 p = Camera.main.WorldToScreenPoint(Find(path).GetComponent<Collider>().bounds.center);
+			int x = p.x < 60 ? 1 : p.x > Screen.width - 60 ? Screen.width - 1 : Screen.width / 2;
+			int y = p.y < 60 ? 1 : p.y > Screen.height - 60 ? Screen.height - 1 : Screen.height / 2;
+			Run("mouse " + x + " " + y);
+			if (x == Screen.width / 2 && y == Screen.height / 2) return;
+		}
+	}
+
 	public static string Label(string path) { return Find(path).GetComponent<UILabel>().text; }
 }

@@ -23,6 +23,7 @@ public class WorkersTests {
 	[Fact]
 	public void AClickedTreeSendsTheNearestFreeWorkerWhoCutsItForWood() {
 		PlayVillage();
+		Look("Main/Trees_collect1/IconAward");
 		Run("click Main/Trees_collect1/IconAward", "wait 1");
 		WorkerBehavior worker = gDataLocations.GetObjects<WorkerBehavior>(0).Single(w => !w.isFree);
 		Assert.True(worker.GetComponent<WorkerMove>().isRun);
@@ -45,6 +46,7 @@ public class WorkersTests {
 	[Fact]
 	public void WithEveryWorkerBusyATaskIsRefusedOrQueuedAndStartsWhenAWorkerIsFree() {
 		PlayVillage();
+		Look("Main/Trees_collect1/IconAward");
 		Run("click Main/Trees_collect1/IconAward", "click Main/Fishing1/IconAward", "wait 1", "click Main/Stones1/IconAward");
 		Assert.True(Said("All workers are busy."));   // 88: the queue is not unlocked yet
 		Assert.Equal(0, GameWorld.GetCountDelayedTasks());
