@@ -47,7 +47,9 @@ public class WorkersTests {
 	public void WithEveryWorkerBusyATaskIsRefusedOrQueuedAndStartsWhenAWorkerIsFree() {
 		PlayVillage();
 		Look("Main/Trees_collect1/IconAward");
-		Run("click Main/Trees_collect1/IconAward", "click Main/Fishing1/IconAward", "wait 1", "click Main/Stones1/IconAward");
+		Run("click Main/Trees_collect1/IconAward");
+		Look("Main/Fishing1/IconAward");
+		Run("click Main/Fishing1/IconAward", "wait 1", "click Main/Stones1/IconAward");
 		Assert.True(Said("All workers are busy."));   // 88: the queue is not unlocked yet
 		Assert.Equal(0, GameWorld.GetCountDelayedTasks());
 
