@@ -12,22 +12,17 @@ using EntitiesDataPlayer;
 namespace Host {
 	public static partial class Scene {
 		const int LayerWorldGUI = 9;
+		/// <summary>The buildings the game's code names (myWin.GetCostSell, Build.Upgrade, mArmy.AddWarrior): prefabs with Build.</summary>
+		static readonly string[] Buildings = { "Hut", "Elders_tent", "Plot", "Hunters", "Barrack", "Barrack2", "Gold_mine", "Ore_mine", "Totem1" };
 
 		static void BuildBuildings() {
 			myWin win = (myWin)singles[typeof(myWin)];
 			myWindowsGUI[] list = Get<myWindowsGUI[]>(win, "list");
 
-			// the buildings the shop sells, by their number in gDataPrefabs (Hut 3, Elders_tent 4, Hunters next)
-			gDataPrefabs data = (gDataPrefabs)singles[typeof(gDataPrefabs)];
-			var prefabs = Get<gDataPrefabs.DataPrefabs[]>(data, "list");
-			GameObject hunters = LocationPrefab("Hut", prefabs.Length);
-			hunters.name = hunters.GetComponent<global::Build>().prefabName = "Hunters";
-			System.Array.Resize(ref prefabs, prefabs.Length + 1);
-			prefabs[prefabs.Length - 1] = new gDataPrefabs.DataPrefabs { Id = prefabs.Length - 1, name = hunters.name, prefab = hunters };
-			Set(data, "list", prefabs);
-			BuildShop(win, list, prefabs.Length - 1);
-			foreach (var p in prefabs.Where(p => p.prefab.GetComponent<global::Build>() != null && !(p.prefab.GetComponent<global::Build>() is Plot)))
-				BuildingParts(p.prefab.GetComponent<global::Build>());   // the plot has its own processes (SceneWorkers)
+			// the buildings the shop sells, by their number in gDataPrefabs (LocationPrefabs)
+			BuildShop(win, list);
+			foreach (var p in Get<gDataPrefabs.DataPrefabs[]>(singles[typeof(gDataPrefabs)], "list").Where(p => p.prefab.GetComponent<global::Build>() != null))
+				BuildingParts(p.prefab.GetComponent<global::Build>());
 
 			// the radial menu: its buttons, the sell price (label 3, sprite 0) and the upgrade cost (label 4, sprite 1)
 			GameObject menu = list[(int)Window.MenuBuild].parent;
@@ -55,7 +50,7 @@ namespace Host {
 		}
 
 		/// <summary>The shop window: a pContainerShop with the cells, tabs and paging, its content, the HUD button opening it.</summary>
-		static void BuildShop(myWin win, myWindowsGUI[] list, int hunters) {
+		static void BuildShop(myWin win, myWindowsGUI[] list) {
 			BaseShop shop = win.listStartingWindows._mShop;
 			pContainerItems old = shop.container;
 			pContainerShop container = Add<pContainerShop>(Child(shop.gameObject, "containerShop"));
@@ -78,25 +73,30 @@ namespace Host {
 			// the HUD's shop button (myInput: 'O' 0 opens Window.Shop)
 			Get<Collider>(Get<System.Array>(win, "buttonsMainPanel").GetValue(0), "collider").name = "O_0";
 
-			// the buildings: name, prefab number, cost (negative: taken), category tab, player level
+			// the buildings: name, cost (negative: taken; no less than myWin.GetCostSell pays back), category tab (village, army, totems)
 			shop.content = new[] {
-				Item("Hunters", hunters, 0, 1, new cResource(pResources.Money, -50), new cResource(pResources.Wood, -20)),
-				Item("Hut", 3, 0, 1, new cResource(pResources.Money, -50)),
-				Item("Elders_tent", 4, 0, 1, new cResource(pResources.Money, -300)),
+				Item("Hunters", 0, new cResource(pResources.Money, -120), new cResource(pResources.Wood, -20)),
+				Item("Hut", 0, new cResource(pResources.Money, -60)),
+				Item("Plot", 0, new cResource(pResources.Money, -75)),
+				Item("Ore_mine", 0, new cResource(pResources.Money, -200)),
+				Item("Gold_mine", 0, new cResource(pResources.Money, -450)),
+				Item("Barrack", 1, new cResource(pResources.Money, -100)),
+				Item("Barrack2", 1, new cResource(pResources.Money, -500)),
+				Item("Elders_tent", 1, new cResource(pResources.Money, -1600)),
+				Item("Totem1", 2, new cResource(pResources.Money, -300)),
 			};
 		}
 
-		static pShop.ItemContent Item(string name, int prefab, int category, int level, params cResource[] cost) {
-			return new pShop.ItemContent { name = name, id = name, IdObject = prefab, category = category, LevelPlayer = level, icon = name + "_ico",
+		static pShop.ItemContent Item(string name, int category, params cResource[] cost) {
+			return new pShop.ItemContent { name = name, id = name, IdObject = System.Array.IndexOf(LocationPrefabs, name), category = category, LevelPlayer = 1, icon = name + "_ico",
 				resourcesRequired = cost, resourcesCount = cost.Length, bonus = new cResource[0] };
 		}
 
-		/// <summary>A building prefab: its processes and the parts Build looks up on it.</summary>
+		/// <summary>A building prefab: its processes (the plot has its own, SceneWorkers) and the parts Build looks up on it.</summary>
 		static void BuildingParts(global::Build build) {
 			GameObject go = build.gameObject;
 			build.cachedTransform = go.transform;
-			cResource money = new cResource(pResources.Money, 0);
-			build.listProcesses = new ListProcesses { data = new[] {
+			if (!(build is Plot)) build.listProcesses = new ListProcesses { data = new[] {
 				new ProcessData { id = "Build", worker = true, time = 10, animation = animations.Build },
 				new ProcessData { id = "Upgrade1", worker = true, time = 10, animation = animations.Upgrade, cost = new[] { new cResource(pResources.Money, -100) }, bonus = new[] { new cResource(pResources.Money, 20) } },
 				new ProcessData { id = "Upgrade2", worker = true, time = 10, animation = animations.Upgrade, cost = new[] { new cResource(pResources.Money, -200) }, bonus = new[] { new cResource(pResources.Money, 30) } },
@@ -133,13 +133,16 @@ namespace Host {
 			Set(build, "useColliders", buttons);
 			build.useRenderers = new Renderer[8];
 			for (int i = 0; i < 8; i++) build.useRenderers[i] = Add<MeshRenderer>(Child(go, "render" + i));
-			Set(build, "useTextures", new Texture[5]);
+			Set(build, "useTextures", new Texture[6]);   // Upgrade reads up to Level + 3 (Gold_mine)
+			if (build.prefabName == "Gold_mine") {   // its blinking, switched on at level 1
+				imagePlayAnimation blink = go.AddComponent<imagePlayAnimation>();
+				blink.listAnimation = new imagePlayAnimation.imageAnimation[0];
+				blink.enabled = false;
+			}
+			if (build.prefabName == "Barrack") go.AddComponent<Animation>();   // played at level 2
 
-			// the product icon (layer 17): a click collects
+			// the product icon (layer 17, its collider and ClickIconInWorld: SceneWorkers): a click collects
 			GameObject icon = Get<MovedPingPong>(build, "IconAward").gameObject;
-			icon.layer = ClickIconInWorld.layerClickable;
-			icon.AddComponent<BoxCollider>();
-			icon.AddComponent<ClickIconInWorld>();
 			icon.transform.localPosition = new Vector3(5, 10, -5);
 			icon.SetActive(false);
 		}

@@ -10,7 +10,8 @@ using _DataLocation;
 namespace Host {
 	public static partial class Scene {
 		/// <summary>gDataPrefabs' list: the number of a prefab is its kind in the save text (Base.txt).</summary>
-		public static readonly string[] LocationPrefabs = { "Worker", "Shaman", "mapUnit", "Hut", "Elders_tent", "Trees_collect1", "Stones1", "Fishing1", "Plot", "mapCaveEntry", "Cave" };
+		public static readonly string[] LocationPrefabs = { "Worker", "Shaman", "mapUnit", "Hut", "Elders_tent", "Trees_collect1", "Stones1", "Fishing1", "Plot", "mapCaveEntry", "Cave",
+			"Hunters", "Barrack", "Barrack2", "Gold_mine", "Ore_mine", "Totem1" };
 		const int LayerWorld = 14;
 
 		static void BuildLocations() {
@@ -100,7 +101,7 @@ namespace Host {
 				MapUnit(unit);
 				Fill(unit, go);
 			} else {
-				bool building = name == "Hut" || name == "Elders_tent" || name == "Plot";
+				bool building = Array.IndexOf(Buildings, name) >= 0;
 				worldObject obj = (worldObject)Add(go, name == "Plot" ? typeof(Plot) : building ? typeof(Build) : name == "Fishing1" ? typeof(Fishing) : typeof(resourceReUsableObject), false);
 				obj.Id = id;
 				obj.prefabName = name;

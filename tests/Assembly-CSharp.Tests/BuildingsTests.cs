@@ -8,10 +8,17 @@ using static Play;
 public class BuildingsTests {
 	const string Question = "Game_GUI/Window_Question/txtQuestion";
 
-	/// <summary>The village after Play, with resources, the shop open and Hunters bought (it follows the mouse).</summary>
-	static Build Buy(int money, int wood) {
+	/// <summary>The village after Play, the opening dialogue read (stage 1 unlocks the shop), with resources and the shop open.</summary>
+	public static void Shop(int money, int wood) {
 		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1",
-			"call Game_GUI.myWin.UnLockGuiButton Shop", "call Player.Set Money " + money, "call Player.Set Wood " + wood, "click O_0", "click B_0");
+			"click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6", "click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6",
+			"call Player.Set Money " + money, "call Player.Set Wood " + wood, "click O_0");
+	}
+
+	/// <summary>Hunters bought in the shop (it follows the mouse).</summary>
+	static Build Buy(int money, int wood) {
+		Shop(money, wood);
+		Run("click B_0");
 		return Hunters();
 	}
 
@@ -28,12 +35,12 @@ public class BuildingsTests {
 		Run(Mouse(b.transform.position), "down", Mouse(debugCoverage.positionCell(cell)), "up");
 	}
 
-	static void Place(Build b, int cell) {
+	public static void Place(Build b, int cell) {
 		Drag(b, cell);
 		Run("click " + b.name + "/Accept/Ok");
 	}
 
-	static void Built(Build b) {
+	public static void Built(Build b) {
 		for (int i = 0; i < 20 && !b.finishedBuilding; i++) Run("wait 5");
 	}
 
@@ -42,11 +49,11 @@ public class BuildingsTests {
 		string save = Start();
 		Build b = Buy(1000, 100);
 		Assert.True(b.placeSet.Show);
-		Drag(b, 1540);
-		Assert.Equal(1540, b.placeSet.startIndexCoverage);
+		Drag(b, 3040);
+		Assert.Equal(3040, b.placeSet.startIndexCoverage);
 		Assert.Equal(0, acPlaceBuild.CountLockCells);
 		Run("click Hunters/Accept/Ok");
-		Assert.Equal(950, Player.Get(pResources.Money));
+		Assert.Equal(880, Player.Get(pResources.Money));
 		Assert.Equal(80, Player.Get(pResources.Wood));
 		Assert.NotNull(Find("Main/HuntersBuild/Construction_site(Clone)/Construction_site"));
 		Assert.NotNull(b.worker);
@@ -64,37 +71,38 @@ public class BuildingsTests {
 		Start(save);
 		Run("click Play", "wait 1");
 		b = Hunters();
-		Assert.Equal(1540, b.placeSet.startIndexCoverage);
+		Assert.Equal(3040, b.placeSet.startIndexCoverage);
 		Assert.True(b.finishedBuilding);
+		Assert.True(Find("O_0").GetComponent<Collider>().enabled);   // the shop stays unlocked
 
 		Run("click Main/Hunters", "click A_4");   // the radial menu's sell button asks with the price
 		Assert.Equal(string.Format(LangXML.Label(419), 120), Label(Question));
 		Run("click O_7", "frames 2");
 		Assert.Equal(money + 10 + 120, Player.Get(pResources.Money));
 		Assert.Null(Find("Main/Hunters"));
-		Assert.True(debugCoverage.Cell(_DataLocation.ListLocation.Main, 1540).isFree);
+		Assert.True(debugCoverage.Cell(_DataLocation.ListLocation.Main, 3040).isFree);
 	}
 
 	[Fact]
 	public void ABuildingIsNotSetOnATakenCell() {
 		Start();
-		Place(Buy(1000, 100), 1540);
+		Place(Buy(1000, 100), 3040);
 		Run("click O_0", "click B_1");   // a hut, dragged onto the hunters' cells
 		Build hut = Build.Selected;
-		Drag(hut, 1541);
+		Drag(hut, 3041);
 		Assert.True(acPlaceBuild.CountLockCells > 0);
 		Run("click Hut/Accept/Ok");
-		Assert.Equal(950, Player.Get(pResources.Money));   // only the hunters paid
+		Assert.Equal(880, Player.Get(pResources.Money));   // only the hunters paid
 		Assert.Null(hut.worker);
 		Assert.True(hut.placeSet.Show);
-		Assert.NotEqual(1541, hut.placeSet.startIndexCoverage);   // moved on to a free place, still to be accepted
+		Assert.NotEqual(3041, hut.placeSet.startIndexCoverage);   // moved on to a free place, still to be accepted
 	}
 
 	[Fact]
 	public void UpgradingTakesItsCostOrSaysNotEnoughAndStopsAtTheTopLevel() {
 		Start();
 		Build b = Buy(1000, 100);
-		Place(b, 1540);
+		Place(b, 3040);
 		Built(b);
 		Player.Set(pResources.Money, 99);
 		Run("click Main/Hunters", "click A_2");
