@@ -10,16 +10,17 @@ using static Play;
 public class ArmyTests {
 	const string Army = "Game_GUI/listStartingWindows/_mArmy/";
 
-	/// <summary>The game after Play, on the map, with a level-2 barrack in the village (until issue 6 loads one).</summary>
+	/// <summary>The game after Play, on the map, with a barrack bought in the shop, built and upgraded to level 1 (6 of each of its warriors).</summary>
 	static void ToMap() {
-		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow");
-		GameObject barrack = new GameObject("Barrack");
-		barrack.SetActive(false);
-		Build build = barrack.AddComponent<Build>();
-		build.prefabName = "Barrack";
-		build.Level = 2;
-		gDataLocations.AddSavingObject(build);
-		Run("call _Manager.Manager.Load Map Map", "wait 1");
+		BuildingsTests.Shop(200, 0);
+		Run("click B_13", "click B_0", "wait 3");   // the army tab's barrack, set where the shop puts it
+		Build barrack = Build.Selected;
+		Run("click Barrack/Accept/Ok");
+		BuildingsTests.Built(barrack);
+		Look("Main/Barrack");
+		Run("click Main/Barrack", "click A_2");
+		for (int i = 0; i < 20 && barrack.Level < 1; i++) Run("wait 5");
+		Run("click M_0", "wait 1");
 	}
 
 	static string Mouse(int slot) {
@@ -42,16 +43,18 @@ public class ArmyTests {
 		ToMap();
 		Run("click O_5");
 		Assert.Equal("0:Defender:4", Squads());
-		Assert.Equal("4/9", Label("Game_GUI/activeArmy/item0/label"));
+		Assert.Equal("4/6", Label("Game_GUI/activeArmy/item0/label"));
 
 		Player.Set(pResources.Money, 30);
 		Run("click T_51");   // a hunter costs 40: refused
 		Assert.False(Find("Game_GUI/listStartingWindows/_mSellSlider").activeSelf);
-		Player.Set(pResources.Money, 100);
-		Run("click T_51");
+		Player.Set(pResources.Money, 1000);
+		Run("click T_50");   // defenders: as many as the barrack adds to the 4
 		Assert.Equal(LangXML.Label(124) + " 2", Label("Game_GUI/listStartingWindows/_mSellSlider/labels0"));
-		Run("click S_0");
-		Assert.Equal(20, Player.Get(pResources.Money));
+		Run("click T_51");   // hunters: up to the barrack's 6
+		Assert.Equal(LangXML.Label(124) + " 6", Label("Game_GUI/listStartingWindows/_mSellSlider/labels0"));
+		Run("click S_2", "click S_2", "click S_2", "click S_2", "click S_0");
+		Assert.Equal(920, Player.Get(pResources.Money));
 		Assert.Equal("0:Defender:4 1:Hunter:2", Squads());
 
 		Drag(0, 1);   // swap
@@ -65,7 +68,7 @@ public class ArmyTests {
 
 		Run("quit");
 		Start(save);
-		ToMap();
+		Run("click Play", "wait 1", "click M_0", "wait 1");
 		Run("click O_5");
 		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
 	}
@@ -73,7 +76,7 @@ public class ArmyTests {
 	[Fact]
 	public void ABattleLossIsTakenOnceFromTheSquadsOfItsKind() {
 		Start();
-		ToMap();
+		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "call _Manager.Manager.Load Map Map", "wait 1");
 		Run("click O_5", "click T_30", "click T_43");   // 4 defenders split into 2 + 2
 		Assert.Equal("0:Defender:2 1:Defender:2", Squads());
 		Loss(1);
