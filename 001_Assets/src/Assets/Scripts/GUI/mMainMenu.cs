@@ -24,6 +24,7 @@ public class mMainMenu : MonoBehaviour {
     gDataLocations.Instance.LoadProfileData(Player.ProfileName);
     Player.LoadSkillsAndParameters();
     Manager.Load(_DataLocation.TypeLocation.FirstRun, _DataLocation.ListLocation.Main);
+    gDataLocations.LoadStoryLine(Player.ProfileName);
   }
 
   void NotCard(bool noCard) {

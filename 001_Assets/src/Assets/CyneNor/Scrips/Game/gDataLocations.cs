@@ -76,7 +76,6 @@ public class gDataLocations : MonoBehaviour{
 		}
 		ResourcesIsLoading = true;
 		LoadArtefacts( profile );
-		LoadStoryLine( profile );
 	}
 
 	//the profile's artefacts, in the bag and worn (its skills: Player.LoadSkillsAndParameters)
@@ -86,8 +85,9 @@ public class gDataLocations : MonoBehaviour{
 	}
 
 	//the profile's story stage (kept by pStoryLine.Run): the stages before it are done (their unlocks applied again),
-	//its unlocks, gifts and squads were given when it started; its dialogues and quests start again
-	private static void LoadStoryLine(string profile){
+	//its unlocks, gifts and squads were given when it started; its dialogues and quests start again, once the camera is
+	//over the location (mMainMenu.LoadMain), so that the camera's coming there is not the player's move
+	public static void LoadStoryLine(string profile){
 		int etap = BrameroPlayerPrefs.Instance.GetInt( profile + BrameroPlayerPrefs.SaveKey.LastEtap, 0 );
 		foreach(GameStoryLine.StoryEvent e in pStoryLine.events){
 			bool done = e.etap < etap || ( e.etap == etap && e.type != GameStoryLine.typeEvent.Story && e.type != GameStoryLine.typeEvent.Quest && e.type != GameStoryLine.typeEvent.Training );
