@@ -6,13 +6,19 @@ using static Play;
 public class QuestsTests {
 	const string Gui = "Game_GUI/", Icon = "Game_GUI/linkListIcons/containerIcons/Q_0", Finish = "Game_GUI/windowFinishQuest";
 	const string Tooltip = "Game_GUI/Window_TooltipQuestProgress/win_conditions0/";
-	const string Firewood = "call pStoryLine.Run 15", ToTheMap = "call pStoryLine.Run 16";   // the story's events of the two quests
 
 	static string PlayVillage(string save = null) {
 		save = Start(save);
 		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1",
 			"click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6", "click Game_GUI/listStartingWindows/_mStory/windowMainStory/O_6");   // the opening dialogue, read through
 		return save;
+	}
+
+	/// <summary>Stage 1's dialogue read and stage 2's quest done (the camera dragged by the right button): stage 3's quest, firewood, is on.</summary>
+	static void ToFirewood() {
+		Run("click Game_GUI/listStartingWindows/_mStory/windowStory/O_6", "wait 1", "mouse 960 540", "down 1", "wait 0.3", "mouse 1000 540", "up 1", "wait 1");
+		Assert.Equal("Look around", Label(Finish + "/title"));
+		Run("click C_13", "wait 1");
 	}
 
 	/// <summary>Awards dropped in the village and collected, as the player gathers them (each a Resource event).</summary>
@@ -32,7 +38,8 @@ public class QuestsTests {
 	[Fact]
 	public void AQuestStartsCountsWhatItAsksAndFinishesWithItsAwards() {
 		PlayVillage();
-		Run(Firewood, "click Q_0");
+		ToFirewood();
+		Run("click Q_0");
 		Assert.True(Find(Gui + "listStartingWindows/_mQuest").activeSelf);
 		Assert.Equal("Firewood", Label(Gui + "listStartingWindows/_mQuest/window/title"));
 		Assert.Equal("0/10", Label(Gui + "listStartingWindows/_mQuest/window/conditions0/counter"));
@@ -44,21 +51,20 @@ public class QuestsTests {
 		Gather("type=Wood,count=6");
 		Assert.True(Find(Finish).activeSelf);
 		Assert.Equal("Firewood", Label(Finish + "/title"));
-		Assert.Equal("170", Label(Gui + "labelsGameResource0"));   // 100 from the opening story + 20 gathered + 50 awarded
+		Assert.Equal("270", Label(Gui + "labelsGameResource0"));   // 100 from the opening story + 100 for looking around + 20 gathered + 50 awarded
 		Assert.Equal(20, Player.Exp);
 		Run("click C_13");
 		Assert.False(Find(Finish).activeSelf);
-		Assert.False(Find(Icon).GetComponent<Collider>().enabled);   // its icon has left the list
+		Assert.StartsWith("Go to the map", Progress());   // its icon has left the list to the next stage's quest
 	}
 
 	[Fact]
 	public void ProgressIsKeptAfterARestart() {
 		string save = PlayVillage();
-		Run(Firewood);
+		ToFirewood();
 		Gather("type=Wood,count=3");
 		Run("quit");
-		PlayVillage(save);
-		Run(Firewood);
+		PlayVillage(save);   // the stage kept: its quest is on again
 		Assert.Equal("Gather wood 3/10", Progress());
 	}
 
@@ -67,9 +73,10 @@ public class QuestsTests {
 		PlayVillage();   // the village has one hut
 		pQuest.list[1].conditions[0].requiredObjects = "IsWorldObjects,Hut";   // asks for 10
 		pQuest.list[2].conditions[0].requiredObjects = "IsWorldObjects,Hut";   // asks for 1
-		Run(Firewood);
+		ToFirewood();
 		Assert.False(pQuest.list[1].isFinish);
-		Run(ToTheMap);
+		Gather("type=Wood,count=10");   // firewood done by its count; the next stage's quest is met at its start
+		Assert.True(pQuest.list[1].isFinish);
 		Assert.True(pQuest.list[2].isFinish);
 		Assert.True(Find(Finish).activeSelf);
 	}

@@ -8,6 +8,7 @@ public class StoryTests {
 	const string NewProfile = "type \\b\\b\\b\\b\\b\\b\\b\\b";
 	const string Comics = "Game_GUI/listStartingWindows/windowComics";
 	const string Main = "Game_GUI/listStartingWindows/_mStory/windowMainStory", Side = "Game_GUI/listStartingWindows/_mStory/windowStory";
+	const string Finish = "Game_GUI/windowFinishQuest";
 
 	static string Icon(string window) { return Find(window + "/icon").GetComponent<UITexture>().mainTexture.name; }
 
@@ -48,16 +49,35 @@ public class StoryTests {
 	}
 
 	[Fact]
-	public void FromAKeptStageTheStoryRunsOnUpToTheTrialsEndWhereTheNagScreenStopsTheGame() {
+	public void FromAFinishedStage4TheStoryPlaysOnToTheTradersAndFromStage21ToTheTrialsEndWhereTheNagScreenStopsTheGame() {
 		string save = Start();
 		Run("click Profiles", "click newProfile", NewProfile + "Bob", "click NewProfileOk", "click selectProfile",
-			"call _Manager.BrameroPlayerPrefs.SetInt BobLastEtap 12",   // a profile kept at stage 12
-			"click Play", "call " + Comics + ".UIWindowComics.EndShow", "wait 1");
-		Assert.True(Find("Game_GUI/listStartingWindows/_hintsInfo/hints2").activeInHierarchy);   // stage 12's hint
+			"call _Manager.BrameroPlayerPrefs.SetInt BobLastEtap 4", "call _Manager.BrameroPlayerPrefs.SetInt BobMoney 250",   // a profile kept at stage 4, with what stages 1-3 gave
+			"click Play", "call " + Comics + ".UIWindowComics.EndShow", "wait 1", "click M_0", "wait 2");   // stage 4: to the map
+		Assert.Equal("To the map", Label(Finish + "/title"));
+		Run("click C_13", "wait 1", "click M_3", "wait 1", "click O_0", "click B_1", "wait 3");   // stage 5: a hut from the shop (open since stage 1)
+		Build hut = Build.Selected;
+		Look("Hut/Accept/Ok");
+		Run("click Hut/Accept/Ok");
+		for (int i = 0; i < 20 && !hut.finishedBuilding; i++) Run("wait 2");
+		Run("wait 1");
+		Assert.Equal("A new hut", Label(Finish + "/title"));
+		Assert.All(Object.FindObjectsOfType<WorkerBehavior>(), w => Assert.True(w.isFree));   // its builder is free again
+		Run("click C_13", "wait 1");
+		Assert.True(Find("Game_GUI/listStartingWindows/_hintsInfo/hints2").activeInHierarchy);   // stage 12: its hint, its dialogue
 		Assert.Equal("Traders", pStory.list[mStory.id].title);
-		Run("click " + Side + "/O_6", "wait 1");   // stage 21 follows stage 12's dialogue: its hint, its gift
-		Assert.True(Find("Game_GUI/listStartingWindows/_hintsInfo/hints6").activeInHierarchy);
-		Assert.NotNull(Player.GetSkill(pSkills.pID.SpeedBuilding));
+		for (int i = 0; i < 60 && Find("Trader") == null; i++) Run("wait 1");
+		Assert.NotNull(Find("Trader"));   // trading is unlocked: a trader comes by himself
+		Run("quit");
+
+		Start(save);
+		Run("call _Manager.BrameroPlayerPrefs.SetInt BobLastEtap 21",   // kept at stage 21 (its quests of stages 15 and 18 done)
+			"click Profiles", "click Profile1", "click selectProfile", "click Play", "wait 1");
+		Assert.True(Find("Game_GUI/listStartingWindows/_hintsInfo/hints6").activeInHierarchy);   // stage 21's hint
+		Assert.Equal("The shaman's gift", pStory.list[mStory.id].title);
+		Run("click " + Side + "/O_6", "wait 1");   // stage 22: gnoblins on the map
+		Assert.Equal("The first battle", pStory.list[mStory.id].title);
+		Assert.NotNull(Find("EnemyMapFlag220"));
 		Run("click " + Side + "/O_6", "wait 1");   // stage 24: all earlier stages are finished
 		Assert.Equal(24, BrameroPlayerPrefs.Instance.GetInt("BobLastEtap", 0));
 		Assert.False(Find("_Manager/scrNagScreen").activeSelf);
