@@ -37,7 +37,7 @@ namespace Host {
 				Type script = l == ListLocation.Main ? typeof(MainLocation) : l.ToString().StartsWith("Map") ? typeof(MapLocation)
 					: l == ListLocation.Additional_CaveEntry ? typeof(AdditionalLocation) : typeof(BattleLocation);
 				data.locations[i] = (BaseLocation)Add(Child(scripts, l.ToString()), script, false);
-				float half = w * 2.5f - 60;
+				float half = Math.Max(0, w * 2.5f - 60);   // a location smaller than the view: the camera stays at its start
 				data.gameLocations[i] = new _DataWorldObjects.GameLocation { Id = l.ToString(), startPositionCamera = new Vector3(0, worldCamera.currentHeight, -worldCamera.currentHeight),
 					mainAspect = new BoundsAspect(BoundsAspect.type.aspect_16on9, -half, half, -half - worldCamera.currentHeight, half - worldCamera.currentHeight) };
 			}

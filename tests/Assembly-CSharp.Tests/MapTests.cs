@@ -1,4 +1,4 @@
-// Job 7: the world map (the hero token's travel through the fog, the cave entry, the cave's restart).
+// Job 7: the world map (the hero token's travel through the fog, the cave entry, the cave's restart after its battle, the story's flag).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,6 +6,7 @@ using static Play;
 
 public class MapTests {
 	const string Enemies = "Game_GUI/listStartingWindows/_mmDetachmentEnemies";
+	const string Cave = "Additional_CaveEntry/Cave/CaveIcon", Flag = "EnemyMapFlag220";   // the flag of stage 22, squad 0
 
 	static void ToMap() {
 		Start();
@@ -36,20 +37,47 @@ public class MapTests {
 		Assert.NotNull(Find("Additional_CaveEntry/Cave"));
 	}
 
+	/// <summary>The token walks from the map into the cave; the cave's icon is brought on screen.</summary>
+	static void ToCave() {
+		Look("Map/mapCaveEntry");
+		Run("click Map/mapCaveEntry", "click O_7", "wait 6");
+		Look(Cave);
+	}
+
 	[Fact]
-	public void TheCaveCannotBeEnteredAgainBeforeItsRestartIsOver() {
-		ToMap();
-		Run("call _Manager.Manager.Load Additional Additional_CaveEntry", "wait 1", "click Additional_CaveEntry/Cave/CaveIcon");
+	public void AWonCaveBattleStartsTheCavesRestartAndTheStorysFlagAppearsAtItsStage() {
+		Start();
+		Run("call _Manager.BrameroPlayerPrefs.SetInt PlayerLastEtap 18",   // a profile kept at stage 18: the cave's quest
+			"click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1", "click M_0", "wait 1");
+		ToCave();
+		Run("click " + Cave);
 		Assert.True(Find(Enemies).activeSelf);   // the cave's enemies and the chance against them
 		Assert.Equal("3", Label(Enemies + "/containerEnemies/item0/label"));
 		Assert.Equal(mArmy.chanceToWin(caveEntered.enemies, mArmy.currentSquad), Label(Enemies + "/labels0"));
+		Run("click D_0", "wait 3", "click X_20");   // the battle, played by auto-combat
+		for (int i = 0; i < 120 && !Find("Game_GUI/listStartingWindows/_mWinLostBattle").activeSelf; i++) Run("wait 1");
+		Assert.Equal(LangXML.Label(136), Label("Game_GUI/listStartingWindows/_mWinLostBattle/labels0"));
+		Run("click M_2", "wait 1");
+		Assert.Equal("The cave", Label("Game_GUI/windowFinishQuest/title"));   // the win counted for the cave's quest
+		Run("click C_13", "click Game_GUI/listStartingWindows/_mStory/windowStory/O_6", "wait 1");   // stage 21's dialogue read: stage 22's flag
+		Assert.NotNull(Find(Flag));
 
-		Run("click D_1", "call caveEntered.Restart", "click Additional_CaveEntry/Cave/CaveIcon");
+		ToCave();
+		Run("click " + Cave);
 		Assert.False(Find(Enemies).activeSelf);
 		Assert.Equal(LangXML.Label(96), Label("Game_GUI/BrameroSpeak/line0/label"));
-		Run("wait 18", "click Additional_CaveEntry/Cave/CaveIcon");
+		Run("wait 10", "click " + Cave);
 		Assert.False(Find(Enemies).activeSelf);
-		Run("wait 4", "click Additional_CaveEntry/Cave/CaveIcon");   // its quarter-second steps take a little longer than 20 s
+		for (int i = 0; i < 15 && !Find(Enemies).activeSelf; i++) Run("wait 1", "click " + Cave);
+		Assert.True(Find(Enemies).activeSelf);   // its time over, it opens with a new squad
+		Assert.NotSame(Find("Additional_CaveEntry/Cave").GetComponent<caveEntered>().defaultEnemies, caveEntered.enemies);
+
+		Run("click D_1", "click M_0", "wait 1");
+		Look(Flag);
+		Run("click " + Flag);
 		Assert.True(Find(Enemies).activeSelf);
+		Run("click D_0", "wait 8");   // the token walks to the flag and attacks it
+		Assert.Equal("EnemyMapFlag", worldBattle.ID);
+		Assert.Equal(_DataLocation.TypeLocation.Battle, Manager.typeCurrentLocation);
 	}
 }

@@ -55,12 +55,13 @@ public class mWinLostBattle : MonoBehaviour {
 					sFlagName = sFlagName.Substring (0, sFlagFindKey.Length);
 					if (sFlagName == sFlagFindKey) {
 						mQuest.UpdateConditions (worldBattle.ID, 1);
-	                    if (worldBattle.ID.Equals("CaveEnemies"))
-	                    {
-	                        globalMapObject.PlayFX(caveEntered.allTimeRestart);
-	                        caveEntered.Restart();
-	                    }
 					} 
+					}
+					else if (worldBattle.ID.Equals("CaveEnemies"))	//пещера: без флага
+					{
+						mQuest.UpdateConditions (worldBattle.ID, 1);
+						globalMapObject.PlayFX(caveEntered.allTimeRestart);
+						caveEntered.Restart();
 					}
 				}
        
