@@ -41,6 +41,7 @@ namespace Host {
 			GameObject flag = new GameObject("mapFlagEnemy");
 			EngineLoop.MarkAsPrefab(flag);
 			flag.layer = LayerWorld;
+			flag.tag = "BrameroDelete";   // not saved: the way to the main menu removes it (gDataLocations.DeleteBrameroObjects), the story shows it again
 			globalMapFlag f = (globalMapFlag)Add(flag, typeof(globalMapFlag), false);
 			f.prefabName = "mapFlagEnemy";
 			Set(f, "flagRender", Add<MeshRenderer>(Child(flag, "flag")));

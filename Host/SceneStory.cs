@@ -1,6 +1,6 @@
 // The story and tutorial in the scene (job 13): the survey (trial) build setting, the opening comics with its pages,
 // the two dialogue windows (mStory), the tutorial arrows pHelp loads, the hint panel's pages. The nag screen is
-// gDataLocations.scrNagScreen (hidden until its Init, SceneSound.cs).
+// gDataLocations.scrNagScreen (hidden until its Init, SceneSound.cs) with its button.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -12,6 +12,12 @@ namespace Host {
 		static void BuildStory() {
 			// a survey build: the story stops after stage 23 with the nag screen (pStoryLine.EventFinish)
 			Add<Survey>(singles[typeof(Manager)].gameObject).isSurvey = true;
+			// the nag screen's button, over the game's windows, sends PressContinue (the game quits) as the inspector wires it
+			NagScreen nag = ((gDataLocations)singles[typeof(gDataLocations)]).scrNagScreen;
+			GameObject quit = Child(nag.gameObject, "PressContinue");
+			quit.layer = LayerGUI;
+			quit.transform.position = new Vector3(0, 0, -500);
+			UIEventListener.Get(Add<BoxCollider>(quit).gameObject).onClick = go => nag.SendMessage("PressContinue");
 
 			myWin win = (myWin)singles[typeof(myWin)];
 			var start = win.listStartingWindows;

@@ -59,12 +59,15 @@ public class ArmyTests {
 
 		Drag(0, 1);   // swap
 		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
+		Run("click T_51", "click S_2", "click S_2", "click S_2", "click S_0");   // one more hunter joins its swapped squad
+		Assert.Equal("0:Hunter:3 1:Defender:4", Squads());
+		Assert.Equal("3/6", Label("Game_GUI/activeArmy/item0/label"));
 		Run("click T_31", "click T_44", "click T_43");   // split off one less than half
-		Assert.Equal("0:Hunter:2 1:Defender:3 2:Defender:1", Squads());
+		Assert.Equal("0:Hunter:3 1:Defender:3 2:Defender:1", Squads());
 		Drag(2, 4);   // move
-		Assert.Equal("0:Hunter:2 1:Defender:3 4:Defender:1", Squads());
+		Assert.Equal("0:Hunter:3 1:Defender:3 4:Defender:1", Squads());
 		Drag(4, 1);   // merge
-		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
+		Assert.Equal("0:Hunter:3 1:Defender:4", Squads());
 		Run("click C_" + (int)_WindowPanel.Window.Army, "click Map/mapCaveEntry");   // closed, the map takes clicks again
 		Assert.True(Find("Game_GUI/Window_Question").activeSelf);
 
@@ -72,7 +75,7 @@ public class ArmyTests {
 		Start(save);
 		Run("click Play", "wait 1", "click M_0", "wait 1");
 		Run("click O_5");
-		Assert.Equal("0:Hunter:2 1:Defender:4", Squads());
+		Assert.Equal("0:Hunter:3 1:Defender:4", Squads());
 	}
 
 	[Fact]

@@ -27,6 +27,8 @@ public class LocationsTests {
 
 	static string Regrowing(string save) { return System.Text.RegularExpressions.Regex.Replace(save, "<1/[0-9]*/", "<1//"); }   // its percent goes on
 
+	static int Percent(string save) { return int.Parse("0" + System.Text.RegularExpressions.Regex.Match(save, "6010<1/([0-9]*)/").Groups[1].Value); }   // its percent (0 is saved as nothing)
+
 	static float X() { return Camera.main.transform.position.x; }
 
 	[Fact]
@@ -68,6 +70,7 @@ public class LocationsTests {
 		Look("Main/Trees_collect1/IconAward");
 		Run("click Main/Trees_collect1/IconAward");   // a tree cut: it regrows (its process kept)
 		for (int i = 0; i < 12 && !gDataLocations.GetDataLocation(0).SaveData.Contains("6010<1/"); i++) Run("wait 5");
+		Run("wait 9");   // a third of its regrowth
 
 		Run("key Escape");
 		Assert.True(Find(Pause).activeSelf);
@@ -87,6 +90,7 @@ public class LocationsTests {
 		Assert.Equal(workers, Cells("Main", "Worker"));
 		Assert.Equal(new[] { 607 }, Cells("Map", "mapUnit"));
 		Assert.Equal(Regrowing(saved.Substring(0, saved.IndexOf("\n?") + 1)), Regrowing(gDataLocations.GetDataLocation(0).SaveData));
+		Assert.InRange(Percent(gDataLocations.GetDataLocation(0).SaveData), Percent(saved), 100);   // its regrowth goes on from there
 		Run("wait 5");
 		Assert.All(gDataLocations.GetObjects<WorkerBehavior>(0), w => Assert.True(w.isFree));   // nobody goes to cut it again
 	}

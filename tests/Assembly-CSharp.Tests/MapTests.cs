@@ -9,9 +9,10 @@ public class MapTests {
 	const string Cave = "Additional_CaveEntry/Cave/CaveIcon", Flag = "EnemyMapFlag220";   // the flag of stage 22, squad 0
 
 	static void ToMap() {
-		Start();
-		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow",
-			"call Game_GUI.myWin.UnLockGuiButton Map", "wait 1", "click M_0", "wait 1");
+		string save = Start();
+		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "quit");   // the first run left without the pause menu
+		Start(save);
+		Run("click Play", "call Game_GUI.myWin.UnLockGuiButton Map", "wait 1", "click M_0", "wait 1");
 	}
 
 	[Fact]
@@ -45,8 +46,8 @@ public class MapTests {
 	}
 
 	[Fact]
-	public void AWonCaveBattleStartsTheCavesRestartAndTheStorysFlagAppearsAtItsStage() {
-		Start();
+	public void AWonCaveBattleStartsTheCavesRestartAndTheStorysFlagAppearsAtItsStageUntilItIsBeaten() {
+		string save = Start();
 		Run("call _Manager.BrameroPlayerPrefs.SetInt PlayerLastEtap 18",   // a profile kept at stage 18: the cave's quest
 			"click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "wait 1", "click M_0", "wait 1");
 		ToCave();
@@ -54,10 +55,8 @@ public class MapTests {
 		Assert.True(Find(Enemies).activeSelf);   // the cave's enemies and the chance against them
 		Assert.Equal("3", Label(Enemies + "/containerEnemies/item0/label"));
 		Assert.Equal(mArmy.chanceToWin(caveEntered.enemies, mArmy.currentSquad), Label(Enemies + "/labels0"));
-		Run("click D_0", "wait 3", "click X_20");   // the battle, played by auto-combat
-		for (int i = 0; i < 120 && !Find("Game_GUI/listStartingWindows/_mWinLostBattle").activeSelf; i++) Run("wait 1");
-		Assert.Equal(LangXML.Label(136), Label("Game_GUI/listStartingWindows/_mWinLostBattle/labels0"));
-		Run("click M_2", "wait 1");
+		Run("click D_0");
+		Won();
 		Assert.Equal("The cave", Label("Game_GUI/windowFinishQuest/title"));   // the win counted for the cave's quest
 		Run("click C_13", "click Game_GUI/listStartingWindows/_mStory/windowStory/O_6", "wait 1");   // stage 21's dialogue read: stage 22's flag
 		Assert.NotNull(Find(Flag));
@@ -72,12 +71,28 @@ public class MapTests {
 		Assert.True(Find(Enemies).activeSelf);   // its time over, it opens with a new squad
 		Assert.NotSame(Find("Additional_CaveEntry/Cave").GetComponent<caveEntered>().defaultEnemies, caveEntered.enemies);
 
-		Run("click D_1", "click M_0", "wait 1");
+		Run("click D_1", "quit");   // left at stage 22, before its flag was attacked: the flag is there again
+		Start(save);
+		Run("click Play", "wait 1", "click M_0", "wait 1");
 		Look(Flag);
 		Run("click " + Flag);
 		Assert.True(Find(Enemies).activeSelf);
 		Run("click D_0", "wait 8");   // the token walks to the flag and attacks it
 		Assert.Equal("EnemyMapFlag", worldBattle.ID);
 		Assert.Equal(_DataLocation.TypeLocation.Battle, Manager.typeCurrentLocation);
+		Won();
+		Assert.Null(Find(Flag));
+		Run("quit");
+		Start(save);
+		Run("click Play", "wait 1");
+		Assert.Null(Find(Flag));   // once beaten, it stays beaten
+	}
+
+	/// <summary>The battle begun, played by auto-combat, won, and back to the map.</summary>
+	static void Won() {
+		Run("wait 3", "click X_20");
+		for (int i = 0; i < 120 && !Find("Game_GUI/listStartingWindows/_mWinLostBattle").activeSelf; i++) Run("wait 1");
+		Assert.Equal(LangXML.Label(136), Label("Game_GUI/listStartingWindows/_mWinLostBattle/labels0"));
+		Run("click M_2", "wait 1");
 	}
 }

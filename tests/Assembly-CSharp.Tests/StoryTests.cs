@@ -84,7 +84,7 @@ public class StoryTests {
 		Run("click " + Main + "/O_6", "wait 1");   // past stage 23 a survey build ends
 		Assert.True(Find("_Manager/scrNagScreen").activeSelf);
 		Assert.Equal(0, Time.timeScale);
-		Run("call _Manager/scrNagScreen.NagScreen.PressContinue");
+		Run("click _Manager/scrNagScreen/PressContinue");
 		Assert.True(EngineLoop.QuitRequested);
 
 		Start(save);

@@ -221,11 +221,11 @@ public class mArmy : MonoBehaviour
                         if (pItemWarrior.Selected.AvailableWarrior.IndexWarrior !=
                             itemsWarriors[upWar.num].AvailableWarrior.IndexWarrior)
                         {
-                            AvailableSquad dropItem = new AvailableSquad(
-                                itemsWarriors[upWar.num].AvailableWarrior);
+                            AvailableSquad dropItem =
+                                itemsWarriors[upWar.num].AvailableWarrior;
 
-                            AvailableSquad dragItem = new AvailableSquad(
-                                itemsWarriors[selectedItemIndex].AvailableWarrior);
+                            AvailableSquad dragItem =
+                                itemsWarriors[selectedItemIndex].AvailableWarrior;
 
                             itemsWarriors[upWar.num].ApplyContent<AvailableSquad>(dragItem);
                             itemsWarriors[upWar.num].AvailableWarrior.IndexItem = upWar.num;

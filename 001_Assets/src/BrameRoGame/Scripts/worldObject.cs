@@ -158,7 +158,8 @@ public abstract class worldObject : MonoBehaviour, _DataWorldObjects.StateData, 
 		isSelfProcess = true;
 		isEndSelfProcess = false;
 		
-		if (currentProcess != null) currentProcess.valueProgress = 0;
+		if (currentProcess != null && !currentProcess.resume) currentProcess.valueProgress = 0;	// возобновлённый (ResumeProcess) идёт дальше
+		if (currentProcess != null) currentProcess.resume = false;
 	}
 
 	protected virtual void EndSelfProcess()

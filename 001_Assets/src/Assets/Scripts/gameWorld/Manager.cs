@@ -157,6 +157,7 @@ public class Manager : MonoBehaviour {
                 
                 SoundManager.StartSound(9, true, SoundManager.SoundType.GameEventHold);
                 Player.UpdateGameLocation(gDataLocations.GetDataLocation(0));
+                Player.UpdateGameLocation(gDataLocations.GetDataLocation(1));
                 break;
 
             case TypeLocation.Main:

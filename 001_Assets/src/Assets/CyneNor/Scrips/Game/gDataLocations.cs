@@ -86,9 +86,10 @@ public class gDataLocations : MonoBehaviour{
 		Player.SetArtefactsToWarrior();
 	}
 
-	//the profile's story stage (kept by pStoryLine.Run): the stages before it are done (their unlocks applied again),
-	//its unlocks, gifts and squads were given when it started; its dialogues and quests start again, once the camera is
-	//over the location (mMainMenu.LoadMain), so that the camera's coming there is not the player's move
+	//the profile's story stage (kept by pStoryLine.Run): it and the stages before it are done but for its dialogues and
+	//quests (their unlocks applied and their squads shown again, its gifts were given when it started); its dialogues and
+	//quests start again, once the camera is over the location (mMainMenu.LoadMain), so that the camera's coming there is
+	//not the player's move
 	public static void LoadStoryLine(string profile){
 		int etap = BrameroPlayerPrefs.Instance.GetInt( profile + BrameroPlayerPrefs.SaveKey.LastEtap, 0 );
 		foreach(GameStoryLine.StoryEvent e in pStoryLine.events){
@@ -96,6 +97,9 @@ public class gDataLocations : MonoBehaviour{
 			e.State = done ? GameStoryLine.typeState.Finished : GameStoryLine.typeState.NotStarting;
 			if( done && e.type == GameStoryLine.typeEvent.UnLock ){
 				pUnLock.Apply( e.id );
+			}
+			if( done && e.type == GameStoryLine.typeEvent.AppearSquad ){
+				pAppearSquad.Appear( e.id, e.etap );	//a beaten one removes itself (globalMapFlag.Initiate)
 			}
 		}
 		if( Survey.Instance.isSurvey && etap > 23 && etap < 200 ){	//the trial ended there (pStoryLine.EventFinish)
