@@ -49,6 +49,6 @@ public class cResource {
 	}
 
 	public static cResource operator - (cResource res){
-		return new cResource(res.type, -res.count);
+		return new cResource(res.type, -res.count) { id = res.id };
 	}
 }

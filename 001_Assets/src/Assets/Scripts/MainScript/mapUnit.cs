@@ -115,6 +115,7 @@ public class mapUnit : MonoBehaviour, _DataWorldObjects.StateData
     public void BreakAttacked()
     {
         isAttacked = false;
+        SoundManager.StopSound( 42 );
         Teleport( saveCurrentCell );
     }
 

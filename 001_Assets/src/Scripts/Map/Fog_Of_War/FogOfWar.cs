@@ -68,16 +68,11 @@ public class FogOfWar : MonoBehaviour
                     // добавляем его в список открытых
                     ArrayTools.amAddUniqueSorted( ref revealedVerts, index );
 
-                    i--;
-
                     // компенсируем вычитание индекса элемента
-                    if ( i <= -1 ) i = 0;
+                    i--;
                 }
             }
-        }
 
-        if ( verticesToReveal.Length > 0 )
-        {
             // обновляем данные сетки
             mesh.colors = colors;
         }

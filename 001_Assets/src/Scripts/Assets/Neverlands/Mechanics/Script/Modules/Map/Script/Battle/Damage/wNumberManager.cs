@@ -51,6 +51,7 @@ public class wNumberManager : MonoBehaviour
         wasInitiate = true;
         use = new GameObject().AddComponent<wNumberManager>();
         use.name = "_wNumberManager";
+        DontDestroyOnLoad( use.gameObject );
      }
 
     static IEnumerator RunQueue()
