@@ -14,9 +14,12 @@ public class QuestsTests {
 		return save;
 	}
 
-	/// <summary>Stage 1's dialogue read and stage 2's quest done (the camera dragged by the right button): stage 3's quest, firewood, is on.</summary>
+	/// <summary>Stage 1's dialogue read and stage 2's quest done (the camera dragged by the right button, slowly, a pixel a frame,
+	/// to and fro: some 330 units of the 300 it asks): stage 3's quest, firewood, is on.</summary>
 	static void ToFirewood() {
-		Run("click Game_GUI/listStartingWindows/_mStory/windowStory/O_6", "wait 1", "mouse 960 540", "down 1", "wait 0.3", "mouse 1000 540", "up 1", "wait 1");
+		Run("click Game_GUI/listStartingWindows/_mStory/windowStory/O_6", "wait 1", "mouse 960 540", "down 1", "wait 0.3");
+		for (int x = 1; x <= 420; x++) Run("mouse " + (960 + (x <= 210 ? x : 420 - x)) + " 540");
+		Run("up 1", "wait 1");
 		Assert.Equal("Look around", Label(Finish + "/title"));
 		Run("click C_13", "wait 1");
 	}

@@ -120,8 +120,9 @@ public class mInventory : MonoBehaviour
                     freeSlot = NumSlot;
 
                 if (freeSlot < 0)
-                {
                     freeSlot = Player.usedArtefacts.Length - 1;
+                if (Player.usedArtefacts[freeSlot] != null)
+                {
                     Player.Artefacts.Add(Player.usedArtefacts[freeSlot]);
                 }//Снимаем с надетого артефакта бонус и кладем в рюкзак
                 Instance.slotsUsedArtefacts[freeSlot].ApplyContent(item.content);

@@ -12,7 +12,7 @@ public class mPlayerInfo : MonoBehaviour
     private UILabel[] labels = new UILabel[0];
 
     [SerializeField]
-    private int[] indexesXML = new int[8] { -1, -1, -1, -1, -1, -1, -1, -1 };
+    private int[] indexesXML = new int[9] { -1, -1, -1, -1, -1, -1, -1, -1, -1 };
     private static string[] localizeLabels = new string[0];
     private void Localize()
     {

@@ -73,6 +73,8 @@ namespace GameQuest
 			
 			iconWindow = q.iconWindow;
 			
+			uniqId = q.uniqId;
+			
 			this.countConditions = q.countConditions;
 			this.conditions  = new Condition[countConditions];
 			for(int i = 0; i < countConditions; i++)

@@ -14,8 +14,7 @@ public class pTooltipDefault : MonoBehaviour, Clickable {
 
   public bool OnClickUp(int id, bool autoClick = false, bool getProductOnly = false) {
     if(OnClick != null) {
-      OnClick(id, autoClick);
-      return true;
+      return OnClick(id, autoClick, getProductOnly);
     }
 
     return false;

@@ -23,7 +23,7 @@ public class mTooltipSkillPlayer : mTooltip
             int num = levelData;
             string skillName = BrameroLocalizNames.GetSkillName(data.id);
             current.label_title.text = skillName + " " + LangXML.Label(412) + " " + (num + 1);
-            skillName = BrameroLocalizNames.GetSkillDescription(data.id, data.levelCurrent);
+            skillName = BrameroLocalizNames.GetSkillDescription(data.id, num);
             current.label_description.text = skillName;
             int length = data.influences.Length;
             for (int i = 0; i < length; i++)

@@ -23,7 +23,7 @@ public class pObserverQuest : MonoBehaviour {
         tempPosition = current.position;
         if (position != tempPosition)
         {
-            value += (position - tempPosition).sqrMagnitude;
+            value += (position - tempPosition).magnitude;
             if (value > maxvalue)
             {
                 mQuest.UpdateConditions(id);

@@ -101,7 +101,7 @@ namespace DataPlayer
 			this.startingValues = new StartingValues(clone.startingValues);
 			
 			this._valuesParameters = new float[4];
-			this._valuesParameters = clone._valuesParameters;
+			clone._valuesParameters.CopyTo(this._valuesParameters, 0);
 		}
 	}
 }
