@@ -15,6 +15,7 @@ public class Plot : Build
     ItemContent currentSeed;
     bool _isReadyProduct;
     bool isProcessPlanting = false;
+    IEnumerator growing;
     [HideInInspector,SerializeField]
     Transform[]
         pointsGrow;
@@ -118,7 +119,7 @@ public class Plot : Build
         switch (currentProcess.id)
         {
             case "Planting":
-                    StartCoroutine(Grow(ProcentProcess));
+                    StartCoroutine(growing = Grow(ProcentProcess));
                 break;
             default:
 
@@ -137,7 +138,7 @@ public class Plot : Build
         switch (currentProcess.id)
         {
             case "Planting":
-                StopCoroutine(Grow(ProcentProcess));
+                if (currentProcess.wasSpeedUp) StopCoroutine(growing);
                 isProcessPlanting = false;
 
                 isReadyProduct = true;
@@ -411,7 +412,7 @@ namespace _DataWorldObjects
         public WorldObjectData(WorldObjectData clone)
         {
             index = clone.index; isProcess = clone.isProcess; isAddData = clone.isAddData; indexLocation = clone.indexLocation;
-            int l1 = clone.data.GetLength(0); data = new int[l1][];
+            int l1 = (clone.data != null ? clone.data.GetLength(0) : 0); data = (clone.data != null ? new int[l1][] : null);
             for (int i = 0; i < l1; i++)
             {
                 int l2 = clone.data[i].Length; data[i] = new int[l2];
@@ -527,14 +528,16 @@ namespace _DataWorldObjects
         public GameLocation(GameLocation clone)
         {
             Id = clone.Id;
+            constant = clone.constant; update = clone.update; Type = clone.Type;
+            listObjects = (clone.listObjects != null ? (WorldObjectData[][])clone.listObjects.Clone() : null);
 
             objects = new ObjectsLocation[clone.objects.Length];
             clone.objects.CopyTo(objects, 0);
 
             startPositionCamera = clone.startPositionCamera;
 
-            addobjects = new AdditionalObjectsLocation[clone.addobjects.Length];
-            clone.addobjects.CopyTo(addobjects, 0);
+            addobjects = (clone.addobjects != null ? new AdditionalObjectsLocation[clone.addobjects.Length] : null);
+            if (addobjects != null) clone.addobjects.CopyTo(addobjects, 0);
 
             mainAspect = new BoundsAspect(clone.mainAspect);
         }
@@ -685,6 +688,7 @@ namespace _DataWorldObjects
 
             if (indexF > 0) p = f[0];
             else if (indexC > 0) p = correct[indexC - 1];
+            else p = null;
 
             if (p == null)
             {

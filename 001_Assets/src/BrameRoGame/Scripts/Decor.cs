@@ -14,9 +14,9 @@ public class Decor : MonoBehaviour
 		yield return new WaitForSeconds(1F);
 
 		int count = listAnimations.Length;
-		timeRandomRun = new float[count];
+		if (timeRandomRun == null || timeRandomRun.Length != count) timeRandomRun = new float[count];
 
-		float time = Time.realtimeSinceStartup;
+		float time = 0F;
 		bool run = true;
 		while(run)
 		{
@@ -26,7 +26,7 @@ public class Decor : MonoBehaviour
 			run = false;
 			for (int i = 0; i < count; i++)
 			{
-				if (timeRandomRun[i] > 0) continue;
+				if (timeRandomRun[i] < 0) continue;
 
 				if (time >= timeRandomRun[i])
 				{

@@ -74,7 +74,7 @@ public class ParticleEnableEmission : MonoBehaviour {
             int i = p.Length;
             while (i > 0)
             {
-                p[--i].Emit(count_emit);
+                if (p[--i] != fx[index]) p[i].Emit(count_emit);
             }
         }
     }

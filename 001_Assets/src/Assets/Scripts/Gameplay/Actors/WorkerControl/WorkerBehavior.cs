@@ -487,6 +487,7 @@ public class WorkerBehavior : MonoBehaviour, _DataWorldObjects.StateData
             if (typeAction > -1)
             {
                 l2.Clear();
+                i = l.Count;
                 continue;
             }
             break;
@@ -626,6 +627,7 @@ public class WorkerBehavior : MonoBehaviour, _DataWorldObjects.StateData
                 animationUseEffects[6].enableEmission = false;
                 savePosition = current.position;
                 current.position = worldObjectProcess.cachedTransform.position;
+                StartAnimation(t, false);
                 return;
         }
         string anime = string.Empty;
@@ -813,7 +815,8 @@ public class WorkerBehavior : MonoBehaviour, _DataWorldObjects.StateData
     }
     public void SpeedAnimation(float speed)
     {
-        anim[listAnimation[(int)currentPlay]].speed = speed;
+        _DataWorldObjects.animations t = (currentPlay == _DataWorldObjects.animations.Research ? _DataWorldObjects.animations.Action : currentPlay == _DataWorldObjects.animations.Upgrade ? _DataWorldObjects.animations.Build : currentPlay);
+        anim[listAnimation[(int)t]].speed = speed;
     }
     public Vector3 Position
     {
