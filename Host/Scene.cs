@@ -30,17 +30,20 @@ namespace Host {
 		static Scene() { Application.LevelLoadRequested += level => Open(true); }
 
 		/// <summary>Opens the scene: on a new start, in place of the whole last run; when the game loads its level again
-		/// (Application.LoadLevel), in the same run (save folder, PlayerPrefs), keeping the profile singleton that
-		/// DontDestroyOnLoad keeps (the other kept root, _Manager with SoundManager, is the scene's own and is built again).</summary>
+		/// (Application.LoadLevel), in the same run (save folder, PlayerPrefs, static fields, time, random numbers), keeping
+		/// the profile singleton that DontDestroyOnLoad keeps (the other kept root, _Manager with SoundManager, is the scene's
+		/// own and is built again).</summary>
 		static void Open(bool reload) {
 			foreach (GameObject old in EngineLoop.SceneRoots.ToList())
 				if (!reload || old.GetComponent<ProfileManager>() == null) UnityEngine.Object.DestroyImmediate(old);   // a new start
-			ResetStatics();
-			EngineLoop.ResetTime();
-			EngineLoop.QuitRequested = false;
-			Time.timeScale = 1;   // a new process runs at normal speed (the nag screen stops time)
-			Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));   // the mouse rests mid-screen, not where the last run left it
-			UnityEngine.Random.InitState(Seed);   // each start draws the same random numbers, so a run can be repeated
+			if (!reload) {   // a new process; a level loaded again keeps them
+				ResetStatics();
+				EngineLoop.ResetTime();
+				EngineLoop.QuitRequested = false;
+				Time.timeScale = 1;   // a new process runs at normal speed (the nag screen stops time)
+				Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));   // the mouse rests mid-screen, not where the last run left it
+				UnityEngine.Random.InitState(Seed);   // each start draws the same random numbers, so a run can be repeated
+			}
 			singles.Clear(); roots.Clear(); slot = 0;
 			BuildCameras();
 			BuildManagers();

@@ -7,7 +7,7 @@ namespace Host {
 		static void BuildConfigs() {
 			// the editor works in the project folder: the configurators' "Assets/…" files and ConfigManager's group files are read there
 			Directory.SetCurrentDirectory(Path.GetDirectoryName(Application.dataPath));
-			if (!ProfileManager.HasInstance()) Add<ProfileManager>(Root("ProfileManager"));   // the current profile is read from the save folder on first use; a level loaded again keeps it
+			Put<ProfileManager>(Root("ProfileManager"));   // the current profile is read from the save folder on first use; a level loaded again keeps the first one (this copy goes)
 			Put<ProfileConfigurator>(Root("ProfileConfigurator"));
 			Put<PlayerLevelConfigurator>(Root("PlayerLevelConfigurator"));
 		}

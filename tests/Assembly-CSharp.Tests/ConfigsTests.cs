@@ -21,9 +21,13 @@ public class ConfigsTests {
 		Assert.False(profile.Options.IsFullScreen);
 		Assert.True(profile.wasStartComics);
 
-		Run("click Play", "wait 1", "call ProfileManager.ProfileManager.ResetProfile");   // the scene starts again, from the main menu
+		ProfileManager kept = Find("ProfileManager").GetComponent<ProfileManager>();
+		Run("click Play", "wait 1", "call DebugPanel.DebugPanel.AddScale", "call ProfileManager.ProfileManager.ResetProfile");   // the scene starts again, from the main menu
 		Assert.True(Find("Main_menu").activeSelf);
-		profile = Find("ProfileManager").GetComponent<ProfileManager>().CurrentProfile;
+		Assert.Equal(2, UnityEngine.Time.timeScale);   // in the same run: the debug panel's speed is kept
+		Assert.Same(kept, Assert.Single(UnityEngine.Object.FindObjectsOfType<ProfileManager>()));   // the scene's copy goes, the kept one stays the singleton
+		Assert.Same(kept, ProfileManager.Instance);
+		profile = kept.CurrentProfile;
 		Assert.Equal("Alex", profile.Name);
 		Assert.Equal(0.25f, profile.Options.VolumeSound, 3);
 		Assert.True(profile.Options.IsFullScreen);

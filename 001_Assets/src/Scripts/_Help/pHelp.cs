@@ -176,7 +176,7 @@ public class pHelp
 	public static GameObject AtOnceCreateArrow(Dictionary<string,string> dict)
 	{
 		string type = dict.ContainsKey("type")?dict["type"]:string.Empty;
-		Vector3 offset =  ToVector3(dict["offset"]);
+		Vector3 offset =  dict.ContainsKey("offset")?ToVector3(dict["offset"]):Vector3.zero;
 		Vector3 rotate = dict.ContainsKey("rotate")?ToVector3(dict["rotate"]):Vector3.zero;
 		switch (type)
 		{

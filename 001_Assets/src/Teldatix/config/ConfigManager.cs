@@ -82,12 +82,8 @@ public class ConfigManager : ScriptableObject
 	public void SaveConfigAsync (string id)
 	{
 		
-		groupId = id;
-		Thread oThread = new Thread (SaveConfig);
-		if (finished) {
-			finished = false;
-			oThread.Start ();
-		}
+		Thread oThread = new Thread (() => { lock (this) { finished = false; groupId = id; SaveConfig (); } });
+		oThread.Start ();
 	}
 
 	public void SaveConfig ()

@@ -178,7 +178,7 @@ public class mMainMenu : MonoBehaviour {
         ChangeSound = false;
         SoundManager.StartSound(3, false, SoundManager.SoundType.GameEvent);
       }
-      if (Physics.Raycast(inputCamera.ScreenPointToRay(Input.mousePosition), out hit, (int)inputMask)) {
+      if (Physics.Raycast(inputCamera.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, (int)inputMask)) {
         for (int i = 0, len = windows.Length; i < len; i++) {
           if (windows[i].Active) {
             windows[i].InputButton(hit.collider.name);

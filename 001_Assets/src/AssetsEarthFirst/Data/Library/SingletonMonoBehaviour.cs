@@ -92,6 +92,11 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : SingletonMonoBe
         {
             instance = (T)this;
         }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         if (dontDestroy)
         {
             DontDestroyOnLoad(this);
@@ -103,6 +108,10 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : SingletonMonoBe
     /// </summary>
     protected virtual void _OnDestroy()
     {
+        if (instance != this)
+        {
+            return;
+        }
         destroyed = true;
         instance = null;
     }

@@ -129,8 +129,13 @@ public class SoundManager : MonoBehaviour
 				audioSource.volume = Music;
 				if (numClip == -1)
 				{
+					int count = System.Array.FindAll(Instance.arMusicClips, clip => clip != null).Length;
+					if (count == 0)
+					{
+						return;
+					}
 					numClip = LastNumMusicClips;
-					while (numClip == LastNumMusicClips || Instance.arMusicClips[numClip] == null)
+					while ((numClip == LastNumMusicClips && count > 1) || numClip < 0 || Instance.arMusicClips[numClip] == null)
 					{
 						numClip = Random.Range(0, Instance.arMusicClips.Length);
 					}

@@ -17,11 +17,11 @@ public static class GameLoaderData{
 
 	public const int ERROR_FILENOTEXISTS = 0;
 	public const int ERROR_FILECORRUPTED = 1;
-	public const int ERROR_FILEUNKNOWN = 1;
+	public const int ERROR_FILEUNKNOWN = 2;
 
 
 	public static string pathFileLocation(string nameFile){
-		return Application.dataPath + "/StreamingAssets/BribefenResources/DataSave/Base.txt";
+		return Application.dataPath + "/StreamingAssets/BribefenResources/DataSave/" + fileNameDataLocation(nameFile);
 	}
 	private static string fileNameDataLocation(string nameFile){
 		return string.Empty + nameFile + FileExtension;

@@ -6,7 +6,7 @@ public class ProfileManager : SingletonMonoBehaviour<ProfileManager>{
     /// <summary>
     /// Текущий профайл. На него подписываются все менеджеры/контроллеры
     /// </summary>
-    [SerializeField]
+    [System.NonSerialized]
     private Profile currentProfile;
 
     #region Get Profile
