@@ -40,6 +40,7 @@ public class SquadOfEnemies {
 		public Content(EntitiesDataBattle.WarriorTag _tag, int _Count) {
             tag = _tag;
             count = _Count;
+            minCount = maxCount = _Count;
         }
 		public Content(EntitiesDataBattle.WarriorTag _tag, int _min, int _max) {
 			tag = _tag;

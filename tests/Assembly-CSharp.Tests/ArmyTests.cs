@@ -84,10 +84,30 @@ public class ArmyTests {
 		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "call _Manager.Manager.Load Map Map", "wait 1");
 		Run("click O_5", "click T_30", "click T_43");   // 4 defenders split into 2 + 2
 		Assert.Equal("0:Defender:2 1:Defender:2", Squads());
+		Drag(1, 0);   // merged over the maximum (no barrack): the squad left holds them all and goes to battle
+		Assert.Equal("1:Defender:4", Squads());
+		Assert.Equal("1:4", string.Join(" ", mArmy.currentSquad.Select(s => s.IndexItem + ":" + s.count)));
+		Run("click T_31", "click T_43");
+		Assert.Equal("0:Defender:2 1:Defender:2", Squads());
 		Loss(1);
 		Assert.Equal("0:Defender:1 1:Defender:2", Squads());
 		Loss(2);   // more than the first squad holds: the rest from the next one
 		Assert.Equal("1:Defender:1", Squads());
+	}
+
+	[Fact]
+	public void AWarriorOfANewKindIsNotBoughtWhileEverySlotIsTaken() {
+		Start();
+		ToMap();
+		Player.Set(pResources.Money, 1000);
+		Run("click O_5", "click T_50", "click S_0");   // 6 defenders, split into 6 squads of 1
+		Run("click T_30", "click T_43", "click T_30", "click T_43", "click T_31", "click T_43", "click T_32", "click T_43", "click T_33", "click T_43");
+		string squads = string.Join(" ", Enumerable.Range(0, 6).Select(i => i + ":Defender:1"));
+		Assert.Equal(squads, Squads());
+		int money = Player.Get(pResources.Money);
+		Run("click T_51", "click S_0");   // hunters: no slot for them, nothing taken
+		Assert.Equal(squads, Squads());
+		Assert.Equal(money, Player.Get(pResources.Money));
 	}
 
 	/// <summary>The end of a lost battle in which n defenders died (the battle registers the dead, the end screen takes them off).</summary>

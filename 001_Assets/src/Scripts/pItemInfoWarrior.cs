@@ -20,6 +20,7 @@ public class pItemInfoWarrior : pItem
     public void ShowTotemCount()
     {
         labelTotem.gameObject.SetActive(true);
+        labelTotem.enabled = true;
     }
 
     public override bool Show

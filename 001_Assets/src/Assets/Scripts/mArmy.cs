@@ -272,7 +272,11 @@ public class mArmy : MonoBehaviour
                                 itemsWarriors[upWar.num].label.text
                                 = itemsWarriors[upWar.num].AvailableWarrior.count + "/" + maxCountWarriors;
 
-                                AddWar(pItemWarrior.Selected.AvailableWarrior, false);
+                                if (itemsWarriors[upWar.num].AvailableWarrior.count < 1)
+                                    AddWar(itemsWarriors[upWar.num].AvailableWarrior, false, false);
+
+                                if (pItemWarrior.Selected.AvailableWarrior.count < 1)
+                                    AddWar(pItemWarrior.Selected.AvailableWarrior, false);
 
                                 pItemWarrior.Selected = null;
 
@@ -369,6 +373,8 @@ public class mArmy : MonoBehaviour
                         {
                             itemsWarriors[availableWarrior.IndexItem].UpdateContent();
 
+                            count = 0;
+
                             all = false;
                         }
                             
@@ -445,6 +451,8 @@ public class mArmy : MonoBehaviour
     void Buy(int count)
     {
         if (count < 1) return;
+
+        if (indexFreeItemWarrior() < 0 && !ListAvailableWarriors.Exists(x => x.IndexWarrior == currentSelectingWarriors)) return;
 
         Player.Add(listWarriors[currentSelectingWarriors].buy.price.type,
             -count * priceWarrior(listWarriors[currentSelectingWarriors].buy.price.count), false);

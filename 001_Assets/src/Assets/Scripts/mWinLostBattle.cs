@@ -52,7 +52,7 @@ public class mWinLostBattle : MonoBehaviour {
 						worldBattle.CurrentMapFlag.DestroyGameObject ();
 					string sFlagName = worldBattle.CurrentMapFlag.gameObject.name;
 					string sFlagFindKey = "EnemyMapFlag" + globalMapFlag.LastEtap;
-					sFlagName = sFlagName.Substring (0, sFlagFindKey.Length);
+					sFlagName = sFlagName.Substring (0, Mathf.Min (sFlagName.Length, sFlagFindKey.Length));
 					if (sFlagName == sFlagFindKey) {
 						mQuest.UpdateConditions (worldBattle.ID, 1);
 					} 
@@ -218,8 +218,8 @@ public class mWinLostBattle : MonoBehaviour {
 		Instance.EnemyLose.Init (Enemy);
 	}
 	private static void Totem4Resp (List<List<EntitiesDataBattle.Statistic.StataWarrior>> stata) {
+		lstLosesFriends.Clear();
 		if (CountTotem4!=0) {
-			lstLosesFriends.Clear();
 			int procentKoef=CountTotem4*10;
 			int tCount=0;
 			for (int i=0; i < stata[1].Count; i++) {

@@ -460,7 +460,7 @@ namespace EntitiesDataBattle
             foreach (Unit warrior in balancedWarriors)
             {
                 
-                    StataWarrior temp = RegisteredWarriors.Find(x => x.tag.Equals(warrior.main.tag));
+                    StataWarrior temp = RegisteredWarriors.Find(x => x.tag.Equals(warrior.main.tag) && x.isEnemy == warrior.isEnemy);
                     if (temp != null)
                     {
                         temp.wasChanged = true;
@@ -477,7 +477,7 @@ namespace EntitiesDataBattle
             List<StataWarrior> killsEnemies = new List<StataWarrior>();
             for (int i = 0, count = savedWarriors.Count; i < count; i++)
             {
-                StataWarrior saveWarrior = savedWarriors[i];
+                StataWarrior saveWarrior = new StataWarrior(savedWarriors[i]);
 
 
                 int count2 = RegisteredWarriors[i].count;
