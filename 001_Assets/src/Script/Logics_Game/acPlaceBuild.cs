@@ -104,7 +104,7 @@ public class acPlaceBuild : MonoBehaviour
         get
         {
             int inperim = perimetr.Length - height + 1;
-            if (inperim < 0)
+            if (inperim < 0 || inperim >= perimetr.Length)
                 inperim = 0;
             return perimetr[inperim];
         }
@@ -178,7 +178,7 @@ public class acPlaceBuild : MonoBehaviour
     public static int IndexStartCorrelate(int centrCoverage, int centrPlace, int heightCoverage, int widthPlace, int heightPlace)
     {
         int Y = Mathf.FloorToInt(centrPlace / widthPlace);
-        int X = centrPlace % heightPlace;
+        int X = centrPlace % widthPlace;
         int res = centrCoverage;
         res -= X;
         res -= Y * heightCoverage;

@@ -14,7 +14,8 @@ public class acDataCoverage : MonoBehaviour
         set
         {
             for (int i = 0; i < count; i++)
-                rendererCells[i].enabled = value;
+                if (rendererCells[i] != null)
+                    rendererCells[i].enabled = value;
         }
     }
 
@@ -62,14 +63,15 @@ public class acDataCoverage : MonoBehaviour
     {
         Material clear = debugCoverage.GetMaterial((int)acCell.Status.Free);
         for (int i = 0; i < count; i++)
-            rendererCells[i].material = clear;
+            if (rendererCells[i] != null)
+                rendererCells[i].material = clear;
     }
 
     public void _Reset()
     {
         Material clear = debugCoverage.GetMaterial((int)acCell.Status.Free);
         for (int i = 0; i < count; i++)
-            if ((int)debugCoverage.GetStatusCell(i) != (int)acCell.Status.Lock)
+            if (rendererCells[i] != null && (int)debugCoverage.GetStatusCell(i) != (int)acCell.Status.Lock)
                 rendererCells[i].material = clear;
     }
 
@@ -111,7 +113,8 @@ public class acDataCoverage : MonoBehaviour
     public void Offset()
     {
         for (int i = 0; i < count; i++)
-            rendererCells[i].transform.localPosition = new Vector3(rendererCells[i].transform.localPosition.x + 5000, rendererCells[i].transform.localPosition.y, rendererCells[i].transform.localPosition.z);
+            if (rendererCells[i] != null)
+                rendererCells[i].transform.localPosition = new Vector3(rendererCells[i].transform.localPosition.x + 5000, rendererCells[i].transform.localPosition.y, rendererCells[i].transform.localPosition.z);
     }
 
     [ContextMenu("Собрать данные")]

@@ -292,7 +292,7 @@ public class pContainerItems : MonoBehaviour
     {
         currentCategory = category;
 
-        if (category == 2)
+        if (category == 2 && content.Count > 11)
         {
             pShop.ItemContent item = content[7] as pShop.ItemContent;
             if (item != null && item.icon == "Totem3_ico")

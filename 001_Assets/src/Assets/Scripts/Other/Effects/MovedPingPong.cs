@@ -123,6 +123,10 @@ public class MovedPingPong : MonoBehaviour
 		
 		if(value)
 		{
+			if(runRoutine != null)
+			{
+				StopCoroutine(runRoutine);
+			}
 			runRoutine = Run();
 			StartCoroutine(runRoutine);
 		}

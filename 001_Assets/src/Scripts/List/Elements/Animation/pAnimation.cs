@@ -53,6 +53,7 @@ public class pAnimation : MonoBehaviour
         {
             wrap = clone.wrap;
             length = clone.length;
+            realLength = clone.realLength;
             name = clone.name;
             ID = clone.ID;
             weight = clone.weight;
