@@ -132,7 +132,7 @@ public class resourceReUsableObject : worldObject
 
 	public bool isResearch
 	{
-		get { return !listProcesses.Get("Research").finish; }
+		get { return listProcesses.Get("Research").finish; }
 		set { listProcesses.Get("Research").finish = value; }
 	}
 

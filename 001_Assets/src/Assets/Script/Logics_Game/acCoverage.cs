@@ -83,7 +83,7 @@ public class acCoverage
         for (int i = 0; i < max; i++)
             if (cells[i].status == status)
                 return i;
-        return 0;
+        return -1;
     }
 
     #endregion

@@ -355,7 +355,7 @@ public class myWin : MonoBehaviour
             }
             int cost = Mathf.Abs(resUp.count);
             Instance.labels[4].text = show ? cost.ToString() : "Max";
-            Instance.labels[4].color = (cost > Player.Get(EntitiesDataPlayer.pResources.Skins)) ? Color.red : Color.white;
+            Instance.labels[4].color = (cost > Player.Get(resUp.type)) ? Color.red : Color.white;
 
             if (show)
             {

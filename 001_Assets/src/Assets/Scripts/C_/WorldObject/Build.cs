@@ -146,7 +146,7 @@ public class Build : worldObject
 				if (this.prefabName.Equals ("Hut")) {
 					pSkills.dataSkill skill = Player.GetSkill (pSkills.pID.HutBonus);
 					if (skill != null) {
-						cResource cResource = new cResource (array [0].type, Mathf.RoundToInt (skill.value) + array [0].count);
+						cResource cResource = new cResource (array [0].type, Mathf.RoundToInt (skill.value));
 						int num = array.Length;
 						Array.Resize<cResource> (ref array, num + 1);
 						array [num] = cResource;

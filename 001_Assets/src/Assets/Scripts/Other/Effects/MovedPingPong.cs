@@ -53,6 +53,7 @@ public class MovedPingPong : MonoBehaviour
 	{
 		if(_Initiate)
 		{
+			this.speedIteration = _speedIteration;
 			return;
 		}
 		_Initiate = true;

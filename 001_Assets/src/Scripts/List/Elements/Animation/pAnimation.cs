@@ -121,8 +121,13 @@ public class pAnimation : MonoBehaviour
 
             if (listAnimation != null && listAnimation.Length > 0)
             {
-                for (int index = 0; index < listAnimation.Length; index++)
+                int countStored = listAnimation.Length;
+                if (countStored < createdList.Count)
+                    System.Array.Resize(ref listAnimation, createdList.Count);
+                for (int index = 0; index < createdList.Count; index++)
                 {
+                    if (index >= countStored)
+                        listAnimation[index] = createdList[index];
                     listAnimation[index].name = createdList[index].name;
                     listAnimation[index].length = createdList[index].length;
                 }
