@@ -53,6 +53,7 @@ public class MovedPingPong : MonoBehaviour
 	{
 		if(_Initiate)
 		{
+			this.speedIteration = _speedIteration;
 			return;
 		}
 		_Initiate = true;
@@ -123,6 +124,10 @@ public class MovedPingPong : MonoBehaviour
 		
 		if(value)
 		{
+			if(runRoutine != null)
+			{
+				StopCoroutine(runRoutine);
+			}
 			runRoutine = Run();
 			StartCoroutine(runRoutine);
 		}
