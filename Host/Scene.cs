@@ -31,11 +31,12 @@ namespace Host {
 
 		/// <summary>Opens the scene: on a new start, in place of the whole last run; when the game loads its level again
 		/// (Application.LoadLevel), in the same run (save folder, PlayerPrefs, static fields, time, random numbers), keeping
-		/// the profile singleton that DontDestroyOnLoad keeps (the other kept root, _Manager with SoundManager, is the scene's
-		/// own and is built again).</summary>
+		/// the profile singleton and the objects the game made and marked DontDestroyOnLoad (the other kept root, _Manager
+		/// with SoundManager, is the scene's own and is built again).</summary>
 		static void Open(bool reload) {
 			foreach (GameObject old in EngineLoop.SceneRoots.ToList())
-				if (!reload || old.GetComponent<ProfileManager>() == null) UnityEngine.Object.DestroyImmediate(old);   // a new start
+				if (!reload || old.GetComponent<ProfileManager>() == null && (roots.Contains(old) || !EngineLoop.IsKeptOnLoad(old)))
+					UnityEngine.Object.DestroyImmediate(old);   // a new start
 			if (!reload) {   // a new process; a level loaded again keeps them
 				ResetStatics();
 				EngineLoop.ResetTime();

@@ -24,6 +24,7 @@ public class gPul<T> where T : Component
         _isInitiate = true;
         placePul = new GameObject().transform;
         placePul.name = "_PulObjects";
+        Object.DontDestroyOnLoad(placePul.gameObject);
     }
     
     public static void Add(string id, IItemPul<T> item)
