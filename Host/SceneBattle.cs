@@ -204,6 +204,9 @@ namespace Host {
 				pContainerItems[] containers = Get<pContainerItems[]>(info, "containerItems");
 				containers[0].transform.parent.SetParent(list[(int)(panel == "panelUnit" ? Window.BattleWarriorInfo : Window.BattleHeroInfo)].parent.transform, false);
 			}
+			pContainerItems hanged = Get<pContainerItems[]>(Get<object>(gui, "panelUnit"), "containerItems")[1];   // the warrior's hanging effects, hovered for their tooltip
+			Items<pItemHangedEffectSkill>(hanged, 6);
+			Cells(hanged, "collider", null, 0);
 			// the warrior's info: name, level, attack, defence, luck, speed, damage and health (mGUIBattle.OpenInfoPanel)
 			object unitInfo = Get<object>(gui, "panelUnit");
 			UILabel[] infoLabels = Get<UILabel[]>(unitInfo, "infoLabels");

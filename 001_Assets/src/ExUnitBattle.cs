@@ -115,7 +115,7 @@ public static class ExUnitBattle {
 			var distanceVA = (attackpos - victimpos).sqrMagnitude;
 			//направление атаки
 			var rotateAttack = Quaternion.LookRotation((victimpos - attackpos).normalized);
-			float baseValue = worldBattle.GetValueArtefact(fi.Shielder);
+			float baseValue = whovictim.isEnemy ? 0 : worldBattle.GetValueArtefact(fi.Shielder);
 			foreach(var item in alliance) {
 				var shielderPos = item.cachedTransform.position;
 				var rotateAlly = Quaternion.LookRotation((shielderPos - attackpos).normalized);

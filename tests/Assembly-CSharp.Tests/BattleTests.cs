@@ -6,11 +6,13 @@ using Xunit;
 using static Play;
 
 public class BattleTests {
-	/// <summary>The debug panel's battle: its squads (4 defenders, 2 hunters) against 3 gnoblins; the hero moves first.</summary>
-	static void ToBattle() {
+	/// <summary>The debug panel's battle: its squads (4 defenders, 2 hunters) against 3 gnoblins; the hero moves first.
+	/// The commands given run at home before it.</summary>
+	static void ToBattle(params string[] home) {
 		Start();
-		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", "call _Manager.Manager.Load Map Map", "wait 1",
-			"call DebugPanel.DebugPanel.BtnToBattle", "wait 3");
+		Run("click Play", "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow");
+		Run(home);
+		Run("call _Manager.Manager.Load Map Map", "wait 1", "call DebugPanel.DebugPanel.BtnToBattle", "wait 3");
 	}
 
 	static Unit Unit(string name) { return Find(name).GetComponent<Unit>(); }
@@ -65,6 +67,34 @@ public class BattleTests {
 		Run("click M_2", "wait 1");
 		Assert.Equal(_DataLocation.ListLocation.Map, Manager.currentLocation);
 		Assert.Equal(4 - lost, mArmy.currentSquad.Where(s => mArmy.GetWarrior(s.IndexWarrior).tag == WarriorTag.Defender).Sum(s => s.count));
+	}
+
+	[Fact]
+	public void AHangingSpellTellsItsTurnsAndTheHealReachesTheHealthThatTheHeroGivesHisWarriors() {
+		Unit gnoblin = null;
+		try {   // the frost bolt slows with its chance (25 %): a new start with the next seed till it does
+			for (Host.Scene.Seed = 13; gnoblin == null || !gnoblin.isHangingSkillEffect(pSkills.pID.FrostBolt); Host.Scene.Seed++) {
+				Assert.True(Host.Scene.Seed < 40);
+				ToBattle("call Player.AddArtefact IronCap", "call Player.AddSkill Heal", "wait 1", "click O_9", "click I_30", "click C_15");   // the cap: +10 health
+				Run("click X_201", "click X_" + (70 + (int)pSkills.pID.FrostBolt), "click Gnoblin", "wait 3");
+				gnoblin = Unit("Gnoblin");
+			}
+		} finally { Host.Scene.Seed = 1; }
+		Vector3 p = Camera.main.WorldToScreenPoint(gnoblin.GetComponent<Collider>().bounds.center);
+		Run("mouse " + p.x + " " + p.y, "down 1", "up 1", "click Game_GUI/Window_BattleWarriorInfo/panelUnit/containerItems1/item0", "wait 1");
+		Assert.EndsWith("Ходов: 2", Label("Game_GUI/listStartingWindows/_mTooltipWorldDefault/label_description"));   // the slow's turns left
+		Run("click X_10");
+
+		Unit defender = Unit("Defender");
+		Assert.Equal(40, defender.healthCreature);
+		for (int i = 0; i < 30 && defender.currentHealth == 40; i++) Run(worldBattle.currentUnit == defender ? "click Gnoblin" : "wait 1");   // the gnoblins retaliate
+		WaitTurn("Hunter");
+		Run("click X_9");   // defends
+		WaitTurn("Hero(Clone)");
+		float health = defender.currentHealth;
+		Assert.True(health > 30 && defender.currentCountCreatures == 4, health + " x" + defender.currentCountCreatures);   // above the health without the cap
+		Run("click X_201", "click X_" + (70 + (int)pSkills.pID.Heal), "click Defender", "wait 2");
+		Assert.True(defender.currentHealth > health);
 	}
 
 	[Fact]

@@ -25,7 +25,7 @@ public class pItemHangedEffectSkill : pItem
                 }
             
                 text += "Ходов: " + (content.effect.balanceTurns < 100 ? "" + content.effect.balanceTurns : "∞");
-                mTooltipDefault.Initiate(BrameroLocalizNames.GetSkillName(skillEntity.id), BrameroLocalizNames.GetSkillDescription(skillEntity.id, 0), new Vector2(75, 75), GetTransform.position, true);
+                mTooltipDefault.Initiate(BrameroLocalizNames.GetSkillName(skillEntity.id), text, new Vector2(75, 75), GetTransform.position, true);
             }
             else
             {

@@ -131,11 +131,11 @@ namespace myNGUIClasses
 				{
 					scrText.SetActive(value);
 				}
+				collider.enabled = value;
+				background.enabled = value;
 				if(icon != null)
 				{
-					collider.enabled = value;
 					icon.enabled = value;
-					background.enabled = value;
 				}	
 			}
 		}

@@ -80,6 +80,11 @@ public class mTweenColorScale : MonoBehaviour {
         isPlay = false;
     }
 
+    void OnDisable()
+    {
+        isPlay = false;
+    }
+
     public static mTweenColorScale Play(mTweenColorScale tween, GameObject go, Color color, float scale, float duration)
     {
         mTweenColorScale mTween = (tween != null) ? tween : go.GetComponent<mTweenColorScale>();

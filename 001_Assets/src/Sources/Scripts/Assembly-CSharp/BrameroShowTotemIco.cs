@@ -34,7 +34,7 @@ public class BrameroShowTotemIco : MonoBehaviour
 
 	public void Hide()
 	{
-		StopCoroutine(PinPongColor());
+		StopCoroutine("PinPongColor");
 		for (int i = 0; i < _arSprites.Length; i++)
 		{
 			_arSprites[i].enabled = false;
@@ -96,7 +96,8 @@ public class BrameroShowTotemIco : MonoBehaviour
 			_curSprites[j].color = StartColor;
 		}
 		AddColor = false;
-		StartCoroutine(PinPongColor());
+		StopCoroutine("PinPongColor");
+		StartCoroutine("PinPongColor");
 	}
 
 	private void OnDisable()

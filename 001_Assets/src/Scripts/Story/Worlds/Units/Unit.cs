@@ -312,7 +312,7 @@ public class Unit : MonoBehaviour
         {
             int index = GetIndexHangingSkill(WarriorSkill.FragileMirror);
 
-            if (index > -1)
+            if (index > -1 && hangingEffectsSkills[index].active)
             {
                 SoundManager.StartSound(91);
                 ExUnitBattle.CreateEffect(currentUnit, FXBattle.FragileMirror);
@@ -332,7 +332,8 @@ public class Unit : MonoBehaviour
                     break;
 
                 case pSkills.pID.AlterSpeed:
-                    ExUnitBattle.CreateEffect(currentUnit, FXBattle.AlterSpeed);
+                    if (newVictim != null) victim = newVictim;
+                    ExUnitBattle.CreateEffect(victim, FXBattle.AlterSpeed);
                     break;
 
                 case pSkills.pID.BattleRush:
@@ -681,7 +682,7 @@ public class Unit : MonoBehaviour
 		            case pSkills.pID.DeadlyPoison:
 
 		                 ExUnitBattle.CreateEffect(currentUnit,FXBattle.DeadlyPoison);
-                        hangingEffectsSkills[i].value *=
+                        hangingEffectsSkills[i].value = hangingEffectsSkills[i].listValues[0] *
                             (1 + hangingEffectsSkills[i].listValues[1] * //0.5 50%
                             ExUnitBattle.heroEnemyAttack(currentUnit).WillPower * (hangingEffectsSkills[i].countTurns - hangingEffectsSkills[i].balanceTurns));
                         ToDamage(hangingEffectsSkills[i].value);
@@ -877,7 +878,7 @@ public class Unit : MonoBehaviour
 	public bool ToHealing(float addHealth)
 	{
 		{
-			if (currentHealth < main.saveDataAttack.health
+			if (currentHealth < healthCreature
 				|| currentCountCreatures < main.startCount)
 			{//Если текущий показатель меньше начального,то включаем лечение c ограничением.
 

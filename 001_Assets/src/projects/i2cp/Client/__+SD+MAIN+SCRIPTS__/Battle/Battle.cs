@@ -257,7 +257,7 @@ public class worldBattle : MonoBehaviour
                     if (nMutate % 4 == 0)
                     {
                         nMutate = 0;
-                        valuesNeedAdd0.Add(Mathf.RoundToInt(effectPlayerSkills[n].listValues[1]), effectPlayerSkills[n]);
+                        valuesNeedAdd0[Mathf.RoundToInt(effectPlayerSkills[n].listValues[1])] = effectPlayerSkills[n];
                     }
                 }
 
