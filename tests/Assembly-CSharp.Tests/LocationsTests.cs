@@ -49,7 +49,7 @@ public class LocationsTests {
 
 		Run("key RightArrow");
 		Assert.True(X() > 0);
-		Run("down 1", "wait 0.2", "mouse 860 540", "up 1");   // a right-button drag moves the camera: "Look around" done
+		Run("down 1", "wait 0.2", "mouse 560 540", "mouse 960 540", "up 1");   // a right-button drag moves the camera to and fro, over 300 units: "Look around" done
 		Assert.Equal(200, Player.Get(EntitiesDataPlayer.pResources.Money));
 		Run("click C_13", "wait 3", "mouse 1 540", "wait 15", "mouse 960 540");   // its finish window closed, the camera scrolls left up to the village's bound
 		Assert.Equal(worldCamera.Instance.currentAspect.minLeft, X(), 2);
