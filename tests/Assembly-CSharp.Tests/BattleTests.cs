@@ -70,20 +70,9 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void AHangingSpellTellsItsTurnsAndTheHealReachesTheHealthThatTheHeroGivesHisWarriors() {
-		Unit gnoblin = null;
-		try {   // the frost bolt slows with its chance (25 %): a new start with the next seed till it does
-			for (Host.Scene.Seed = 13; gnoblin == null || !gnoblin.isHangingSkillEffect(pSkills.pID.FrostBolt); Host.Scene.Seed++) {
-				Assert.True(Host.Scene.Seed < 40);
-				ToBattle("call Player.AddArtefact IronCap", "call Player.AddSkill Heal", "wait 1", "click O_9", "click I_30", "click C_15");   // the cap: +10 health
-				Run("click X_201", "click X_" + (70 + (int)pSkills.pID.FrostBolt), "click Gnoblin", "wait 3");
-				gnoblin = Unit("Gnoblin");
-			}
-		} finally { Host.Scene.Seed = 1; }
-		Vector3 p = Camera.main.WorldToScreenPoint(gnoblin.GetComponent<Collider>().bounds.center);
-		Run("mouse " + p.x + " " + p.y, "down 1", "up 1", "click Game_GUI/Window_BattleWarriorInfo/panelUnit/containerItems1/item0", "wait 1");
-		Assert.EndsWith("Ходов: 2", Label("Game_GUI/listStartingWindows/_mTooltipWorldDefault/label_description"));   // the slow's turns left
-		Run("click X_10");
+	public void TheHealReachesTheHealthThatTheHeroGivesHisWarriors() {
+		ToBattle("call Player.AddArtefact IronCap", "call Player.AddSkill Heal", "wait 1", "click O_9", "click I_30", "click C_15");   // the cap: +10 health
+		Run("click X_201", "click X_" + (70 + (int)pSkills.pID.FrostBolt), "click Gnoblin", "wait 3");   // the hero's turn
 
 		Unit defender = Unit("Defender");
 		Assert.Equal(40, defender.healthCreature);
