@@ -100,10 +100,10 @@ public class LangXML : MonoBehaviour {
                                 string[] cut = po.content[k].value.Split('#');
                                 if (cut.Length == 0 || string.IsNullOrEmpty(cut[0])) continue;
                                     pQuest.list[k].title = cut[0];
-                                    pQuest.list[k].description = cut[1];
+                                    if (cut.Length > 1) pQuest.list[k].description = cut[1];
 
                                     if (pQuest.list[k].conditions == null) continue;
-                                    for (int q = 0; q < pQuest.list[k].conditions.Length; q++)
+                                    for (int q = 0; q < pQuest.list[k].conditions.Length && q + 2 < cut.Length; q++)
                                         pQuest.list[k].conditions[q].text = cut[q + 2];
                              }
 
@@ -157,7 +157,7 @@ public class LangXML : MonoBehaviour {
 
 
                                 if (pStory.list[k].messages == null) continue;
-                                for (int q = 0; q < pStory.list[k].messages.Length; q++)
+                                for (int q = 0; q < pStory.list[k].messages.Length && q + 1 < cut.Length; q++)
                                     pStory.list[k].messages[q].text = cut[q + 1];
                             }
 

@@ -1048,6 +1048,8 @@ public class mArmy : MonoBehaviour
 
         UpdateContent();
         
+        GameWorld.OnFinishedBuilding -= WindowContentUpdate;
+        Player.OnChangedResources -= WindowContentUpdate;
         GameWorld.OnFinishedBuilding += WindowContentUpdate;
         Player.OnChangedResources += WindowContentUpdate;
     }

@@ -226,7 +226,7 @@ public class mWinLostBattle : MonoBehaviour {
 				int iLost=0;
 				for (int j = 0; j < stata[1][i].count; j++) {
 					var iKoef=Random.Range(1,101);
-					if (iKoef < procentKoef) {
+					if (iKoef <= procentKoef) {
 						iLost++;
 					}
 				}

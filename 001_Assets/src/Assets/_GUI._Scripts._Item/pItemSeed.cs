@@ -112,6 +112,9 @@ public class pItemSeed : pItem
             }
             #endregion
         }
+        else
+            for (int i = 0; i < maxRequired; i++)
+                sprites[i].enabled = labels[i].enabled = false;
 
         //длительность этапа, выращивания или создания
         labels[1].text = content.time.ToString();

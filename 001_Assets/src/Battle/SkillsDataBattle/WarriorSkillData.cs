@@ -607,6 +607,7 @@ namespace SkillsBattleUnits{
 			health = clone.health;
 			defence = clone.defence;
 			part = clone.part;
+			cooldown = clone.cooldown;
 			instantWarrior = clone.instantWarrior;
 			period = clone.period;
 		}

@@ -17,7 +17,7 @@ public class PathTrader : MonoBehaviour {
         get { if (start != null && end != null) return new Vector3[] { start.position, end.position }; else return new Vector3[0]; }   
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         ManagerTrade.Pathes.Remove(this);
     }

@@ -15,6 +15,7 @@ public class pHelp
 
 		public EventHelp(int indexEvent,List<Dictionary<string, string>> parseHelp)
 		{
+			this.indexEvent = indexEvent;
 			help = parseHelp;
 			currentStep = 0;
 			arrow = null;

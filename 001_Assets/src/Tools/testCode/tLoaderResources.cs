@@ -18,7 +18,7 @@ public class tLoaderResources : MonoBehaviour
 				Resources.Load(path+names[i]);
 			}
 			var timeSpan = System.DateTime.Now - currentTime;
-			sum += timeSpan.Milliseconds;
+			sum += (int)timeSpan.TotalMilliseconds;
 			countIteration--;
 			yield return Resources.UnloadUnusedAssets();
 		} while (countIteration>0);

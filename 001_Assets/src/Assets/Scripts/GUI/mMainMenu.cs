@@ -478,6 +478,8 @@ public class mMainMenu : MonoBehaviour {
           profiles.RemoveAt(removeProfileIndex);
           Player.ProfileName = profiles[0];
           Initiate(Player.ProfileName, profiles);
+          Instance.window_mainPanel.button_Profiles.label.text = Player.ProfileName;
+          BrameroPlayerPrefs.Instance.SetString(BrameroPlayerPrefs.SaveKey.StartProfileName.ToString(), Player.ProfileName, false);
         }
         return true;
       } else
@@ -512,7 +514,7 @@ public class mMainMenu : MonoBehaviour {
       profiles = _profiles;
 
       Player.ProfileName = _currentProfile;
-      lastCurrentProfile = Player.ProfileName;
+      if (!Active) lastCurrentProfile = Player.ProfileName;
 
       int cProfiles = _profiles.Count;
       for (int i = 0, len = buttons_Profiles.Length; i < len; i++) {

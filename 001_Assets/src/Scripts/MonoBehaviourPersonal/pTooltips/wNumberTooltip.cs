@@ -30,7 +30,7 @@ public class wNumberTooltip : MonoBehaviour
 	{
 		set
 		{
-			isShow = (value.type != EntitiesDataPlayer.pResources.None);
+			isShow = (value.type != EntitiesDataPlayer.pResources.None) && Mathf.Abs(value.count).ToString().Length <= 5;
 			if (isShow)
 			{
 				use.Apply(value);

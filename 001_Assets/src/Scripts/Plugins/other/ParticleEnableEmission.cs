@@ -51,7 +51,9 @@ public class ParticleEnableEmission : MonoBehaviour {
 		int i = massv.Length;
 		while(i > 0)
 		{
-			_Stop(int.Parse(massv[--i]));
+            int index = 0;
+            int.TryParse(massv[--i], out index); 
+			_Stop(index);
 		}
 	}
 

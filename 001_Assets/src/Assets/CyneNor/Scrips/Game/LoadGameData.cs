@@ -85,7 +85,7 @@ public static class GameLoaderData{
 			loop++;
 			countData = dLine.Length;
 			if( dLine[0] == indexCatchLocation ){
-				if(indexDLocation>0){
+				if(loop>1){
 					listDataLocations.Add( dignLocation );
 				}
 				if(countData<2){break;}

@@ -303,7 +303,7 @@ namespace pSkills
 				if (!string.IsNullOrEmpty(lang))
 				{
 					int i = -1;
-					int.TryParse(lang, out i);
+					if (!int.TryParse(lang, out i)) i = -1;
 					
 					if (i > -1)
 						res[1] += LangXML.Label(i);

@@ -74,7 +74,7 @@ public class WorkerMove : MonoBehaviour
             if (magnitudeDistance > minimumMagnitude)
             {
                 offsetPosition = directionMove * Time.deltaTime;
-                if ((targetPosition - (currentPosition + offsetPosition)).magnitude > magnitudeDistance)
+                if (offsetPosition.magnitude > magnitudeDistance)
                 {
                     offsetPosition = targetPosition - currentPosition;
                 }
