@@ -75,7 +75,7 @@ namespace Host {
 			// the pause menu's buttons (Esc opens it), each sending its method to the menu as the inspector wires it:
 			// back to the game, the options, the main menu
 			PauseMenu pause = win.listStartingWindows._pauseMenu;
-			foreach (string method in new[] { "Hide", "ShowOptions", "ToМainMenu" })
+			foreach (string method in new[] { "Hide", "ShowOptions", "ToMainMenu" })
 				UIEventListener.Get(Add<BoxCollider>(Child(pause.gameObject, method)).gameObject).onClick = go => pause.SendMessage(method);
 		}
 

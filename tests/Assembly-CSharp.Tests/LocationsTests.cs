@@ -8,7 +8,7 @@ using static Play;
 public class LocationsTests {
 	const string NewProfile = "type \\b\\b\\b\\b\\b\\b\\b\\b";
 	const string ComicsEnd = "call Game_GUI/listStartingWindows/windowComics.UIWindowComics.EndShow", Story = "Game_GUI/listStartingWindows/_mStory/";
-	const string Pause = "Game_GUI/listStartingWindows/_pauseMenu", ToMenu = "click " + Pause + "/ToМainMenu";
+	const string Pause = "Game_GUI/listStartingWindows/_pauseMenu", ToMenu = "click " + Pause + "/ToMainMenu";
 
 	static string Music() {   // a location's music plays on SoundManager's second source (held game events)
 		AudioSource hold = Find("_Manager").GetComponents<AudioSource>()[1];

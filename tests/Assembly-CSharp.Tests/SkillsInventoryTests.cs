@@ -46,7 +46,7 @@ public class SkillsInventoryTests {
 		Assert.Equal(new[] { "FrostBolt", "3", "SpeedBuilding", "1" },
 			new[] { Icon(Hero + "containerSkills/item0"), Label(Hero + "containerSkills/item0/label_level"), Icon(Hero + "containerSkills/item1"), Label(Hero + "containerSkills/item1/label_level") });
 
-		Run("click C_18", "key Escape", "click Game_GUI/listStartingWindows/_pauseMenu/ToМainMenu", "frames 2");
+		Run("click C_18", "key Escape", "click Game_GUI/listStartingWindows/_pauseMenu/ToMainMenu", "frames 2");
 		NewProfileAndPlay("Bob");   // a second profile in the same run: none of Alice's skills and artefacts
 		Run("click O_8");
 		Assert.Equal("", Icon(Hero + "containerSkills/item0"));

@@ -53,7 +53,7 @@ public class worldBattle : MonoBehaviour
         HeroDataAtack = new EntitiesDataBattle.HeroAttack(Player.dataAttack);
         HeroEnemyDataAtack = new EntitiesDataBattle.HeroAttack(global::ConfigBattle.HeroEnemyDataAttack);
 
-        valueыInfluenceArtefact = new float[40];
+        valueInfluenceArtefact = new float[40];
         playerSkills = Player.combatSkills;
 
         foreach (var art in Player.listUsedArtefacts)
@@ -62,7 +62,7 @@ public class worldBattle : MonoBehaviour
             {
 
                 float g = influence.value;
-                valueыInfluenceArtefact[(int)influence.type] += g;
+                valueInfluenceArtefact[(int)influence.type] += g;
 
                 switch (influence.type)
                 {
@@ -153,11 +153,11 @@ public class worldBattle : MonoBehaviour
         }
     }
 
-    private static float[] valueыInfluenceArtefact = new float[40];
+    private static float[] valueInfluenceArtefact = new float[40];
 
     public static float GetValueArtefact(pArtefacts.pInfluenceArtefact id)
     {
-        return valueыInfluenceArtefact[(int)id];
+        return valueInfluenceArtefact[(int)id];
     }
 
 

@@ -40,7 +40,7 @@ public class PauseMenu : MonoBehaviour
 		myWin.Panel(_WindowPanel.Window.Options, true);
 	}
 
-	public void ToМainMenu()
+	public void ToMainMenu()
 	{
 		Hide();
 		GoToMainMenu();
