@@ -113,7 +113,7 @@ public class ArmyTests {
 	/// <summary>The end of a lost battle in which n defenders died (the battle registers the dead, the end screen takes them off).</summary>
 	static void Loss(int n) {
 		Statistic.Clear();
-		Statistic.Register(Statistic.Type_1, false, WarriorTag.Defender, n);
+		Statistic.Register(Statistic.DeadCreatures, false, WarriorTag.Defender, n);
 		Run("call Game_GUI/listStartingWindows/_mWinLostBattle.mWinLostBattle.Initiate False True");
 	}
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GamepAddSomething;
+using GameAddSomething;
 
 public static class pAddSomething
 {

@@ -370,7 +370,7 @@ public abstract class worldObject : MonoBehaviour, _DataWorldObjects.StateData, 
 
             if (indexUnLockData < 0)
             {
-                indexUnLockData = pUnLock.Contains(prefabName, GameUnLock.typeUnLock.WorldObject);
+                indexUnLockData = pUnLock.IndexOf(prefabName, GameUnLock.typeUnLock.WorldObject);
                 if (indexUnLockData < 0)
                 {
                     _isUnlock = true;
@@ -378,7 +378,7 @@ public abstract class worldObject : MonoBehaviour, _DataWorldObjects.StateData, 
                 }
             }
 
-            _isUnlock = pUnLock.True(indexUnLockData);
+            _isUnlock = pUnLock.IsUnLock(indexUnLockData);
 
             if (_isUnlock) UnLocked();
 

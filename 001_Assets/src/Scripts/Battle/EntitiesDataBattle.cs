@@ -405,7 +405,7 @@ namespace EntitiesDataBattle
 	/// </summary>
 	public static class Statistic
 	{		
-		public const string Type_1 = "DeadCreatures";
+		public const string DeadCreatures = "DeadCreatures";
 		private static Dictionary<string,int> hp;
         public static List<StataWarrior> RegisteredWarriors = new List<StataWarrior>();
 		
@@ -413,7 +413,7 @@ namespace EntitiesDataBattle
 		{
 			switch( type )
 			{
-			case Type_1: //sum killed allies and enemies
+			case DeadCreatures: //sum killed allies and enemies
 
                     StataWarrior temp = RegisteredWarriors.Find(x=> x.tag.Equals( tag ) && x.isEnemy == isEnemy);
                     if (temp != null && temp.isEnemy == isEnemy)

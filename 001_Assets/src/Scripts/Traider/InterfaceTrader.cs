@@ -119,7 +119,7 @@ public class InterfaceTrader : MonoBehaviour, Clickable
 		Player.Add(-offering[1], false);
         if (offering[0].type == EntitiesDataPlayer.pResources.Artefact) myWin.Panel(_WindowPanel.Window.TooltipDefault, false);
 
-        mQuest.UpdateConditions("TradeOperationCount", offering[0].count + offering[1].count);
+        mQuest.UpdateConditions(ManagerTrade.QuestTradeOperationCount, offering[0].count + offering[1].count);
         trader.MakeDeal();
         Instance = null;
 	}

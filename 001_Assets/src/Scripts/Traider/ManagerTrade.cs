@@ -8,9 +8,9 @@ using System.Collections;
 public class ManagerTrade : MonoBehaviour {
 	#region KEY
 
-    public const string QuestID_0 = "TradeOperation";
-    public const string QuestID_1 = "TradeOperationCount";
-	public const string AvailableTraidingID_2 = "AvailableTraiding";
+    public const string QuestTradeOperation = "TradeOperation";
+    public const string QuestTradeOperationCount = "TradeOperationCount";
+	public const string AvailableTraidingID = "AvailableTraiding";
 	#endregion
 
 	#region STATIC
@@ -81,7 +81,7 @@ public class ManagerTrade : MonoBehaviour {
 
             float chanceCreate = Player.Level * ConfigTrade.kefChanceAppearTraider;
 
-            if (pUnLock.True(AvailableTraidingID_2, GameUnLock.typeUnLock.Actions)) InitiateTraders(Player.Level);
+            if (pUnLock.IsUnLock(AvailableTraidingID, GameUnLock.typeUnLock.Actions)) InitiateTraders(Player.Level);
 		}
 	}
 

@@ -75,7 +75,7 @@ public class GameWorld : MonoBehaviour {
         TaskWorker t = new TaskWorker();
         t.Reset();
         if (count[1] < 1) {
-            if (!pUnLock.True("DelayedTasks", GameUnLock.typeUnLock.Actions)) {
+            if (!pUnLock.IsUnLock("DelayedTasks", GameUnLock.typeUnLock.Actions)) {
                 t.message = TaskWorker.info.NotAvailableQueue;
                 if (showMessage)
                     BrameroSpeak.ShowMessage(LangXML.Label(88));

@@ -765,7 +765,7 @@ public class mMainMenu : MonoBehaviour {
         gDataLocations.ScreenX = Screen.currentResolution.width;
         gDataLocations.ScreenY = Screen.currentResolution.height;
       }
-      WindomedAspects.UpdateWindomedAspect();
+      WindowedAspects.UpdateWindowedAspect();
     }
 
     public void ShowGameCursor(bool visible) {

@@ -181,7 +181,7 @@ public class gDataLocations : MonoBehaviour{
 			Camera.main.transform.position = gameLocation.startPositionCamera;
 		}
 		if( gameLocation.mainAspect != null && worldCamera.Instance != null ){
-			WindomedAspects.UpdateWindomedAspect( gameLocation.mainAspect );
+			WindowedAspects.UpdateWindowedAspect( gameLocation.mainAspect );
 		}
 	}
 

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using EntitiesDataPlayer;
 
-namespace GamepAddSomething
+namespace GameAddSomething
 {
 	[System.Serializable]
 	public class AddSomething

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace GamepAddSomething
+namespace GameAddSomething
 {
 	/// <summary> Ожидает тип (Строение);
 	/// Ожидает уникальное имя что добавить (Academy);

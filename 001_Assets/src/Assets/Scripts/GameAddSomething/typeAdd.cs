@@ -1,4 +1,4 @@
-namespace GamepAddSomething {
+namespace GameAddSomething {
 	public enum typeAdd {
 		Artefact,
 		Resource,

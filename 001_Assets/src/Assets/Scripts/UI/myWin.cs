@@ -322,7 +322,7 @@ public class myWin : MonoBehaviour
     {
         Vector3 setPos = gCamera.PointWSToSW("MainGUICamera", "MainCamera", Build.Selected.transform.position + new Vector3(-2, -12.5f, 0));
         Instance.setPosWindow((int)id, setPos, true);
-        bool ball = pUnLock.True("UpgradeBuild", GameUnLock.typeUnLock.GUIButton);
+        bool ball = pUnLock.IsUnLock("UpgradeBuild", GameUnLock.typeUnLock.GUIButton);
         int lvl = Build.Selected.Level;
         bool show = lvl < 2;
 

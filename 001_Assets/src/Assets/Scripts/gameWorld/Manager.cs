@@ -226,7 +226,7 @@ public class Manager : MonoBehaviour {
                     myWin.Instance.PanelMainGUI[i].SendMessage("Update");
         }
 
-        WindomedAspects.UpdateWindomedAspect(null);
+        WindowedAspects.UpdateWindowedAspect(null);
     }     
     
 

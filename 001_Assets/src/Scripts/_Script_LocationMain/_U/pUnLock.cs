@@ -4,7 +4,7 @@ using GameUnLock;
 public static class pUnLock
 {
 	public static UnLock[] list = new UnLock[0];
-	public static int Contains(string id, typeUnLock type)
+	public static int IndexOf(string id, typeUnLock type)
 	{
 		for (int i = list.Length; i > 0; ) 
 		{
@@ -15,14 +15,14 @@ public static class pUnLock
 		return -1;
 	}
 
-	public static bool True(int index)
+	public static bool IsUnLock(int index)
 	{
 		return list[index].isUnLock;
 	}
 
-	public static bool True(string id, typeUnLock type)
+	public static bool IsUnLock(string id, typeUnLock type)
 	{
-		int index = Contains(id, type);
+		int index = IndexOf(id, type);
 		if (index<0)
 		{
 			return true;
@@ -32,7 +32,7 @@ public static class pUnLock
 
 	public static void Do(string id, typeUnLock type)
 	{
-		int index = Contains(id, type);
+		int index = IndexOf(id, type);
 		if (index<0)
 		{
 			return;

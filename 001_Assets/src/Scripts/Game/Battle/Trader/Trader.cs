@@ -63,7 +63,7 @@ public class Trader : MonoBehaviour, Clickable
 
         TimeParking *= ConfigTrade.kefTimeMakeDeal;
         //update quest conditions
-        mQuest.UpdateConditions("TradeOperation", 1);
+        mQuest.UpdateConditions(ManagerTrade.QuestTradeOperation, 1);
     }
 
     public void Initiate(int _level, int countOffering, int levelPlayer, PathTrader _path)

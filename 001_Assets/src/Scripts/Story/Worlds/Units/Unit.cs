@@ -1578,7 +1578,7 @@ public class Unit : MonoBehaviour
 
 	    if (isIgnore) return;
 
-        EntitiesDataBattle.Statistic.Register("DeadCreatures", isEnemy, main.tag, count);
+        EntitiesDataBattle.Statistic.Register(EntitiesDataBattle.Statistic.DeadCreatures, isEnemy, main.tag, count);
 
 	}
     
