@@ -70,8 +70,7 @@ public class caveEntered : worldObject
 
             if (mTooltipGameObject.idProcess.Equals(instanceId) && myWin.isOpened(_WindowPanel.Window.TooltipWorldObject))
             {
-                var valueAnim = (1f - balanceTimeRestart / _timeRestart);
-                mTooltipGameObject.valueProcess = valueAnim;
+                mTooltipGameObject.valueProcess = (1f - balanceTimeRestart / _timeRestart);
             }
         }
 

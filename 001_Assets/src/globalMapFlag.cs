@@ -112,8 +112,7 @@ public class globalMapFlag : worldObject
         locationBattle = data.location;
         if (data.randomLocation)
         {
-            string str = "Battle" + UnityEngine.Random.Range(1, 17);
-            locationBattle = (_DataLocation.ListLocation)System.Enum.Parse(typeof(_DataLocation.ListLocation), str);
+            locationBattle = (_DataLocation.ListLocation)System.Enum.Parse(typeof(_DataLocation.ListLocation), "Battle" + UnityEngine.Random.Range(1, 17));
         }
 
         if (data.squad != null && data.squad.Length > 0)
@@ -126,34 +125,34 @@ public class globalMapFlag : worldObject
             Squad = mArmy.Instance.RandomSquadOfEnemies;
         }
 
-        EntitiesDataBattle.WarriorTag s = EntitiesDataBattle.WarriorTag.Gnoblin;
-        float f = 0;
-        foreach (var o in Squad)
+        EntitiesDataBattle.WarriorTag strongestTag = EntitiesDataBattle.WarriorTag.Gnoblin;
+        float maxPower = 0;
+        foreach (var content in Squad)
         {
-            var w = mArmy.GetWarrior(o.tag);
-            if (w != null)
+            var warrior = mArmy.GetWarrior(content.tag);
+            if (warrior != null)
             {
-                o.powerKef = mArmy.powerLevel[w.level];
-                if (o.Power > f) { f = o.Power; s = o.tag; }
+                content.powerKef = mArmy.powerLevel[warrior.level];
+                if (content.Power > maxPower) { maxPower = content.Power; strongestTag = content.tag; }
             }
         }
 
-        flagRender.material.mainTexture = Resources.Load<Texture>("Textures/MapFlags/" + s);
+        flagRender.material.mainTexture = Resources.Load<Texture>("Textures/MapFlags/" + strongestTag);
 
         ApplySaveData();
 
         for (int i = 0; i < 50; ++i)
         {
-            var flag = BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.SquadNumber + etap + i, -1, true);
-            if (flag != -1)
+            var beatenFlagId = BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.SquadNumber + etap + i, -1, true);
+            if (beatenFlagId != -1)
             {
-                for (int f1 = 0; f1 < lstFlags.Count; ++f1)
+                for (int j = 0; j < lstFlags.Count; ++j)
                 {
-                    if (lstFlags[f1] == null) continue;
+                    if (lstFlags[j] == null) continue;
 
-                    if (lstFlags[f1].Idd == flag)
+                    if (lstFlags[j].Idd == beatenFlagId)
                     {
-                        lstFlags[f1].DestroyGameObject();
+                        lstFlags[j].DestroyGameObject();
                         break;
                     }
                 }

@@ -61,59 +61,59 @@ public class worldBattle : MonoBehaviour
             foreach (var influence in art.influences)
             {
 
-                float g = influence.value;
-                valueInfluenceArtefact[(int)influence.type] += g;
+                float value = influence.value;
+                valueInfluenceArtefact[(int)influence.type] += value;
 
                 switch (influence.type)
                 {
-                    case pInfluenceArtefact.Attack: HeroDataAtack.attack += g; break;
-                    case pInfluenceArtefact.Defence: HeroDataAtack.Defence += g; break;
-                    case pInfluenceArtefact.HealPower: HeroDataAtack.healPower += g; break;
-                    case pInfluenceArtefact.Luck: HeroDataAtack.Luck += g; break;
-                    case pInfluenceArtefact.Speed: HeroDataAtack.speed += Mathf.RoundToInt(g); break;
-                    case pInfluenceArtefact.Spellpower: HeroDataAtack.SpellPower += g; break;
-                    case pInfluenceArtefact.Damage: HeroDataAtack.MaximumDamage += g; HeroDataAtack.MinimumDamage += g; break;
-                    case pInfluenceArtefact.MaxDamage: HeroDataAtack.MaximumDamage += g; break;
-                    case pInfluenceArtefact.MaxDamageChance: HeroDataAtack.chanceMaxDamage += g; break;
-                    case pInfluenceArtefact.MaxHP: HeroDataAtack.health += g; break;
-                    case pInfluenceArtefact.CriticalRate: HeroDataAtack.chanceCriticalDamage += g; break;
-                    case pInfluenceArtefact.CriticalPower: HeroDataAtack.criticalPower += g; break;
-                    case pInfluenceArtefact.EnemyCritical: HeroEnemyDataAtack.chanceCriticalDamage += g; break;
-                    case pInfluenceArtefact.EnemyCriticalPower: HeroEnemyDataAtack.criticalPower += g; break;
+                    case pInfluenceArtefact.Attack: HeroDataAtack.attack += value; break;
+                    case pInfluenceArtefact.Defence: HeroDataAtack.Defence += value; break;
+                    case pInfluenceArtefact.HealPower: HeroDataAtack.healPower += value; break;
+                    case pInfluenceArtefact.Luck: HeroDataAtack.Luck += value; break;
+                    case pInfluenceArtefact.Speed: HeroDataAtack.speed += Mathf.RoundToInt(value); break;
+                    case pInfluenceArtefact.Spellpower: HeroDataAtack.SpellPower += value; break;
+                    case pInfluenceArtefact.Damage: HeroDataAtack.MaximumDamage += value; HeroDataAtack.MinimumDamage += value; break;
+                    case pInfluenceArtefact.MaxDamage: HeroDataAtack.MaximumDamage += value; break;
+                    case pInfluenceArtefact.MaxDamageChance: HeroDataAtack.chanceMaxDamage += value; break;
+                    case pInfluenceArtefact.MaxHP: HeroDataAtack.health += value; break;
+                    case pInfluenceArtefact.CriticalRate: HeroDataAtack.chanceCriticalDamage += value; break;
+                    case pInfluenceArtefact.CriticalPower: HeroDataAtack.criticalPower += value; break;
+                    case pInfluenceArtefact.EnemyCritical: HeroEnemyDataAtack.chanceCriticalDamage += value; break;
+                    case pInfluenceArtefact.EnemyCriticalPower: HeroEnemyDataAtack.criticalPower += value; break;
 
                     case pInfluenceArtefact.LightningLv1:
                         {
-                            var lighting = playerSkills.Find(x => x.id == pSkills.pID.Lightning);
+                            var lightning = playerSkills.Find(x => x.id == pSkills.pID.Lightning);
 
                             bool isNewSkill = false;
-                            if (lighting == null)
+                            if (lightning == null)
                             {
                                 isNewSkill = true;
-                                lighting = pDataSkills.GetCopy(pSkills.pID.Lightning);
+                                lightning = pDataSkills.GetCopy(pSkills.pID.Lightning);
                             }
 
-                            lighting.Upgrade();
+                            lightning.Upgrade();
                             if (isNewSkill)
                             {
-                                playerSkills.Add(lighting);
+                                playerSkills.Add(lightning);
                             }
 
                         } break;
                     case pInfluenceArtefact.StoneSkinlv1:
                         {
-                            var lighting = playerSkills.Find(x => x.id == pSkills.pID.StoneSkin);
+                            var stoneSkin = playerSkills.Find(x => x.id == pSkills.pID.StoneSkin);
 
                             bool isNewSkill = false;
-                            if (lighting == null)
+                            if (stoneSkin == null)
                             {
                                 isNewSkill = true;
-                                lighting = pDataSkills.GetCopy(pSkills.pID.StoneSkin);
+                                stoneSkin = pDataSkills.GetCopy(pSkills.pID.StoneSkin);
                             }
 
-                            lighting.Upgrade();
+                            stoneSkin.Upgrade();
                             if (isNewSkill)
                             {
-                                playerSkills.Add(lighting);
+                                playerSkills.Add(stoneSkin);
                             }
                         } break;
                 }
@@ -240,8 +240,8 @@ public class worldBattle : MonoBehaviour
         int countEffects = effectPlayerSkills.Count;
         var newList = new List<EntitiesDataBattle.hangedEffectSkill>();
 
-        int nMutate = 0;
-        Hashtable valuesNeedAdd0 = new Hashtable();
+        int spreadCounter = 0;
+        Hashtable firesToSpread = new Hashtable();
 
         for (int n = 0; n < countEffects; n++)
         {
@@ -253,11 +253,11 @@ public class worldBattle : MonoBehaviour
                 {
                     // Огонь расширяется
                     effectPlayerSkills[n].value *= 1.03f;
-                    nMutate++;
-                    if (nMutate % 4 == 0)
+                    spreadCounter++;
+                    if (spreadCounter % 4 == 0)
                     {
-                        nMutate = 0;
-                        valuesNeedAdd0[Mathf.RoundToInt(effectPlayerSkills[n].listValues[1])] = effectPlayerSkills[n];
+                        spreadCounter = 0;
+                        firesToSpread[Mathf.RoundToInt(effectPlayerSkills[n].listValues[1])] = effectPlayerSkills[n];
                     }
                 }
 
@@ -274,47 +274,47 @@ public class worldBattle : MonoBehaviour
         effectPlayerSkills = newList;
         isChangeEffectPlayerSkills = true;
 
-        var st = listAllFirePoints();
+        var firePoints = listAllFirePoints();
 
-        if (valuesNeedAdd0.Count < 1 || st.Count < 1)
+        if (firesToSpread.Count < 1 || firePoints.Count < 1)
             return;
 
 
         //  создание новых огней при разрастании 
 
-        foreach (DictionaryEntry dListAdd in valuesNeedAdd0)
+        foreach (DictionaryEntry entry in firesToSpread)
         {
-            int pntGheenna = (int)dListAdd.Key;
+            int firePoint = (int)entry.Key;
 
-            EntitiesDataBattle.hangedEffectSkill effec = (EntitiesDataBattle.hangedEffectSkill)dListAdd.Value;
+            EntitiesDataBattle.hangedEffectSkill sourceEffect = (EntitiesDataBattle.hangedEffectSkill)entry.Value;
 
-            HashSet<int> ngbs = ExtensionControlGrid.ExGrid.NeighboringPoints(pntGheenna, MathBattle.Width, MathBattle.Height, false);
+            HashSet<int> neighbors = ExtensionControlGrid.ExGrid.NeighboringPoints(firePoint, MathBattle.Width, MathBattle.Height, false);
 
-            int randNgb = UnityEngine.Random.Range(0, 4);
-            int newnp = -1;
+            int neighborsToSkip = UnityEngine.Random.Range(0, 4);
+            int newFirePoint = -1;
 
-            foreach (var ngb in ngbs)
+            foreach (var neighbor in neighbors)
             {
-                if (!st.Contains(ngb))
+                if (!firePoints.Contains(neighbor))
                 {
-                    randNgb--;
+                    neighborsToSkip--;
 
-                    if (newnp < 0)
+                    if (newFirePoint < 0)
                     {
-                        newnp = ngb;
+                        newFirePoint = neighbor;
                     }
 
-                    if (randNgb < 0)
+                    if (neighborsToSkip < 0)
                     {
-                        newnp = ngb;
+                        newFirePoint = neighbor;
                         break;
                     }
                 }
             }
 
-            if (newnp > -1)
+            if (newFirePoint > -1)
             {
-                AddEffectPlayerSkill(new EntitiesDataBattle.hangedEffectSkill(pSkills.pID.Gheenna, effec.balanceTurns, new float[] { effec.value, newnp }));
+                AddEffectPlayerSkill(new EntitiesDataBattle.hangedEffectSkill(pSkills.pID.Gheenna, sourceEffect.balanceTurns, new float[] { sourceEffect.value, newFirePoint }));
 
             }
         }
@@ -799,7 +799,7 @@ public class worldBattle : MonoBehaviour
                     float pDeadlyPoisonVal = pDeadlyPoison.value;
                     float pPoisonVal = pPoison.value;
 
-                    string DS_pois = selectedPlayerSkill.ToString();
+                    string skillName = selectedPlayerSkill.ToString();
 
                     if (pDeadlyPoison != null)
                     {
@@ -816,11 +816,11 @@ public class worldBattle : MonoBehaviour
                         if (UnityEngine.Random.value < 0.15f)
                         {
                             w.HangSkill(pSkills.pID.DeadlyPoison, Mathf.RoundToInt(worldBattle.HeroDataAtack.WillPower),
-                                new float[] { ExUnitBattle.GetSkillDamage(w, pDeadlyPoisonVal, DS_pois).damage, worldBattle.GetPlayerSkill(pSkills.pID.DeadlyPoison).ValueInfluence(pSkills.pInfluence.Value) });
+                                new float[] { ExUnitBattle.GetSkillDamage(w, pDeadlyPoisonVal, skillName).damage, worldBattle.GetPlayerSkill(pSkills.pID.DeadlyPoison).ValueInfluence(pSkills.pInfluence.Value) });
                         }
                         else
                         {
-                            w.HangSkill(pSkills.pID.Poison, ExUnitBattle.GetSkillDamage(w, pPoisonVal, DS_pois).damage, Mathf.RoundToInt(worldBattle.HeroDataAtack.WillPower));
+                            w.HangSkill(pSkills.pID.Poison, ExUnitBattle.GetSkillDamage(w, pPoisonVal, skillName).damage, Mathf.RoundToInt(worldBattle.HeroDataAtack.WillPower));
                         }
                     }
                     canCoolDown = true;
@@ -1065,19 +1065,19 @@ public class worldBattle : MonoBehaviour
         }
 
 
-        pSkills.pID id_cskill = pSkills.pID.None;
+        pSkills.pID chosenSkill = pSkills.pID.None;
 
-        Unit heal_warrior = null;
+        Unit allyToHeal = null;
         int damagedAllies = 0;
 
         int aliveEnemy = 0;
         int aliveAlly = 0;
 
-        Unit maxDamgedEnemy = null;
-        float allDamageEnemy = 0f;
+        Unit mostDamagingEnemy = null;
+        float maxEnemyDamage = 0f;
 
         Unit maxNeighborsUnit = null;
-        int maxCount = 0;
+        int maxNeighbors = 0;
 
         Unit maxSpeedEnemy = null;
         int maxSpeedEnemyValue = 0;
@@ -1109,17 +1109,17 @@ public class worldBattle : MonoBehaviour
                 float[] valueDmg = w.currentValuesDamage();
                 float dmgCrew = 0.5f * (valueDmg[0] + valueDmg[1]) * w.currentCountCreatures;
 
-                if (dmgCrew > allDamageEnemy)
+                if (dmgCrew > maxEnemyDamage)
                 {
-                    allDamageEnemy = dmgCrew;
-                    maxDamgedEnemy = w;
+                    maxEnemyDamage = dmgCrew;
+                    mostDamagingEnemy = w;
                 }
 
                 int countNeighbors = ExUnitBattle.listNeighborsAlly(w).Count;
 
-                if (countNeighbors > maxCount)
+                if (countNeighbors > maxNeighbors)
                 {
-                    maxCount = countNeighbors;
+                    maxNeighbors = countNeighbors;
                     maxNeighborsUnit = w;
                 }
             }
@@ -1146,7 +1146,7 @@ public class worldBattle : MonoBehaviour
 
                     if ((w.currentCountCreatures * 1f) / (w.main.startCount * 1f) < 0.2f)
                     {
-                        heal_warrior = w;
+                        allyToHeal = w;
                     }
                 }
 
@@ -1155,60 +1155,60 @@ public class worldBattle : MonoBehaviour
 
         if (availableSkills[(int)pSkills.pID.MassHeal] && damagedAllies > 2)
         {
-            id_cskill = pSkills.pID.MassHeal;
+            chosenSkill = pSkills.pID.MassHeal;
         }
-        else if (availableSkills[(int)pSkills.pID.Heal] && heal_warrior != null)
+        else if (availableSkills[(int)pSkills.pID.Heal] && allyToHeal != null)
         {
-            currentHoverUnit = heal_warrior;
+            currentHoverUnit = allyToHeal;
 
-            id_cskill = availableSkills[(int)pSkills.pID.Heal] ? pSkills.pID.Heal : pSkills.pID.MassHeal;
+            chosenSkill = availableSkills[(int)pSkills.pID.Heal] ? pSkills.pID.Heal : pSkills.pID.MassHeal;
         }
         else if (availableSkills[(int)pSkills.pID.BattleRush] && aliveEnemy * 1f / aliveAlly > 1.5f)
         {
-            id_cskill = pSkills.pID.BattleRush;
+            chosenSkill = pSkills.pID.BattleRush;
         }
         else if (availableSkills[(int)pSkills.pID.PoisonIvy] && aliveEnemy * 1f / aliveAlly > 1.5f)
         {
-            id_cskill = pSkills.pID.PoisonIvy;
+            chosenSkill = pSkills.pID.PoisonIvy;
         }
-        else if (availableSkills[(int)pSkills.pID.ForkLightning] && maxDamgedEnemy != null)
+        else if (availableSkills[(int)pSkills.pID.ForkLightning] && mostDamagingEnemy != null)
         {
-            id_cskill = pSkills.pID.ForkLightning;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.ForkLightning;
+            currentHoverUnit = mostDamagingEnemy;
         }
-        else if (availableSkills[(int)pSkills.pID.Lightning] && maxDamgedEnemy != null)
+        else if (availableSkills[(int)pSkills.pID.Lightning] && mostDamagingEnemy != null)
         {
-            id_cskill = pSkills.pID.Lightning;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.Lightning;
+            currentHoverUnit = mostDamagingEnemy;
         }
-        else if (availableSkills[(int)pSkills.pID.FrostBolt] && maxDamgedEnemy != null)
+        else if (availableSkills[(int)pSkills.pID.FrostBolt] && mostDamagingEnemy != null)
         {
-            id_cskill = pSkills.pID.FrostBolt;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.FrostBolt;
+            currentHoverUnit = mostDamagingEnemy;
         }
-        else if (availableSkills[(int)pSkills.pID.Poison] && maxDamgedEnemy != null)
+        else if (availableSkills[(int)pSkills.pID.Poison] && mostDamagingEnemy != null)
         {
-            id_cskill = pSkills.pID.Poison;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.Poison;
+            currentHoverUnit = mostDamagingEnemy;
         }
-        else if (availableSkills[(int)pSkills.pID.Decay] && maxDamgedEnemy != null)
+        else if (availableSkills[(int)pSkills.pID.Decay] && mostDamagingEnemy != null)
         {
-            id_cskill = pSkills.pID.Decay;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.Decay;
+            currentHoverUnit = mostDamagingEnemy;
         }
-        else if (availableSkills[(int)pSkills.pID.DeadlyPoison] && maxDamgedEnemy != null)
+        else if (availableSkills[(int)pSkills.pID.DeadlyPoison] && mostDamagingEnemy != null)
         {
-            id_cskill = pSkills.pID.DeadlyPoison;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.DeadlyPoison;
+            currentHoverUnit = mostDamagingEnemy;
         }
-        else if (availableSkills[(int)pSkills.pID.Berserk] && maxDamgedEnemy != null)
+        else if (availableSkills[(int)pSkills.pID.Berserk] && mostDamagingEnemy != null)
         {
-            id_cskill = pSkills.pID.Berserk;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.Berserk;
+            currentHoverUnit = mostDamagingEnemy;
         }
         else if (availableSkills[(int)pSkills.pID.Blizzard] && maxNeighborsUnit != null)
         {
-            id_cskill = pSkills.pID.Blizzard;
+            chosenSkill = pSkills.pID.Blizzard;
             currentHoverUnit = maxNeighborsUnit;
 
             indexPointOnHoverPlace = currentHoverUnit.indexPoint;
@@ -1217,7 +1217,7 @@ public class worldBattle : MonoBehaviour
         }
         else if (availableSkills[(int)pSkills.pID.FireBall] && maxNeighborsUnit != null)
         {
-            id_cskill = pSkills.pID.FireBall;
+            chosenSkill = pSkills.pID.FireBall;
             currentHoverUnit = maxNeighborsUnit;
 
             indexPointOnHoverPlace = currentHoverUnit.indexPoint;
@@ -1226,7 +1226,7 @@ public class worldBattle : MonoBehaviour
         }
         else if (availableSkills[(int)pSkills.pID.FireStorm] && maxNeighborsUnit != null)
         {
-            id_cskill = pSkills.pID.FireStorm;
+            chosenSkill = pSkills.pID.FireStorm;
             currentHoverUnit = maxNeighborsUnit;
 
             indexPointOnHoverPlace = currentHoverUnit.indexPoint;
@@ -1235,7 +1235,7 @@ public class worldBattle : MonoBehaviour
         }
         else if (availableSkills[(int)pSkills.pID.Gheenna] && maxNeighborsUnit != null)
         {
-            id_cskill = pSkills.pID.Gheenna;
+            chosenSkill = pSkills.pID.Gheenna;
             currentHoverUnit = maxNeighborsUnit;
 
             indexPointOnHoverPlace = currentHoverUnit.indexPoint;
@@ -1244,26 +1244,26 @@ public class worldBattle : MonoBehaviour
         }
         else if (availableSkills[(int)pSkills.pID.FireWall] && maxNeighborsUnit != null)
         {
-            id_cskill = pSkills.pID.FireWall;
-            currentHoverUnit = maxDamgedEnemy;
+            chosenSkill = pSkills.pID.FireWall;
+            currentHoverUnit = mostDamagingEnemy;
 
             indexPointOnHoverPlace = currentHoverUnit.indexPoint;
         }
         else if (availableSkills[(int)pSkills.pID.AlterSpeed])
         {
-            id_cskill = pSkills.pID.AlterSpeed;
+            chosenSkill = pSkills.pID.AlterSpeed;
             currentHoverUnit = UnityEngine.Random.Range(0, 2) < 1 ? minSpeedAlly : maxSpeedEnemy;
         }
         else if (availableSkills[(int)pSkills.pID.StoneSkin])
         {
-            id_cskill = pSkills.pID.StoneSkin;
+            chosenSkill = pSkills.pID.StoneSkin;
             currentHoverUnit = maxSpeedAlly;
         }
         else
             return false;
 
 
-        skillPlayer = id_cskill;
+        skillPlayer = chosenSkill;
         dataSkillPlayer = GetPlayerSkill(skillPlayer);
 
         Instance.StartCoroutine(
@@ -1471,10 +1471,10 @@ public class worldBattle : MonoBehaviour
                 }
             }
 
-            currrentAction_lastSave = currentAction;
+            currentAction_lastSave = currentAction;
         }
 
-        CurrentAction(currrentAction_lastSave, inputData.isHitGUI);
+        CurrentAction(currentAction_lastSave, inputData.isHitGUI);
     }
 
     private void Update()
@@ -1543,7 +1543,7 @@ public class worldBattle : MonoBehaviour
             }
 
             //------------------
-            RunActionPlayer(currrentAction_lastSave, currentUnit, lastHoverEnemy, indexPointAttack);
+            RunActionPlayer(currentAction_lastSave, currentUnit, lastHoverEnemy, indexPointAttack);
         }
         else if (Input.GetMouseButtonUp(1))
         {
@@ -1617,7 +1617,7 @@ public class worldBattle : MonoBehaviour
                     Instance.StartCoroutine(selectedUnit.ToActiveSkill((WarriorSkill)value));
 
                     // Уведомление дисраптора
-                    if (((WarriorSkill)value).ToString() == "Disruption")
+                    if ((WarriorSkill)value == WarriorSkill.Disruption)
                     {
                         currentUnit.DisruptActivated = true;
                         if(pContainerItems.Instance !=null)
@@ -1795,7 +1795,7 @@ public class worldBattle : MonoBehaviour
             if (countKilledCreature > 0)
             {
                 yield return Instance.StartCoroutine(
-                    whovictim.HangSkill(new EntitiesDataBattle.hangedEffectSkill(WarriorSkill.Curse, whoattack.dataSkills._curse.period, countKilledCreature * 1)));
+                    whovictim.HangSkill(new EntitiesDataBattle.hangedEffectSkill(WarriorSkill.Curse, whoattack.dataSkills._curse.period, countKilledCreature)));
             }
 
         }
@@ -1926,7 +1926,7 @@ public class worldBattle : MonoBehaviour
         isBlockActions = true;
 
         currentAction = EntitiesDataBattle.ActionBattle.None;
-        currrentAction_lastSave = EntitiesDataBattle.ActionBattle.None;
+        currentAction_lastSave = EntitiesDataBattle.ActionBattle.None;
 
         isDelayedNextStep = false;
         FieldCells.DisplayClean();
@@ -2330,7 +2330,7 @@ public class worldBattle : MonoBehaviour
     private static RaycastHit[] hits = null;
 
     private static EntitiesDataBattle.ActionBattle currentAction = EntitiesDataBattle.ActionBattle.None;
-    private static EntitiesDataBattle.ActionBattle currrentAction_lastSave = EntitiesDataBattle.ActionBattle.None;
+    private static EntitiesDataBattle.ActionBattle currentAction_lastSave = EntitiesDataBattle.ActionBattle.None;
 
     private static bool isEqualsInputData = false;
 
@@ -2935,13 +2935,13 @@ public class worldBattle : MonoBehaviour
             {
                 foreach (RaycastHit hit in hits)
                 {
-                    var una = hit.collider.GetComponent<Unit>();
+                    var unit = hit.collider.GetComponent<Unit>();
                     // Персонаж перевыбирается только при наводке на союзного
-                    if (una.isEnemy != currentUnit.isEnemy)
+                    if (unit.isEnemy != currentUnit.isEnemy)
                     {
-                        return una;
+                        return unit;
                     }
-                    else if (!warrior) warrior = una;
+                    else if (!warrior) warrior = unit;
                 }
             }
 

@@ -65,8 +65,8 @@ public class worldCamera : MonoBehaviour {
     }
 
     public void _ApplyAspectWindow(BoundsAspect mainAspect) {
-        float onAspect = 16f / 9f;
-        onAspect = (float)Screen.currentResolution.width / (float)Screen.currentResolution.height;
+        float screenAspect = 16f / 9f;
+        screenAspect = (float)Screen.currentResolution.width / (float)Screen.currentResolution.height;
 
         currentAspect.minDown = mainAspect.minDown;
         currentAspect.maxUp = mainAspect.maxUp;
@@ -100,7 +100,7 @@ public class worldCamera : MonoBehaviour {
         } else {
             float additActiveAspect = 0;
             if (BrameroPlayerPrefs.Instance.GetInt(BrameroPlayerPrefs.SaveKey.FullScreen.ToString(), 1, false) == 1)
-                additActiveAspect = (mainAspect.ValueAspect - onAspect) * 85f;
+                additActiveAspect = (mainAspect.ValueAspect - screenAspect) * 85f;
 
             currentAspect.minLeft = mainAspect.minLeft - additActiveAspect;
             currentAspect.maxRight = mainAspect.maxRight + additActiveAspect;
@@ -110,9 +110,9 @@ public class worldCamera : MonoBehaviour {
     public static Vector3 ToTargetMoved {
         set {
             if (IgnoryRunCamera == false) {
-                Vector3 cal = - (Instance.transform.position - new Vector3(value.x, currentHeight, value.z + value.y - currentHeight));
+                Vector3 offsetToTarget = - (Instance.transform.position - new Vector3(value.x, currentHeight, value.z + value.y - currentHeight));
 
-                targetPosition = Instance.transform.position + Instance.CorrectingOffset(cal);
+                targetPosition = Instance.transform.position + Instance.CorrectingOffset(offsetToTarget);
 				startTimeMoved = Time.time - Instance.ReactionMoveToTarget;
                 tempVector = targetPosition - current.position;
 				stopMovedToTarget = false;
@@ -243,20 +243,20 @@ public class worldCamera : MonoBehaviour {
                 mousePos = Input.mousePosition;
                 if (mousePos.x < ScrollArea)
                 {
-                    offset += Vector3.right * (float)-ScrollSpeed * Time.deltaTime;
+                    offset += Vector3.right * -ScrollSpeed * Time.deltaTime;
                 }
                 else if (mousePos.x >= Screen.width - ScrollArea)
                 {
-                    offset += Vector3.right * (float)ScrollSpeed * Time.deltaTime;
+                    offset += Vector3.right * ScrollSpeed * Time.deltaTime;
                 }
 
                 if (mousePos.y < ScrollArea)
                 {
-                    offset += Vector3.forward * (float)-ScrollSpeed * Time.deltaTime;
+                    offset += Vector3.forward * -ScrollSpeed * Time.deltaTime;
                 }
                 else if (mousePos.y > Screen.height - ScrollArea)
                 {
-                    offset += Vector3.forward * (float)ScrollSpeed * Time.deltaTime;
+                    offset += Vector3.forward * ScrollSpeed * Time.deltaTime;
                 }
 
             } //Time.time
@@ -283,17 +283,17 @@ public class worldCamera : MonoBehaviour {
 
     public Vector3 CorrectingOffset(Vector3 offset) {
         offset.y = 0f;
-        Vector3 cacpos = cachedTransform.position;
-        Vector3 endPos = cacpos + offset;
+        Vector3 currentPos = cachedTransform.position;
+        Vector3 endPos = currentPos + offset;
         if (endPos.x < currentAspect.minLeft) {
-            offset.x = currentAspect.minLeft - cacpos.x;
+            offset.x = currentAspect.minLeft - currentPos.x;
         } else if (endPos.x > currentAspect.maxRight) {
-            offset.x = currentAspect.maxRight - cacpos.x;
+            offset.x = currentAspect.maxRight - currentPos.x;
         }
         if (endPos.z < currentAspect.minDown) {
-            offset.z = currentAspect.minDown - cacpos.z;
+            offset.z = currentAspect.minDown - currentPos.z;
         } else if (endPos.z > currentAspect.maxUp) {
-            offset.z = currentAspect.maxUp - cacpos.z;
+            offset.z = currentAspect.maxUp - currentPos.z;
         }
 
         return offset;

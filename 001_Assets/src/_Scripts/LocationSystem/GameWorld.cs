@@ -32,15 +32,15 @@ public class GameWorld : MonoBehaviour {
         }
 
         public bool NoAction {
-            get { return (int)message > -1 && (int)message < 3; }
+            get { return message > info.FreeWorker && message < info.ToQueue; }
         }
 
         public bool AllowAction {
-            get { return (int)message < 0 || (int)message > 2;  }
+            get { return message <= info.FreeWorker || message > info.MaxQueue;  }
         }
 
         public bool FreeWorker {
-            get { return (int)message < 0; }
+            get { return message <= info.FreeWorker; }
         }
     }
 
@@ -72,29 +72,29 @@ public class GameWorld : MonoBehaviour {
     }
 
     static TaskWorker ShowMessageAction(int[] count,bool showMessage) {
-        TaskWorker t = new TaskWorker();
-        t.Reset();
+        TaskWorker task = new TaskWorker();
+        task.Reset();
         if (count[1] < 1) {
             if (!pUnLock.IsUnLock("DelayedTasks", GameUnLock.typeUnLock.Actions)) {
-                t.message = TaskWorker.info.NotAvailableQueue;
+                task.message = TaskWorker.info.NotAvailableQueue;
                 if (showMessage)
                     BrameroSpeak.ShowMessage(LangXML.Label(88));
             }
 
             else    if (GetCountDelayedTasks() >= count[0]) {
-                t.message = TaskWorker.info.MaxQueue;
+                task.message = TaskWorker.info.MaxQueue;
                 if (showMessage)
                     BrameroSpeak.ShowMessage(LangXML.Label(89));
 
             }
             else {
-                t.message = TaskWorker.info.ToQueue;
+                task.message = TaskWorker.info.ToQueue;
                 if (showMessage)
                     BrameroSpeak.ShowMessage(LangXML.Label(90));
             }
         } //count[1]
 
-        return t;
+        return task;
     }
 
     public static void WorkerToProcess(worldObject wobj) {
@@ -103,7 +103,7 @@ public class GameWorld : MonoBehaviour {
         int countWorkers = listWorkers.Count;
 
 
-        float lenghtPos = float.MaxValue;
+        float minDistance = float.MaxValue;
         WorkerBehavior freeWorker = null;
         WorkerBehavior tmpworker = null;
         while (countWorkers > 0) {
@@ -111,9 +111,9 @@ public class GameWorld : MonoBehaviour {
             if (!tmpworker.isFree)
                 continue;
 
-            float calculatePosition = (newPos - tmpworker.Position).magnitude;
-            if (calculatePosition < lenghtPos) {
-                lenghtPos = calculatePosition;
+            float distance = (newPos - tmpworker.Position).magnitude;
+            if (distance < minDistance) {
+                minDistance = distance;
                 freeWorker = tmpworker;
             }
 
@@ -151,11 +151,10 @@ public class GameWorld : MonoBehaviour {
     // ---- END STATICK METHODS ----
 
     public static void RunDelayedTaskWorker() {
-        int delayedCount = GetCountDelayedTasks();
-        if (delayedCount > 0) {
-            TaskWorker tts = delayedTasksWorkers[0];
+        if (GetCountDelayedTasks() > 0) {
+            TaskWorker task = delayedTasksWorkers[0];
             delayedTasksWorkers.RemoveAt(0);
-            WorkerToProcess(tts.obj);
+            WorkerToProcess(task.obj);
         }
     }
 
@@ -166,16 +165,16 @@ public class GameWorld : MonoBehaviour {
     public static int UpdateDelayedTasks(worldObject removeWObj = null) {
         int delayedCount = delayedTasksWorkers.Count;
         if (delayedCount > 0) {
-            int counto = delayedCount;
-            TaskWorker tts;
-            while (counto > 0) {
-                tts = delayedTasksWorkers[--counto];
-                if (tts.obj == null || (removeWObj != null && tts.obj == removeWObj)) {
-                    delayedTasksWorkers.RemoveAt(counto);
+            int index = delayedCount;
+            TaskWorker task;
+            while (index > 0) {
+                task = delayedTasksWorkers[--index];
+                if (task.obj == null || (removeWObj != null && task.obj == removeWObj)) {
+                    delayedTasksWorkers.RemoveAt(index);
                     delayedCount--;
 
                 }
-            } //counto
+            } //index
         }
         return delayedCount;
     }
@@ -208,19 +207,19 @@ public class GameWorld : MonoBehaviour {
                 int left = debugCoverage.indexVisibleArea(Screen.width * 0.25f, Screen.height * 0.75f);// bottom left
                 int right = debugCoverage.indexVisibleArea(Screen.width * 0.75f, Screen.height * 0.75f);// top right
                 int bottom = debugCoverage.indexVisibleArea(Screen.width * 0.25f, Screen.height * 0.25f);// bottom left
-                int Width = debugCoverage.Width;
+                int gridWidth = debugCoverage.Width;
 
-                int yCurrent = Mathf.FloorToInt(left / Width);
+                int yCurrent = Mathf.FloorToInt(left / gridWidth);
 
-                int offsetRight = right % Width;
-                right = Width * yCurrent + offsetRight;
+                int offsetRight = right % gridWidth;
+                right = gridWidth * yCurrent + offsetRight;
 
-                int yBottom = Mathf.FloorToInt(bottom / Width);
+                int yBottom = Mathf.FloorToInt(bottom / gridWidth);
 
                 int width = right - left + 1;
                 int height = yBottom - yCurrent + 1;
 
-                for (int omd = 0; omd < rndCount; omd++) {
+                for (int i = 0; i < rndCount; i++) {
                     yield return new WaitForSeconds(UnityEngine.Random.Range(0.25f, 3f));
                     if (Time.realtimeSinceStartup - Manager.timeLoadingLocation > 5 && Manager.currentLocation == _DataLocation.ListLocation.Main) {
                         resourceReUsableObject prefab = listRandom[UnityEngine.Random.Range(0, listRandom.Length)];
@@ -241,7 +240,7 @@ public class GameWorld : MonoBehaviour {
                         break;
                     }
 
-                } //omd
+                } //i
 
             } //Manager.currentLocation
         } //while true

@@ -69,7 +69,6 @@ public class MainLocation : BaseLocation {
     }
 
     public static void addRoadCell(int indexCell, int type) {
-        int calIndex = indexCell;
         if (!parentRoads) {
             parentRoads = new GameObject().transform;
             parentRoads.name = "connectedBuilds";
@@ -77,9 +76,9 @@ public class MainLocation : BaseLocation {
             gDataLocations.ToContainer(parentRoads, (int)_DataLocation.ListLocation.Main);
         }
 
-        if (!indexesRoadCells.Contains(calIndex)) {
-            indexesRoadCells.Add(calIndex);
-            Vector3 position = debugCoverage.positionCell(_DataLocation.ListLocation.Main, calIndex);
+        if (!indexesRoadCells.Contains(indexCell)) {
+            indexesRoadCells.Add(indexCell);
+            Vector3 position = debugCoverage.positionCell(_DataLocation.ListLocation.Main, indexCell);
 
             if (currentIndexCellRoad >= roadCells.Length || roadCells[currentIndexCellRoad] == null) {
                 Transform newSquare = Creator.InstantiateGet<Transform>(prefabRoadCell(type), position);
@@ -90,7 +89,7 @@ public class MainLocation : BaseLocation {
                 if (currentIndexCellRoad >= roadCells.Length)
                     System.Array.Resize<Transform>(ref roadCells, newIndex + 1);
                 else newIndex = currentIndexCellRoad;
-                roadCells[newIndex] = newSquare.transform;
+                roadCells[newIndex] = newSquare;
                 newSquare.name = type.ToString();
             } else {
                 roadCells[currentIndexCellRoad].position = position;

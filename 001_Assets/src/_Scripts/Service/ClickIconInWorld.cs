@@ -22,7 +22,7 @@ public class ClickIconInWorld : MonoBehaviour, Clickable {
             _object.OnHoverPointer(isOver);
           
         } catch {
-            Debug.LogWarning(string.Empty + this.gameObject.name + "..  " + this.gameObject.transform.parent.parent.name);
+            Debug.LogWarning(this.gameObject.name + "..  " + this.gameObject.transform.parent.parent.name);
              }
     }
 
