@@ -62,8 +62,7 @@ public class DebugPanel : MonoBehaviour
 		{
 			// display two fractional digits (f2 format)
 			float fps = accum/frames;
-			string format = System.String.Format(  "{0:F2} FPS",fps );
-			txt_fps.text = format;
+			txt_fps.text = System.String.Format(  "{0:F2} FPS",fps );
 
 			if(fps < 20) {
 				txt_fps.color = Color.red; 

@@ -21,12 +21,12 @@ namespace ExtensionControlGrid
 				{
 						HashSet<int> points = new HashSet<int> ();
 						start = isPlace2x2 ? debugCoverage.indexInvertCell2x2 (start) : start;
-						int[] nen = SelfPoints (start, WidthGrid, HeightGrid, isPlace2x2);
-						if (nen == null)
+						int[] selfPoints = SelfPoints (start, WidthGrid, HeightGrid, isPlace2x2);
+						if (selfPoints == null)
 								return points;
-						for (int i = 0; i < nen.Length; i++)
-								points.UnionWith (PathMove.Find.NeighboringPoints (nen [i], WidthGrid, HeightGrid, PathMove.Find.MoveDirectionsNormal));
-						points.ExceptWith (nen);
+						for (int i = 0; i < selfPoints.Length; i++)
+								points.UnionWith (PathMove.Find.NeighboringPoints (selfPoints [i], WidthGrid, HeightGrid, PathMove.Find.MoveDirectionsNormal));
+						points.ExceptWith (selfPoints);
 						return points;
 				}
 		
@@ -97,14 +97,14 @@ namespace ExtensionControlGrid
 						List<int> res = PathMove.Find.ReachablePoints (start, distance, grid, allDirections ? PathMove.Find.MoveDirectionsFull : PathMove.Find.MoveDirectionsNormal);
 						if (invertTo1x1 && isPlace2x2) {
 								int max = res.Count;
-								List<int> _res = new List<int> ();
+								List<int> points1x1 = new List<int> ();
 								for (int i = 0; i < max; i++) {
-										int[] temp = debugCoverage.pointsInvertCell2x2 (res [i]);
+										int[] cells1x1 = debugCoverage.pointsInvertCell2x2 (res [i]);
 										for (int j = 0; j < 4; j++)
-												if (!_res.Contains (temp [j]))
-														_res.Add (temp [j]);
+												if (!points1x1.Contains (cells1x1 [j]))
+														points1x1.Add (cells1x1 [j]);
 								}
-								return _res;
+								return points1x1;
 						} else
 								return res;
 				}
@@ -151,9 +151,8 @@ namespace ExtensionControlGrid
 				/// <param name="isPlace2x2">True - расчет для 2x2, false - для 1x1.</param>
 				public static DataPath FindPath (int start, int end, acCoverage grid, bool isPlace2x2)
 				{
-						DataPath nul = new DataPath ();
 						if (start == end)
-								return nul;
+								return new DataPath ();
 			
 						int[,] map = GetGrid (grid, isPlace2x2);
 

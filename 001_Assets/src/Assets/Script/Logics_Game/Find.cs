@@ -48,14 +48,14 @@ namespace PathMove
 						int pY = Mathf.FloorToInt (start / WidthGrid);
 		
 						HashSet<int> res = new HashSet<int> ();
-						int nX = 0, nY = 0, _start = 0;
+						int nX = 0, nY = 0, neighbour = 0;
 						for (int i = 0; i < MoveDirections; i++) {
 								nX = pX + dX [i];
 								nY = pY + dY [i];
 								if (nX < 0 || nY < 0 || nX >= WidthGrid || nY >= HeightGrid)
 										continue;
-								_start = WidthGrid * nY + nX;
-								res.Add (_start);
+								neighbour = WidthGrid * nY + nX;
+								res.Add (neighbour);
 						}		
 						return res;
 				}
@@ -101,8 +101,7 @@ namespace PathMove
 																if (grid [newX, newY] == AllowMark) {
 																		isCompletelyFilled = false;
 																		grid [newX, newY] = curDestination + 1;
-																		int i = newY * gridWidth + newX;
-																		res.Add (i);
+																		res.Add (newY * gridWidth + newX);
 																}
 														}
 								curDestination++;

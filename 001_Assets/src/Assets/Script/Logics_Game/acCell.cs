@@ -72,9 +72,9 @@ public class acCell
 		{
 				_lastStatus = status;
 				int tempStatus = (int)status;
-				_label = tempStatus < 2 || tempStatus == 4 ? PathMove.Find.AllowMark : PathMove.Find.DisallowMark;
+				_label = tempStatus <= (int)Status.Walk || tempStatus == (int)Status.PerimetrBuild ? PathMove.Find.AllowMark : PathMove.Find.DisallowMark;
 				_isWalk = _label == PathMove.Find.AllowMark;
-				_isFree = tempStatus == 0;
-				_isDragged = _isFree || tempStatus == 4;
+				_isFree = tempStatus == (int)Status.Free;
+				_isDragged = _isFree || tempStatus == (int)Status.PerimetrBuild;
 		}
 }

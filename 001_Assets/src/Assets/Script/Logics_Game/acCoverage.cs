@@ -58,8 +58,7 @@ public class acCoverage
     /// <param name="z">Позиция World.Z.</param>
     public int IndexCell(float x, float z)
     {
-        int index = Width * Mathf.RoundToInt((positionFirstCell.z - z) / offsetCell) + Mathf.RoundToInt((x - positionFirstCell.x) / offsetCell);
-        return index;
+        return Width * Mathf.RoundToInt((positionFirstCell.z - z) / offsetCell) + Mathf.RoundToInt((x - positionFirstCell.x) / offsetCell);
     }
 
     #region Построение пути (новое)
@@ -149,9 +148,8 @@ public class acCoverage
 
     public int indexInvertCell2x2(int index2x2)
     {
-        int method = Mathf.FloorToInt(index2x2 / (Width - 1));
-        int res = index2x2 + method;
-        return res;
+        int row = Mathf.FloorToInt(index2x2 / (Width - 1));
+        return index2x2 + row;
     }
 
     /// <summary>

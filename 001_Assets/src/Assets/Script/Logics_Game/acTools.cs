@@ -54,12 +54,12 @@ public class acTools
                 while (tempWidth > 0)
                 {
                     tempWidth--;
-                    GameObject temp = Object.Instantiate(prefabCell, pos, Quaternion.identity) as GameObject;
-                    temp.name = count.ToString();
-                    temp.transform.parent = _parent;
+                    GameObject cell = Object.Instantiate(prefabCell, pos, Quaternion.identity);
+                    cell.name = count.ToString();
+                    cell.transform.parent = _parent;
                     //позиционирование
                     pos.x += sizeCell * 10f;
-                    cells[count] = temp;
+                    cells[count] = cell;
                     count++;
                 }
                 pos.x = startPosition.x;

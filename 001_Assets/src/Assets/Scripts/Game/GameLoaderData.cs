@@ -72,7 +72,7 @@ public static class GameLoaderData{
 	}
 	private static List<DLocation> LoadDataLocations( DataFile dataFile ){
 		List<DLocation> listDataLocations = new List<DLocation>();
-		DLocation dignLocation = new DLocation();
+		DLocation location = new DLocation();
 		const int indexCatchLocation = '?';
 		int loop = 0;
 		string dLine = string.Empty;
@@ -86,22 +86,22 @@ public static class GameLoaderData{
 			countData = dLine.Length;
 			if( dLine[0] == indexCatchLocation ){
 				if(loop>1){
-					listDataLocations.Add( dignLocation );
+					listDataLocations.Add( location );
 				}
 				if(countData<2){break;}
-				dignLocation = new DLocation();
+				location = new DLocation();
 				indLoop = 1;
 				value = 0;
 				countData = dLine.Length;
 				while(indLoop < countData){
 					value = value*10 + (dLine[indLoop++]-48);
 				}
-				dignLocation.id = value;
+				location.id = value;
 				indexDLocation = 0;
 
 			}else{
-				Array.Resize<WorldObjectData[]>( ref dignLocation.data, indexDLocation+1 );
-				dignLocation.data[ indexDLocation++ ] = ParseLineDataObjects( dLine );
+				Array.Resize<WorldObjectData[]>( ref location.data, indexDLocation+1 );
+				location.data[ indexDLocation++ ] = ParseLineDataObjects( dLine );
 			}
 		}
 
@@ -114,21 +114,21 @@ public static class GameLoaderData{
 		int resize = 20;
 		WorldObjectData[] arrayData = new WorldObjectData[resize];
 		int[][] camps = new int[0][];
-		char w;
+		char symbol;
 		int valueInt = 0;
 		int length = line.Length;
-		int i2 = 0;
-		int idObject = 0, countDataObjects=0, countData = 0, aa = 0;
+		int index = 0;
+		int idObject = 0, countDataObjects=0, countData = 0, campIndex = 0;
 		WorldObjectData worldObjectData = new WorldObjectData();
 		int currentValueInt = 0;
-		bool flagIfDig = false;
-		while(i2 < length){
-			w = line[i2++];
-			currentValueInt = w-48;
+		bool hasDigit = false;
+		while(index < length){
+			symbol = line[index++];
+			currentValueInt = symbol-48;
 			if(currentValueInt>-1 && currentValueInt<10){
 				valueInt = 10 * valueInt + currentValueInt;
-				flagIfDig = true;
-			}else if(w == indexSepareteCamp){ //1,1,1,1,1,1
+				hasDigit = true;
+			}else if(symbol == indexSepareteCamp){ //1,1,1,1,1,1
 				if(countData<1){idObject = valueInt;}
 				worldObjectData = new WorldObjectData( idObject, camps, (countData>0 && camps[0].Length>0), (countData>1) );
 				if( (countDataObjects+1) == arrayData.Length ){
@@ -137,21 +137,21 @@ public static class GameLoaderData{
 				arrayData[countDataObjects++] = worldObjectData;
 				camps = new int[0][];
 				countData = 0;
-				aa = 0;
-				flagIfDig = false;
+				campIndex = 0;
+				hasDigit = false;
 				valueInt = 0;
-			}else if(w == indexOpenCamp){ //1/1/1/1/1/2/1
+			}else if(symbol == indexOpenCamp){ //1/1/1/1/1/2/1
 				if(countData<1){idObject = valueInt;}
 				valueInt = 0;
-				flagIfDig = false;
+				hasDigit = false;
 				Array.Resize<int[]>( ref camps, countData+1 );
 				camps[ countData++ ] = new int[0];
-				aa = 0;
-			}else if(w == indexCloseCamp){
-				Array.Resize<int>( ref camps[countData-1], aa+1 );
-				camps[countData-1][aa++] = (flagIfDig) ? valueInt : -1;
+				campIndex = 0;
+			}else if(symbol == indexCloseCamp){
+				Array.Resize<int>( ref camps[countData-1], campIndex+1 );
+				camps[countData-1][campIndex++] = (hasDigit) ? valueInt : -1;
 				valueInt = 0;
-				flagIfDig = false;
+				hasDigit = false;
 			}
 		}
 		if(arrayData.Length>countDataObjects){

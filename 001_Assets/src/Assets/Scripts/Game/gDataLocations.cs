@@ -299,7 +299,7 @@ public class gDataLocations : MonoBehaviour{
 	}
 
 	private static StateData Create(GameObject prefab, string name, ListLocation location, int cell, Transform container){
-		GameObject clone = (GameObject)Instantiate( prefab, debugCoverage.positionCell( location, cell ), prefab.transform.rotation );
+		GameObject clone = Instantiate( prefab, debugCoverage.positionCell( location, cell ), prefab.transform.rotation );
 		clone.name = name;
 		clone.transform.parent = container;
 		StateData state = clone.GetComponent( typeof(StateData) ) as StateData;

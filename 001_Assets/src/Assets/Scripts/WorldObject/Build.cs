@@ -34,9 +34,9 @@ public class Build : worldObject
 	public override void ApplySaveData ()
 	{
 		if (this.dataState.isAddData) {
-			int num = this.dataState.data [1] [0];
-			if (num > 0) {
-				this.Upgrade (num);
+			int level = this.dataState.data [1] [0];
+			if (level > 0) {
+				this.Upgrade (level);
 			}
 			this.isReadyProduct = (this.dataState.data [1] [1] > 0);
 			if (this.isReadyProduct) {
@@ -75,25 +75,25 @@ public class Build : worldObject
 
 	public override _DataWorldObjects.WorldObjectData DataSaving {
 		get {
-			int[][] array = null;
-			bool flag = true;
-			bool flag2 = this.isWorkerProcess || this.isSelfProcess;
-			if (flag) {
-				array = new int[2][];
-			} else if (flag2) {
-				array = new int[1][];
+			int[][] data = null;
+			bool isAddData = true;
+			bool isProcess = this.isWorkerProcess || this.isSelfProcess;
+			if (isAddData) {
+				data = new int[2][];
+			} else if (isProcess) {
+				data = new int[1][];
 			}
-			if (flag) {
-				array [1] = new int[2]
+			if (isAddData) {
+				data [1] = new int[2]
 				{
 					this.Level,
 					this.isReadyProduct ? 1 : 0
 				};
 			}
-			if (flag2) {
-				array [0] = this.currentProcess.dataSave;
+			if (isProcess) {
+				data [0] = this.currentProcess.dataSave;
 			}
-			return new _DataWorldObjects.WorldObjectData (this.placeSet.startIndexCoverage, array, flag2, flag);
+			return new _DataWorldObjects.WorldObjectData (this.placeSet.startIndexCoverage, data, isProcess, isAddData);
 		}
 		set {
 			base.DataSaving = value;
@@ -128,31 +128,30 @@ public class Build : worldObject
 
 	public override bool isAllowAction {
 		get {
-			bool flag = base.isAllowAction && this.isEndSelfProcess;
-			return flag;
+			return base.isAllowAction && this.isEndSelfProcess;
 		}
 	}
 
 	public void GetProduct ()
 	{
 		if (this.isReadyProduct) {
-			cResource[] array = this.Award;
-			if (array [0].type == pResources.Eat) {
+			cResource[] award = this.Award;
+			if (award [0].type == pResources.Eat) {
 				SoundManager.StartSound (141, false, SoundManager.SoundType.GameEvent);
 			}
-			if (array == null) {
+			if (award == null) {
 				Debug.LogError ("Error get product: " + base.gameObject.name);
 			} else {
 				if (this.prefabName.Equals ("Hut")) {
 					pSkills.dataSkill skill = Player.GetSkill (pSkills.pID.HutBonus);
 					if (skill != null) {
-						cResource cResource = new cResource (array [0].type, Mathf.RoundToInt (skill.value));
-						int num = array.Length;
-						Array.Resize<cResource> (ref array, num + 1);
-						array [num] = cResource;
+						cResource hutBonus = new cResource (award [0].type, Mathf.RoundToInt (skill.value));
+						int count = award.Length;
+						Array.Resize<cResource> (ref award, count + 1);
+						award [count] = hutBonus;
 					}
 				}
-				myAwards.BonusWorld (array, TransformEx.GetOffsetPosY (this.currentTransform, 3f), 0f, 6f);
+				myAwards.BonusWorld (award, TransformEx.GetOffsetPosY (this.currentTransform, 3f), 0f, 6f);
 				mQuest.UpdateConditions ("GetAward" + this.prefabName, 1);
 				this.GenerateProduct ();
 			}
@@ -206,15 +205,15 @@ public class Build : worldObject
 		}
 		if (_isOver) {
 			string structureName = BrameroLocalizNames.GetStructureName (this.prefabName);
-			string text = " " + BrameroLocalizNames.GetStructureDescription (this.prefabName, this.Level);
-			bool useProgressBar = this.currentProcess != null && (double)this.currentProcess.valueProgress < 1.0 && this.listProcesses.Self != null;
+			string description = " " + BrameroLocalizNames.GetStructureDescription (this.prefabName, this.Level);
+			bool useProgressBar = this.currentProcess != null && this.currentProcess.valueProgress < 1f && this.listProcesses.Self != null;
 			mTooltipGameObject.Initiate(string.Concat(new object[]
 			{
 				structureName,
 				" (" + LangXML.Label(150) + " ",
 				this.Level + 1,
 				")\n",
-				text
+				description
 			}), useProgressBar, (!useProgressBar) ? 0f : this.currentProcess.valueProgress, this.instanceId);
 		}
 		myWin.Panel (_WindowPanel.Window.TooltipWorldObject, _isOver);
@@ -264,10 +263,10 @@ public class Build : worldObject
 
 	private bool enabledFX {
 		set {
-			int num = (this.useParticles != null) ? this.useParticles.Length : 0;
+			int index = (this.useParticles != null) ? this.useParticles.Length : 0;
 			UnityEngine.ParticleSystem particleSystem = null;
-			while (num > 0) {
-				particleSystem = this.useParticles [--num];
+			while (index > 0) {
+				particleSystem = this.useParticles [--index];
 				if (particleSystem != null) {
 					particleSystem.enableEmission = value;
 				}
@@ -313,9 +312,9 @@ public class Build : worldObject
 			if (this.useTextures [0] != null) {
 				this.cachedRenderer.material.mainTexture = this.useTextures [0];
 			} else {
-				UnityEngine.GameObject gameObject = Resources.Load ("Prefabs/Parts/Construction_site", typeof(UnityEngine.GameObject)) as UnityEngine.GameObject;
+				UnityEngine.GameObject constructionSite = Resources.Load ("Prefabs/Parts/Construction_site", typeof(UnityEngine.GameObject)) as UnityEngine.GameObject;
 				this.cachedRenderer.gameObject.SetActive (false);
-				this.groundBuild = Creator.Instantiate<UnityEngine.GameObject> (gameObject, this.cachedRenderer.transform.position);
+				this.groundBuild = Creator.Instantiate<UnityEngine.GameObject> (constructionSite, this.cachedRenderer.transform.position);
 				this.groundBuild.transform.parent = this.cachedTransform;
 			}
 			break;
@@ -328,8 +327,7 @@ public class Build : worldObject
 
 	public override void StartProcess ()
 	{
-		string id = this.currentProcess.id;
-		if (id != null && id == "Build") {
+		if (this.currentProcess.id == "Build") {
 			if (this.groundBuild != null) {
 				this.groundBuild.transform.FindChild ("Construction_site").GetComponent <UnityEngine.Animation>().Play ();
 			}
@@ -478,54 +476,54 @@ public class Build : worldObject
 	public void OnDragged ()
 	{
 		Vector3 mousePosition = Input.mousePosition;
-		float num = (float)Screen.width;
-		if (mousePosition.x > num * 0.9f) {
-			mousePosition.x = num * 0.9f;
-		} else if (mousePosition.x < num * 0.1f) {
-			mousePosition.x = num * 0.1f;
+		float screenWidth = (float)Screen.width;
+		if (mousePosition.x > screenWidth * 0.9f) {
+			mousePosition.x = screenWidth * 0.9f;
+		} else if (mousePosition.x < screenWidth * 0.1f) {
+			mousePosition.x = screenWidth * 0.1f;
 		}
-		float num2 = (float)Screen.height;
-		if (mousePosition.y < num2 * 0.1f) {
-			mousePosition.y = num2 * 0.1f;
-		} else if (mousePosition.y > num2 * 0.8f) {
-			mousePosition.y = num2 * 0.8f;
+		float screenHeight = (float)Screen.height;
+		if (mousePosition.y < screenHeight * 0.1f) {
+			mousePosition.y = screenHeight * 0.1f;
+		} else if (mousePosition.y > screenHeight * 0.8f) {
+			mousePosition.y = screenHeight * 0.8f;
 		}
 		Vector3 position = new Vector3 (mousePosition.x, mousePosition.y, this.screenPoint.z);
-		Vector3 vector = Camera.main.ScreenToWorldPoint (position) + this.offsetDraggedPosition;
-		vector.z += vector.y - (float)debugCoverage.HeightYCoverage;
-		vector.y = (float)debugCoverage.HeightYCoverage;
-		base.transform.position = vector;
+		Vector3 worldPosition = Camera.main.ScreenToWorldPoint (position) + this.offsetDraggedPosition;
+		worldPosition.z += worldPosition.y - debugCoverage.HeightYCoverage;
+		worldPosition.y = debugCoverage.HeightYCoverage;
+		base.transform.position = worldPosition;
 		this.placeSet.startIndexCoverage = debugCoverage.IndexCell (this.placeSet.cells [0].transform.position);
-		Vector3 vector2 = this.placeSet.cells [0].transform.position - vector;
-		vector2.y = 0f;
-		base.transform.position = debugCoverage.positionCell (this.placeSet.startIndexCoverage) - vector2;
+		Vector3 firstCellOffset = this.placeSet.cells [0].transform.position - worldPosition;
+		firstCellOffset.y = 0f;
+		base.transform.position = debugCoverage.positionCell (this.placeSet.startIndexCoverage) - firstCellOffset;
 		this.UpdateStatePlace (this.placeSet.startIndexCoverage, debugCoverage.Width);
 	}
 
 	public void UpdateStatePlace (int indexCoverage, int widthCoverage)
 	{
-		int num = 0;
-		int num2 = 0;
+		int cell = 0;
+		int column = 0;
 		acPlaceBuild.CountLockCells = 0;
 		for (int i = 0; i < this.placeSet.count; i++) {
-			num = num2 + indexCoverage;
-			if (!debugCoverage.isDraggedCell (num)) {
+			cell = column + indexCoverage;
+			if (!debugCoverage.isDraggedCell (cell)) {
 				if (!acPlaceBuild.indexLock.Contains (i)) {
 					acPlaceBuild.indexLock.Add (i);
-					this.placeSet.cells [i].material = debugCoverage.GetMaterial (2);
+					this.placeSet.cells [i].material = debugCoverage.GetMaterial ((int)acCell.Status.Lock);
 					acPlaceBuild.indexUnLock.Remove (i);
 				}
 				acPlaceBuild.CountLockCells++;
 			} else if (!acPlaceBuild.indexUnLock.Contains (i)) {
 				acPlaceBuild.indexUnLock.Add (i);
-				this.placeSet.cells [i].material = debugCoverage.GetMaterial (3);
+				this.placeSet.cells [i].material = debugCoverage.GetMaterial ((int)acCell.Status.PlaceBuild);
 				acPlaceBuild.indexLock.Remove (i);
 			}
-			if (num2 + 1 == this.placeSet.width) {
+			if (column + 1 == this.placeSet.width) {
 				indexCoverage += widthCoverage;
-				num2 = 0;
+				column = 0;
 			} else {
-				num2++;
+				column++;
 			}
 		}
 	}
@@ -550,59 +548,59 @@ public class Build : worldObject
 
 	public bool SetBuildInFreePlace ()
 	{
-		int num = debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.75f);
-		int num2 = debugCoverage.indexVisibleArea ((float)Screen.width * 0.75f, (float)Screen.height * 0.75f);
-		int num3 = debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.25f);
+		int areaStart = debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.75f);
+		int rightCorner = debugCoverage.indexVisibleArea ((float)Screen.width * 0.75f, (float)Screen.height * 0.75f);
+		int bottomCorner = debugCoverage.indexVisibleArea ((float)Screen.width * 0.25f, (float)Screen.height * 0.25f);
 		int width = debugCoverage.Width;
 		int height = debugCoverage.Height;
-		int num4 = Mathf.FloorToInt ((float)(num / width));
-		int num5 = num2 % width;
-		num2 = width * num4 + num5;
-		int num6 = num % width;
-		int num7 = Mathf.FloorToInt ((float)(num3 / width));
-		num3 = width * num7 + num6;
-		int num8 = num2 - num + 1;
-		int num9 = num7 - num4 + 1;
-		int num10 = -1;
-		int num11 = 5;
-		bool flag = true;
-		int num12 = 0;
-		bool[] array = new bool[3];
-		while (flag) {
-			num10 = debugCoverage.GetFreePlace (num, num8, num9, this.placeSet.width, this.placeSet.height);
+		int startRow = Mathf.FloorToInt ((float)(areaStart / width));
+		int endColumn = rightCorner % width;
+		rightCorner = width * startRow + endColumn;
+		int startColumn = areaStart % width;
+		int endRow = Mathf.FloorToInt ((float)(bottomCorner / width));
+		bottomCorner = width * endRow + startColumn;
+		int areaWidth = rightCorner - areaStart + 1;
+		int areaHeight = endRow - startRow + 1;
+		int freeCell = -1;
+		int growStep = 5;
+		bool searching = true;
+		int attempts = 0;
+		bool[] limitReached = new bool[3];
+		while (searching) {
+			freeCell = debugCoverage.GetFreePlace (areaStart, areaWidth, areaHeight, this.placeSet.width, this.placeSet.height);
 			if (BrameroPlayerPrefs.Instance.GetInt (Player.ProfileName + BrameroPlayerPrefs.SaveKey.LastEtap, 0, true) == 5) {
-				num10 = 5440;
+				freeCell = 5440;
 			}
-			if (num10 > -1 || (array [0] && array [1] && array [2])) {
-				flag = false;
+			if (freeCell > -1 || (limitReached [0] && limitReached [1] && limitReached [2])) {
+				searching = false;
 				break;
 			}
-			num -= (width + 1) * num11;
-			if (num > 0) {
-				num6 = num % width;
-				num4 = Mathf.FloorToInt ((float)(num / width));
-				if (num6 < 1) {
-					num = width * (num4 - num11);
+			areaStart -= (width + 1) * growStep;
+			if (areaStart > 0) {
+				startColumn = areaStart % width;
+				startRow = Mathf.FloorToInt ((float)(areaStart / width));
+				if (startColumn < 1) {
+					areaStart = width * (startRow - growStep);
 				}
 			}
-			if (num < 0) {
-				num = 0;
-				array [0] = true;
+			if (areaStart < 0) {
+				areaStart = 0;
+				limitReached [0] = true;
 			}
-			num8 += num11 * 2;
-			if (num8 > width) {
-				num8 = width;
-				array [1] = true;
+			areaWidth += growStep * 2;
+			if (areaWidth > width) {
+				areaWidth = width;
+				limitReached [1] = true;
 			}
-			num9 += num11 * 2;
-			if (num9 > height) {
-				num9 = height;
-				array [2] = true;
+			areaHeight += growStep * 2;
+			if (areaHeight > height) {
+				areaHeight = height;
+				limitReached [2] = true;
 			}
-			num12++;
+			attempts++;
 		}
-		if (num10 > -1) {
-			this.Set (num10);
+		if (freeCell > -1) {
+			this.Set (freeCell);
 			worldCamera.ToTargetMoved = this.currentTransform.position;
 			return true;
 		}
@@ -615,12 +613,12 @@ public class Build : worldObject
 		if (this.SetBuildInFreePlace ()) {
 			return;
 		}
-		Vector3 vector = Camera.main.ScreenToWorldPoint (new Vector3 ((float)Screen.width * 0.5f, (float)Screen.height * 0.5f, 0f));
-		int num = debugCoverage.IndexCell (vector.x, vector.z + vector.y - (float)debugCoverage.HeightYCoverage);
-		vector = debugCoverage.positionCell (num);
-		base.transform.position = vector;
+		Vector3 screenCenterWorld = Camera.main.ScreenToWorldPoint (new Vector3 ((float)Screen.width * 0.5f, (float)Screen.height * 0.5f, 0f));
+		int cell = debugCoverage.IndexCell (screenCenterWorld.x, screenCenterWorld.z + screenCenterWorld.y - debugCoverage.HeightYCoverage);
+		screenCenterWorld = debugCoverage.positionCell (cell);
+		base.transform.position = screenCenterWorld;
 		if (this.placeSet.count == 1) {
-			this.placeSet.startIndexCoverage = num;
+			this.placeSet.startIndexCoverage = cell;
 		}
 	}
 

@@ -18,7 +18,7 @@ public class Bulletv1 : MonoBehaviour, IBullet
     private float nextValueMgn;
     private bool isCurveFly;
     protected bool isRun;
-    private float defaultSpeed = 140.0f;
+    private float speed = 140.0f;
     private Vector3 offsetPosition = Vector3.zero;
     private Vector3 currentPosition = Vector3.zero;
     private Vector3 targetPosition = Vector3.zero;
@@ -38,8 +38,8 @@ public class Bulletv1 : MonoBehaviour, IBullet
         current = transform;
         targetPosition = _targetPosition;
         currentPosition = current.position;
-        float Y = targetPosition.y;
-        _valueMaxCurve = Y;
+        float targetY = targetPosition.y;
+        _valueMaxCurve = targetY;
 
 
         float distanceCurve = Vector3.Distance(targetPosition, currentPosition);
@@ -63,7 +63,7 @@ public class Bulletv1 : MonoBehaviour, IBullet
         targetPosition.y = _valueMaxCurve;
         Quaternion rotation = Quaternion.LookRotation((targetPosition - currentPosition).normalized);
 
-        targetPosition.y = Y;
+        targetPosition.y = targetY;
         directionFly = targetPosition - currentPosition;
         currentValueMgn = directionFly.sqrMagnitude;
         current.rotation = rotation;
@@ -71,7 +71,7 @@ public class Bulletv1 : MonoBehaviour, IBullet
 
     public IEnumerator Run(Vector3 targetPos, float speed)
     {
-        defaultSpeed = speed;
+        this.speed = speed;
 
         Apply(targetPos);
         isRun = true;
@@ -79,7 +79,7 @@ public class Bulletv1 : MonoBehaviour, IBullet
         {
             yield return null;
 
-            offsetPosition = current.forward * defaultSpeed * Time.deltaTime;
+            offsetPosition = current.forward * this.speed * Time.deltaTime;
             nextValueMgn = (targetPosition - (currentPosition + offsetPosition)).sqrMagnitude;
 
             if (nextValueMgn > currentValueMgn)
