@@ -107,7 +107,7 @@ public class mArmy : MonoBehaviour
 
         if (skill != null)
         {
-            warrior = Instance.listWarriors[1];
+            warrior = Instance.listWarriors[(int)EntitiesDataBattle.WarriorTag.Hunter];
             warrior.countMaxPossible += Mathf.RoundToInt(skill.value);
         }
 
@@ -115,7 +115,7 @@ public class mArmy : MonoBehaviour
 
         if (skill != null)
         {
-            warrior = Instance.listWarriors[3];
+            warrior = Instance.listWarriors[(int)EntitiesDataBattle.WarriorTag.Jagular];
             warrior.countMaxPossible += Mathf.RoundToInt(skill.value);
         }
 
@@ -785,11 +785,11 @@ public class mArmy : MonoBehaviour
 
                 }
 
-                var cc = new SquadOfEnemies.Content(currentWarrior.tag, count);
+                var part = new SquadOfEnemies.Content(currentWarrior.tag, count);
 
-                cc.powerKef = currentWarrior.level * powerLevel[currentWarrior.level];
+                part.powerKef = currentWarrior.level * powerLevel[currentWarrior.level];
 
-                random.Add(cc);
+                random.Add(part);
 
                 countValuesInSquad += 1;
 
@@ -811,17 +811,17 @@ public class mArmy : MonoBehaviour
                             random.Sort(SquadOfEnemies.Content.Compare);
                         }
 
-                        SquadOfEnemies.Content cont = random[0];
+                        SquadOfEnemies.Content smallest = random[0];
 
-                        int value = cont.count;
+                        int value = smallest.count;
 
                         if (value < 2) break;
 
                         int other = value - value / 2;
 
-                        cont.count = other;
+                        smallest.count = other;
 
-                        random.Add(new SquadOfEnemies.Content(cont.tag, value / 2));
+                        random.Add(new SquadOfEnemies.Content(smallest.tag, value / 2));
                     }
                 }
             }
@@ -859,17 +859,17 @@ public class mArmy : MonoBehaviour
     {
         get
         {
-            List<string> tmpArray = new List<string>();
+            List<string> tags = new List<string>();
 
             for (int i = 0; i < listWarriors.Length; i++)
             {
                 if (listWarriors[i].settlement != EntitiesDataBattle.WarriorSettlement.colony)
                 {
-                    tmpArray.Add(listWarriors[i].tag.ToString());
+                    tags.Add(listWarriors[i].tag.ToString());
                 }
             }
 
-            return tmpArray.ToArray();
+            return tags.ToArray();
         }
     }
 
@@ -899,11 +899,11 @@ public class mArmy : MonoBehaviour
     {
         for (int i = 0; i < stataLossesAllies.Count; i++)
         {
-            EntitiesDataBattle.Statistic.StataWarrior getLosses = stataLossesAllies[i];
+            EntitiesDataBattle.Statistic.StataWarrior loss = stataLossesAllies[i];
 
-            if (getLosses != null)
+            if (loss != null)
             {
-                int count = getLosses.count;
+                int count = loss.count;
 
                 for (int j = 0; j < itemsWarriors.Length && count > 0; j++)
                 {
@@ -914,7 +914,7 @@ public class mArmy : MonoBehaviour
                     }
 
                     if (itemsWarriors[j].AvailableWarrior.IndexWarrior
-                        == (int)getLosses.tag)
+                        == (int)loss.tag)
                     {
                         itemsWarriors[j].AvailableWarrior.count -= count;
 
@@ -1008,7 +1008,7 @@ public class mArmy : MonoBehaviour
     {
         ListAvailableWarriors = new List<AvailableSquad>();
 
-        bool notLoad = false;
+        bool anyLoaded = false;
 
         for (int i = 0; i < 6; i++)
         {
@@ -1024,7 +1024,7 @@ public class mArmy : MonoBehaviour
                     itemsWarriors[war.IndexItem].ApplyContent<AvailableSquad>(war);
                     AddWar(war, true, false);
 
-                    notLoad = true;
+                    anyLoaded = true;
                 }
             }
             else
@@ -1033,17 +1033,17 @@ public class mArmy : MonoBehaviour
             }
         }
 
-        if (!notLoad)
+        if (!anyLoaded)
         {
-            AvailableSquad _w = new AvailableSquad
+            AvailableSquad defaultSquad = new AvailableSquad
                 (defaultIndexWarrior, 0, minimumCountWarriors);
 
             GetWarrior(defaultIndexWarrior).countMaxPossible =
                 minimumCountWarriors;
 
-            itemsWarriors[_w.IndexItem].ApplyContent<AvailableSquad>(_w);
+            itemsWarriors[defaultSquad.IndexItem].ApplyContent<AvailableSquad>(defaultSquad);
 
-            AddWar(_w, true);
+            AddWar(defaultSquad, true);
         }
 
         UpdateContent();

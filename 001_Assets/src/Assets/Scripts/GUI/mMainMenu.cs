@@ -98,19 +98,19 @@ public class mMainMenu : MonoBehaviour {
   }
 
   public static void InitProfiles() {
-    List<string> p = new List<string>();
+    List<string> profileNames = new List<string>();
     string path = gDataLocations.GetSavePath();
     if (!Directory.Exists(path)) {
       // Try to create the directory.
       Directory.CreateDirectory(path);
     }
-    var info = new DirectoryInfo("" + path);
+    var info = new DirectoryInfo(path);
     foreach (var fileInfo in info.GetFiles("*.txt", SearchOption.TopDirectoryOnly)) {
-      var s = fileInfo.Name.Substring(0, fileInfo.Name.Length - 4);
-      p.Add(s);
+      var profileName = fileInfo.Name.Substring(0, fileInfo.Name.Length - 4);
+      profileNames.Add(profileName);
     }
-    string[] profiles = new string[p.Count];
-    p.CopyTo(profiles);
+    string[] profiles = new string[profileNames.Count];
+    profileNames.CopyTo(profiles);
 
     string curProfile = BrameroPlayerPrefs.Instance.GetString(BrameroPlayerPrefs.SaveKey.StartProfileName.ToString(), LangXML.Label(151), false);
 
@@ -122,12 +122,12 @@ public class mMainMenu : MonoBehaviour {
     Player.ProfileName = curProfile;
     BrameroPlayerPrefs.Instance.UniqIdUser = -1;
 
-    float Sound = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Sound.ToString(), 0.5f);
-    float Music = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Music.ToString(), 0.5f);
+    float sound = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Sound.ToString(), 0.5f);
+    float music = BrameroPlayerPrefs.Instance.GetFloat(BrameroPlayerPrefs.SaveKey.Music.ToString(), 0.5f);
     bool gameCursor = BrameroPlayerPrefs.Instance.GetInt(BrameroPlayerPrefs.SaveKey.Cursor.ToString(), 1) == 1;
     bool fullScreen = BrameroPlayerPrefs.Instance.GetInt(BrameroPlayerPrefs.SaveKey.FullScreen.ToString(), 1) == 1;
 
-    Initiate(curProfile, profiles, LangXML.Label(151), Sound, Music, gameCursor, fullScreen);
+    Initiate(curProfile, profiles, LangXML.Label(151), sound, music, gameCursor, fullScreen);
   }
 
   public static void Initiate(string _currentProfile, string[] _profiles, string defaultProfileName, float _valueSound, float _valueMusik, bool _gameCursor, bool _fullScreen) {
@@ -551,10 +551,9 @@ public class mMainMenu : MonoBehaviour {
     public void InputButton(string ID) {
       switch (ID) {
         case buttonID_Ok:
-          string name = profileName;
-          int e = Instance.window_profiles.AddNewProfile(name);
-          if (e < 0)
-            Instance.window_attention.Initiate(e == -1 ? LangXML.Label(430) : LangXML.Label(429), "NewProfile");
+          int result = Instance.window_profiles.AddNewProfile(profileName);
+          if (result < 0)
+            Instance.window_attention.Initiate(result == -1 ? LangXML.Label(430) : LangXML.Label(429), "NewProfile");
           else
             Panel(WindowID.NewProfile, false);
           break;

@@ -109,7 +109,7 @@ public class mapUnit : MonoBehaviour, _DataWorldObjects.StateData
         currentPoint = toPoint;
         cachedTransform.position = place.positionCell( toPoint );
         cachedTransform.rotation = defaultRotation;
-        pAnim.Play( "Idle" );
+        pAnim.Play( AnimationIdle );
     }
 
     public void BreakAttacked()

@@ -150,17 +150,17 @@ public class myInput : MonoBehaviour
             RaycastHit hitInputGUI = getInputHitGUI;
             if ( hitInputGUI.collider )
             {
-                guiHit goG = new guiHit( hitInputGUI.collider.name );
-                if ( goG.id == 'e' || goG.id == 'J' )
+                guiHit guiButton = new guiHit( hitInputGUI.collider.name );
+                if ( guiButton.id == 'e' || guiButton.id == 'J' )
                 {
                     BrameroColliderInfoWarrior.UpdateCollider();
                 }
 
-                if ( goG.num > -1 && goG.id == 'J' )
+                if ( guiButton.num > -1 && guiButton.id == 'J' )
                 {
                     //на кого нажали
                     mDetachmentEnemies.IgnoryCloseAttackEnemy = true;//для того что б закрыть меню отпускания юнитов если они были открыты
-                    mDetachmentEnemies.Click = goG.num;
+                    mDetachmentEnemies.Click = guiButton.num;
                 }
             }
         }
@@ -179,13 +179,13 @@ public class myInput : MonoBehaviour
             RaycastHit hitInputGUI = getInputHitGUI;
             if ( hitInputGUI.collider )
             {
-                guiHit goG = new guiHit( hitInputGUI.collider.name );
+                guiHit guiButton = new guiHit( hitInputGUI.collider.name );
                 // Выбор юнита
-                if ( goG.id == 'T' )
+                if ( guiButton.id == 'T' )
                 {
-                    mArmy.Click( goG.num, idButtonDown );
+                    mArmy.Click( guiButton.num, idButtonDown );
                 }
-                else if ( goG.id == 'D' && hitInputGUI.collider.name == "D_0" )
+                else if ( guiButton.id == 'D' && hitInputGUI.collider.name == "D_0" )
                 {
                     worldBattle.CurrentMapFlag = globalMapFlag.Instance;
                 }
@@ -304,11 +304,11 @@ public class myInput : MonoBehaviour
                 }
 
                 // Луч проходит по объекту
-                RaycastHit iii = getInputHitGameWorld;
-                if ( iii.collider != null )
+                RaycastHit hitWorld = getInputHitGameWorld;
+                if ( hitWorld.collider != null )
                 {
-                    worldObject ss = iii.collider.gameObject.GetComponent<worldObject>();
-                    if ( ss != null && inputWorldObject != null && inputWorldObject.Equals( ss ) )
+                    worldObject clickedObject = hitWorld.collider.gameObject.GetComponent<worldObject>();
+                    if ( clickedObject != null && inputWorldObject != null && inputWorldObject.Equals( clickedObject ) )
                     {
                         inputWorldObject.OnClickUp(0, true);
                     }
@@ -348,8 +348,8 @@ public class myInput : MonoBehaviour
             // Не вошел в GUI объект
             if ( !hitInputGUI.collider ) return false;
 
-            guiHit goG              = new guiHit(hitInputGUI.collider.name);
-            if ( goG.num < 0 ) return true;
+            guiHit guiButton        = new guiHit(hitInputGUI.collider.name);
+            if ( guiButton.num < 0 ) return true;
 
             // Защита на нежелание воспроизомдить данный звук
             if ( hitInputGUI.collider.name != "X_8" && 
@@ -359,7 +359,7 @@ public class myInput : MonoBehaviour
                 SoundManager.StartSound( 11, false, SoundManager.SoundType.GameEvent );
             }
 
-            switch ( goG.id )
+            switch ( guiButton.id )
             {
                 // Закрытие окна
                 case 'X':
@@ -375,36 +375,36 @@ public class myInput : MonoBehaviour
 
                     // Открытие информации об игроке
                 case 'E':
-                    mPlayerInfo.Click = goG.num;
+                    mPlayerInfo.Click = guiButton.num;
                     break;
 
                     // Вход в магазин
                 case 'B':
-                    BaseShop._Click( goG.num );
+                    BaseShop._Click( guiButton.num );
                     break;
 
                     // Действия из информации о противнике
                 case 'D':
-                    mDetachmentEnemies.Click = goG.num;
+                    mDetachmentEnemies.Click = guiButton.num;
                     break;
 
                     // Выбор уровней
                 case 'K':
-                    mLevelNew.Click( goG.num );
+                    mLevelNew.Click( guiButton.num );
                     break;
 
                 case 'S':
-                    SellSlider.Click = goG.num;
+                    SellSlider.Click = guiButton.num;
                     break;
 
                     // Выбор предмета из инвентаря
                 case 'I':
-                    mInventory.Click( goG.num, idButtonDown );
+                    mInventory.Click( guiButton.num, idButtonDown );
                     break;
 
                     // Клик во время процесса создания объектов
                 case 'P':
-                    switch ( goG.num )
+                    switch ( guiButton.num )
                     {
                         // Ускорить процесс создания
                         case 0:
@@ -440,7 +440,7 @@ public class myInput : MonoBehaviour
 
                     // Взаимодействие в мировой карты
                 case 'M':
-                    switch ( goG.num )
+                    switch ( guiButton.num )
                     {
                         // Вернуться в убежище
                         case 0: Manager.Load( _DataLocation.ListLocation.Map );
@@ -448,20 +448,20 @@ public class myInput : MonoBehaviour
 
                         // Вернуться на основную карту игры
                         // 3 Не 0, а 3, так как нажатие вне границ игрового окна также вызывает
-                        // goG.num = 0;
+                        // guiButton.num = 0;
                         case 3: Manager.Load( _DataLocation.ListLocation.Main );
                             break;
 
                         // Кнопка, вызывающая панель, в случае проигрыша боя
                         case 1:
                         case 2:
-                            mWinLostBattle.Click = goG.num;
+                            mWinLostBattle.Click = guiButton.num;
                             break;
                     }
                     break;
 
                 case 'A':
-                    switch ( goG.num )
+                    switch ( guiButton.num )
                     {
                         // Открытие панели по добавлению семени в постройку в случае неактивности
                         case 5:
@@ -518,7 +518,7 @@ public class myInput : MonoBehaviour
                     break;
 
                 case 'O':
-                    switch ( goG.num )
+                    switch ( guiButton.num )
                     {
                         case 8: myWin.Panel( _WindowPanel.Window.PlayerInfo, true );
                             break;
@@ -565,17 +565,17 @@ public class myInput : MonoBehaviour
                                     break;
 
                                 case "sellBuild":
-                                    Build b = Build.Selected;
+                                    Build build = Build.Selected;
                                     Player.Add( EntitiesDataPlayer.pResources.Money, myWin.GetCostSell( Build.Selected.name ) );
                                     Build.Selected = null;
                                     SoundManager.StartSound( 17, false, SoundManager.SoundType.GameEvent );
-                                    if ( b.isAddWorker )
+                                    if ( build.isAddWorker )
                                     {
                                         GameWorld.delayedRemoveWorkers++;
                                         GameWorld.removeWorker();
                                     }
-                                    b.FreePlace();
-                                    MainLocation.DeleteBuild( b.gameObject );
+                                    build.FreePlace();
+                                    MainLocation.DeleteBuild( build.gameObject );
                                     myWin.Panel( _WindowPanel.Window.MenuBuild, false );
                                     MainLocation.UpdateLayingRoads();
                                     break;
@@ -608,11 +608,11 @@ public class myInput : MonoBehaviour
 
                 case 'Q':
                     // Обработка нажатия приняты\отклонены задания
-                    mQuest.Click = goG.num;
+                    mQuest.Click = guiButton.num;
                     break;
 
                 case 'C':
-                    switch ( goG.num )
+                    switch ( guiButton.num )
                     {
                         case 0:
                         case 2:
@@ -620,9 +620,9 @@ public class myInput : MonoBehaviour
                             break;
                     }
 
-                    myWin.Panel( (_WindowPanel.Window)goG.num, false );
+                    myWin.Panel( (_WindowPanel.Window)guiButton.num, false );
 
-                    switch ( goG.num )
+                    switch ( guiButton.num )
                     {
                         // Закрыть окно вопроса
                         case 7:
@@ -657,16 +657,16 @@ public class myInput : MonoBehaviour
         inputWorldObject = null;
         switch( layerInput )
         {
-            case 17:
+            case ClickIconInWorld.layerClickable:
                 hitInputGameWorld.collider.gameObject.GetInterface<Clickable>().OnClickUp(0, true);
                 break;
 
             case 9:
                 GUIWorldClick(hitInputGameWorld.collider);
-                ClickIconInWorld g  = hitInputGameWorld.collider.GetComponent<ClickIconInWorld>();
-                if ( g != null )
+                ClickIconInWorld clickIcon  = hitInputGameWorld.collider.GetComponent<ClickIconInWorld>();
+                if ( clickIcon != null )
                 {
-                    g.OnClickUp(0);
+                    clickIcon.OnClickUp(0);
                 }
                 break;
 

@@ -218,7 +218,7 @@ public class myWin : MonoBehaviour
         lastWindow = id;
 
         myWindowsGUI win = Instance.list[(int)id];
-        bool tipeMainWindow = win.type == typeWindow.Main;
+        bool isMainWindow = win.type == typeWindow.Main;
 
         if (currentTooltipWindow != Window.None)
         {
@@ -228,7 +228,7 @@ public class myWin : MonoBehaviour
         if (show)
         {
             HideTooltips();
-            if (tipeMainWindow)
+            if (isMainWindow)
             {
                 if (isShowMainWindow)
                 {
@@ -307,11 +307,10 @@ public class myWin : MonoBehaviour
             Instance.list[(int)id].Active = show;
         }
 
-        string idHelp = "Window_" + id + (show ? "Open" : "Close");
-        pHelp.RegisterEvent(idHelp);
+        pHelp.RegisterEvent("Window_" + id + (show ? "Open" : "Close"));
         if (!show)
         {
-            CloseWindow(id, tipeMainWindow);
+            CloseWindow(id, isMainWindow);
         }
     }
     /// <summary>
@@ -322,7 +321,7 @@ public class myWin : MonoBehaviour
     {
         Vector3 setPos = gCamera.PointWSToSW("MainGUICamera", "MainCamera", Build.Selected.transform.position + new Vector3(-2, -12.5f, 0));
         Instance.setPosWindow((int)id, setPos, true);
-        bool ball = pUnLock.IsUnLock("UpgradeBuild", GameUnLock.typeUnLock.GUIButton);
+        bool canUpgrade = pUnLock.IsUnLock("UpgradeBuild", GameUnLock.typeUnLock.GUIButton);
         int lvl = Build.Selected.Level;
         bool show = lvl < 2;
 
@@ -340,9 +339,9 @@ public class myWin : MonoBehaviour
         Instance.labels[3].text = GetCostSell(Build.Selected.name).ToString();
         Instance.sprites[0].spriteName = Build.Selected.dataProgress.costSell.type.ToString();
 
-        ball = true;
+        canUpgrade = true;
         // up
-        if (ball)
+        if (canUpgrade)
         {
             cResource resUp;
             try
@@ -379,7 +378,7 @@ public class myWin : MonoBehaviour
         GetButton("UpgradeBuild").Show = show;
 
         // common
-        if (id == 0)
+        if (id == Window.MenuBuild)
         {
             GetButton("SowSeed").Show = false;
         }
@@ -533,18 +532,18 @@ public class myWin : MonoBehaviour
     private static void RemoveButtons(ref List<gButton> list, params string[] id)
     {
         int indexCurrent = list.Count;
-        int countRemovet = id.Length;
+        int countRemove = id.Length;
         int count = 0;
         while (indexCurrent > 0)
         {
             gButton currentButton = list[--indexCurrent];
-            int indexRemove = countRemovet;
+            int indexRemove = countRemove;
             while (indexRemove > 0)
             {
                 if (id[--indexRemove] == currentButton.id)
                 {
                     list.RemoveAt(indexCurrent);
-                    if (++count == countRemovet)
+                    if (++count == countRemove)
                         return;
                     break;
                 }
@@ -582,52 +581,52 @@ public class myWin : MonoBehaviour
         // sort
         listToDraw.Sort(delegate(gButton x, gButton y)
         {
-            int xTemp = 0;
+            int xOrder = 0;
             switch (x.id)
             {
                 case "Shop":
-                    xTemp = 6;
+                    xOrder = 6;
                     break;
                 case "Awards":
-                    xTemp = 5;
+                    xOrder = 5;
                     break;
                 case "Inventary":
-                    xTemp = 4;
+                    xOrder = 4;
                     break;
                 case "Army":
-                    xTemp = 3;
+                    xOrder = 3;
                     break;
                 case "Map":
-                    xTemp = 2;
+                    xOrder = 2;
                     break;
                 case "MainLocation":
-                    xTemp = 1;
+                    xOrder = 1;
                     break;
             }
 
-            int yTemp = 0;
+            int yOrder = 0;
             switch (y.id)
             {
                 case "Shop":
-                    yTemp = 6;
+                    yOrder = 6;
                     break;
                 case "Awards":
-                    yTemp = 5;
+                    yOrder = 5;
                     break;
                 case "Inventary":
-                    yTemp = 4;
+                    yOrder = 4;
                     break;
                 case "Army":
-                    yTemp = 3;
+                    yOrder = 3;
                     break;
                 case "Map":
-                    yTemp = 2;
+                    yOrder = 2;
                     break;
                 case "MainLocation":
-                    yTemp = 1;
+                    yOrder = 1;
                     break;
             }
-            return xTemp - yTemp;
+            return xOrder - yOrder;
         });
 
         // position and active
@@ -649,16 +648,16 @@ public class myWin : MonoBehaviour
         if (button != null)
         {
             int indexButton = listMainPanelGUIButtons.Length;
-            bool ballowInMain = false;
+            bool allowedInMain = false;
             while (indexButton > 0)
             {
                 if (listMainPanelGUIButtons[--indexButton].Equals(idButton))
                 {
-                    ballowInMain = true;
+                    allowedInMain = true;
                     break;
                 }
             }
-            if (ballowInMain && !listAvailableButtons.Contains(button))
+            if (allowedInMain && !listAvailableButtons.Contains(button))
             {
                 listAvailableButtons.Add(button);
                 UpdateMainButtons();
@@ -884,11 +883,11 @@ public class myWin : MonoBehaviour
     /// </summary>
     public static void ResetPanelResurces()
     {
-        for (int index = 0; index < 6; index++)
+        for (int index = 0; index < (int)EntitiesDataPlayer.pResources.Exp; index++)
         {
             LabelText(index, "0");
         }
-        LabelText(6, "1");
+        LabelText((int)EntitiesDataPlayer.pResources.Exp, "1");
         SliderProgressExp(0);
     }
 
@@ -951,7 +950,7 @@ public class myWin : MonoBehaviour
                 break;
             case 2: // winlost
                 mInventory.InitiateTooltip(title, desciption);
-                myWindowsGUI win = Instance.list[21];
+                myWindowsGUI win = Instance.list[(int)Window.TooltipInventory];
                 savePositionObject.z = -200;
                 win.parent.transform.localPosition = savePositionObject;
                 win.Active = true;
@@ -1036,8 +1035,7 @@ public class myWin : MonoBehaviour
 
         if (isOffsetCorrectAspectRatio(ref screenPos, maxRatioRadialMenu, ref tempOffsetUpY))
         {
-            Vector3 upPos = gCamera.Get("MainGUICamera").ScreenToWorldPoint(screenPos);
-            parent.position = upPos;
+            parent.position = gCamera.Get("MainGUICamera").ScreenToWorldPoint(screenPos);
         }
     }
     /// <summary>
@@ -1049,33 +1047,33 @@ public class myWin : MonoBehaviour
     /// <returns>offset this object?</returns>
     public static bool isOffsetCorrectAspectRatio(ref Vector3 posScreen, float maxRatio, ref bool isOffsetUpY)
     {
-        bool boffset = false;
+        bool isOffset = false;
         float screenWidth = Screen.width;
         float screenHeight = Screen.height;
         // offset X position
         if (posScreen.x > screenWidth * maxRatio)
         {
-            boffset = true;
+            isOffset = true;
             posScreen.x = screenWidth * maxRatio;
         }
         else if (posScreen.x < screenWidth * (1 - maxRatio))
         {
-            boffset = true;
+            isOffset = true;
             posScreen.x = screenWidth * (1 - maxRatio);
         }
         // offset Y position
         if (posScreen.y > screenHeight * maxRatio)
         {
-            boffset = true;
+            isOffset = true;
             posScreen.y = screenHeight * maxRatio;
             isOffsetUpY = true;
         }
         else if (posScreen.y < screenHeight * (1 - maxRatio))
         {
-            boffset = true;
+            isOffset = true;
             posScreen.y = screenHeight * (1 - maxRatio);
         }
-        return boffset;
+        return isOffset;
     }
     /// <summary>
     /// show particle

@@ -13,8 +13,7 @@ public class Fishing : worldObject
 
 	public override bool isAllowAction {
 		get {
-			bool flag = base.isAllowAction && this.isEndSelfProcess;
-			return flag;
+			return base.isAllowAction && this.isEndSelfProcess;
 		}
 	}
 

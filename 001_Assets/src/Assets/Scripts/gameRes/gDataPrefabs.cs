@@ -21,7 +21,7 @@ public class gDataPrefabs : MonoBehaviour {
     }
 
     [ContextMenu ("Обновить таблицу опыта") ]
-    void Test () {
+    void UpdateLevelsTable () {
         CalculateLevelsTable(99, 3000, 400);
     }
 

@@ -60,8 +60,8 @@ public class Manager : MonoBehaviour {
         //Если игрок убежал с локации 4 тотемов
         if (typeCurrentLocation == TypeLocation.Battle_Totem4)
         {
-            int[] cNames = gDataLocations.CountObjects(new string[] { "Totem4" });
-            mWinLostBattle.CountTotem4 = cNames[0];
+            int[] totemCounts = gDataLocations.CountObjects(new string[] { "Totem4" });
+            mWinLostBattle.CountTotem4 = totemCounts[0];
         }
 
         if (location == ListLocation.Main && !mMainMenu.Activate)
@@ -78,21 +78,21 @@ public class Manager : MonoBehaviour {
 
 
         if (typeLocation == TypeLocation.Battle) {
-            int eatp = BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.LastEtap, 0, true);
-            if (eatp == 18) UIPanelHintsInfo.Show(5);
+            int lastEtap = BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.LastEtap, 0, true);
+            if (lastEtap == 18) UIPanelHintsInfo.Show(5);
             
-            int lDMV = BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.Skill + pSkills.pID.FrostBolt, 0, true);
-            if (lDMV < 1)
+            int frostBoltCount = BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.Skill + pSkills.pID.FrostBolt, 0, true);
+            if (frostBoltCount < 1)
                 Player.AddSkill(pSkills.pID.FrostBolt);
 
             myWin.Panel(_WindowPanel.Window.Army, false);
             myWin.Panel(_WindowPanel.Window.AttackEnemy, false);
-            int[] manual = { 2, 9, 10, 11, 12, 14, 15, 16, 19 };
+            int[] battleLocations = { 2, 9, 10, 11, 12, 14, 15, 16, 19 };
 
-                int randomResult = manual[Random.Range(0, manual.Length)];
+                int randomResult = battleLocations[Random.Range(0, battleLocations.Length)];
 
                 if (BrameroDebug.Instance.BattleLocation != -1) {
-                    if (ArrayTools.amContains(manual, BrameroDebug.Instance.BattleLocation))
+                    if (ArrayTools.amContains(battleLocations, BrameroDebug.Instance.BattleLocation))
                         randomResult = BrameroDebug.Instance.BattleLocation;
                     else
                         Debug.LogError ( "Локация " + BrameroDebug.Instance.BattleLocation + " запрещена для загрузки. Гружу локацию " + randomResult);
@@ -143,8 +143,8 @@ public class Manager : MonoBehaviour {
                 GameWorld.isGlobalMap = false;
                 myWin.Panel(_WindowPanel.Window.ActiveArmy, false);
 
-                gDataLocations.Load(0);
-                gDataLocations.Load(1, false);
+                gDataLocations.Load((int)ListLocation.Main);
+                gDataLocations.Load((int)ListLocation.Map, false);
 
                 if (BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.FirstRun, 0, true) == 0) {
                     BrameroPlayerPrefs.Instance.SetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.FirstRun, 1, true);
@@ -156,13 +156,13 @@ public class Manager : MonoBehaviour {
                 }
                 
                 SoundManager.StartSound(9, true, SoundManager.SoundType.GameEventHold);
-                Player.UpdateGameLocation(gDataLocations.GetDataLocation(0));
-                Player.UpdateGameLocation(gDataLocations.GetDataLocation(1));
+                Player.UpdateGameLocation(gDataLocations.GetDataLocation((int)ListLocation.Main));
+                Player.UpdateGameLocation(gDataLocations.GetDataLocation((int)ListLocation.Map));
                 break;
 
             case TypeLocation.Main:
                 myWin.ShowPanelResources = true;
-                gDataLocations.Load(0);
+                gDataLocations.Load((int)ListLocation.Main);
                 GameWorld.isGlobalMap = false;
                 GameWorld.RunDelayedTaskWorker();
                 SoundManager.StartSound(9, true, SoundManager.SoundType.GameEventHold);
@@ -179,7 +179,7 @@ public class Manager : MonoBehaviour {
 
                 myWin.ShowPanelResources = true;
                 myWin.Panel(_WindowPanel.Window.ActiveArmy, true);
-                gDataLocations.Load(1);
+                gDataLocations.Load((int)ListLocation.Map);
                 GameWorld.isGlobalMap = true;
                 mQuest.UpdateConditions("Loading" + typeLocation, 1);
                 SoundManager.StopAllSounds();

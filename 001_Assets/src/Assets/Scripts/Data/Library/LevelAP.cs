@@ -76,7 +76,7 @@ public static class LevelAP
         Int32 curLevel = LevelAP.ToCurrent(exp, a1, d);
         Int32 startExp = LevelAP.ToExp(curLevel, a1, d);
         Int32 endExp = LevelAP.ToExp(curLevel + 1, a1, d);
-        float persent = (float)(exp - startExp) * 1.0f / (endExp - startExp);
+        float persent = (float)(exp - startExp) / (endExp - startExp);
         persent = (persent >= 0f && persent < 1f) ? persent : 0f;
         level[(int)LevelAPID.Exp] = exp;
         level[(int)LevelAPID.Current] = curLevel;
@@ -102,9 +102,9 @@ public static class LevelAP
         }
         float aComp = (2f * a1 - d) / d;
         float bComp = -2f * Sn / d;
-        float personComp = -aComp / 2 + Mathf.Sqrt((aComp * aComp) / 4f - bComp);
-        Int32 ans = Mathf.CeilToInt(personComp);
-        float result = ans - personComp;
+        float root = -aComp / 2 + Mathf.Sqrt((aComp * aComp) / 4f - bComp);
+        Int32 ans = Mathf.CeilToInt(root);
+        float result = ans - root;
         return (result < 0.00001f) ? ans : (ans - 1);
     }
     /// <summary>
@@ -117,8 +117,7 @@ public static class LevelAP
     private static Int32 GetSumFromNumberAProgression(Int32 a1, Int32 d, Int32 number)
     {
 
-        Int32 result = (number > 0) ? (2 * a1 + d * (number - 1)) * number / 2 : 0;
-        return result;
+        return (number > 0) ? (2 * a1 + d * (number - 1)) * number / 2 : 0;
     }
     /// <summary>
     /// Отладочная информация.
@@ -142,8 +141,7 @@ public static class LevelAP
         for (Int32 i = 0; i <= count; i++)
         {
             Int32 vExp = ToExp(i, a1, d);
-            int vLevel = i;
-            UnityEngine.Debug.Log("Level: " + vLevel + " Exp: " + vExp + " calculate level: " + ToCurrent(vExp, a1, d));
+            UnityEngine.Debug.Log("Level: " + i + " Exp: " + vExp + " calculate level: " + ToCurrent(vExp, a1, d));
         }
     }
 }

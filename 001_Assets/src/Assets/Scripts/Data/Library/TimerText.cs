@@ -43,9 +43,8 @@ public class TimerText : MonoBehaviour
         Int32 numberMin = (secCount / 60) % 60;
         Int32 numberSec = secCount % 60;
         Int32 numberHour = secCount / 3600;
-        string countDown = numberHour > 0 ? string.Format("{0} ч:{1} м:{2} с", numberHour, numberMin, numberSec) :
+        return numberHour > 0 ? string.Format("{0} ч:{1} м:{2} с", numberHour, numberMin, numberSec) :
             numberMin > 0 ? string.Format("{0} м:{1} с", numberMin, numberSec) : string.Format("{0} с", numberSec);
-        return countDown;
     }
     /// <summary>
     /// Обновить текущие состояние таймера.

@@ -30,8 +30,8 @@ public class pDataSkills : MonoBehaviour
 
 	public static dataSkill GetCopy(pID skillID)
 	{
-		dataSkill skl = Get(skillID);
-		return skl != null ? new dataSkill(skl) : null;
+		dataSkill skill = Get(skillID);
+		return skill != null ? new dataSkill(skill) : null;
 	}
 	
 	public static dataSkill Get(pID skillID)
@@ -50,21 +50,21 @@ public class pDataSkills : MonoBehaviour
 		for (int i = 0; i < countContainers; i++)
 		for (int j = 0; j < listContainers[i].data.Length; j++)
 		{
-			dataSkill skl = listContainers[i].data[j];
+			dataSkill skill = listContainers[i].data[j];
 
-			int lvlUp = skl.levelPlayerNextUpgrade;
+			int lvlUp = skill.levelPlayerNextUpgrade;
 			// если апгрейдиться еще больше нельзя
 			if (lvlUp < 0) continue;
 
 			if (levelPlayer >= lvlUp)
 			{
 				// если имеется взамен и взамен не взято еще
-				if (skl.activatingSkill != pID.None)
+				if (skill.activatingSkill != pID.None)
 				{
-					dataSkill tskl = Get(skl.activatingSkill);
-					if (tskl == null || tskl.levelPlayerNextUpgrade > -1) continue;
+					dataSkill activatingSkill = Get(skill.activatingSkill);
+					if (activatingSkill == null || activatingSkill.levelPlayerNextUpgrade > -1) continue;
 				}
-				availables.Add(skl);
+				availables.Add(skill);
 			}
 		}
 		

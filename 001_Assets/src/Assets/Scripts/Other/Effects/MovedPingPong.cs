@@ -13,7 +13,7 @@ public class MovedPingPong : MonoBehaviour
 	
 	public bool AppearEffect;
 	
-	private bool _Initiate;
+	private bool initiated;
 	
 	public bool PlayStart;
 	
@@ -51,12 +51,12 @@ public class MovedPingPong : MonoBehaviour
 	
 	private void Initiate(float _speedIteration)
 	{
-		if(_Initiate)
+		if(initiated)
 		{
 			this.speedIteration = _speedIteration;
 			return;
 		}
-		_Initiate = true;
+		initiated = true;
 		
 		cachedTransform = this.transform;
 		cachedRenderer = this.GetComponent<Renderer>();
@@ -278,7 +278,7 @@ public class MovedPingPong : MonoBehaviour
 	} 
 	
 	[ContextMenu("Save End Position")]
-	void SaveEndX()
+	void SaveEndPosition()
 	{
 		endPosition =  this.transform.localPosition;
 	}
@@ -329,7 +329,7 @@ public class MovedPingPong : MonoBehaviour
 	
 	public void Reset()
 	{
-		if(!_Initiate)
+		if(!initiated)
 		{
 			Initiate(getSpeed);
 			return;

@@ -267,7 +267,7 @@ public static class Player
 		int countThisSkils = BrameroPlayerPrefs.Instance.GetInt(ProfileName + BrameroPlayerPrefs.SaveKey.Skill + id);
 		BrameroPlayerPrefs.Instance.SetInt(ProfileName + BrameroPlayerPrefs.SaveKey.Skill + id, countThisSkils + 1);
 		
-		dataSkill skillNxt = pDataSkills.Get(id);
+		dataSkill newSkill = pDataSkills.Get(id);
 
 		// проверим все скилы у героя на наличие и замену скила
 		bool found = false;
@@ -282,7 +282,7 @@ public static class Player
 				found = true;
 				break;
 			}
-			else if (skillNxt.replaces && skillNxt.activatingSkill == skill.id && skillNxt.levelCurrent < 1)
+			else if (newSkill.replaces && newSkill.activatingSkill == skill.id && newSkill.levelCurrent < 1)
 			{
 				skills.RemoveAt(i);
 				break;
@@ -291,10 +291,10 @@ public static class Player
 		
 		if (!found)
 		{
-			skillNxt.Upgrade();
-			skills.Add(skillNxt);
+			newSkill.Upgrade();
+			skills.Add(newSkill);
 		}
-		UpdateActionsSkill(skillNxt);
+		UpdateActionsSkill(newSkill);
 	}
 
 	// навыки и параметры героя, сохранённые в профиле (mLevelNew, AddSkill)
@@ -351,8 +351,8 @@ public static class Player
 		// Если это опыт то посчитать бонус от тотема #2
 		if (type == pResources.Exp && !isLoading)
 		{
-			int[] actWarriorCount = gDataLocations.CountObjects(new string[] {"Totem2"});
-			int bonus = (int)((float)addCount * 0.1f * actWarriorCount[0]);
+			int[] totem2Count = gDataLocations.CountObjects(new string[] {"Totem2"});
+			int bonus = (int)(addCount * 0.1f * totem2Count[0]);
 			addCount += bonus;
 		}
 		
@@ -423,18 +423,18 @@ public static class Player
 	
 	public static bool isEnough(cResource[] res, bool effectNotEnough)
 	{
-		bool enought = true;
+		bool allEnough = true;
 		
 		int count = res != null ? res.Length : 0;
 		for (int i = 0; i < count; i++)
 			if (!isEnough(res[i], effectNotEnough))
 			{
-				enought = false;
+				allEnough = false;
 				if (!effectNotEnough)
 					return false;
 			}
 		
-		return enought;
+		return allEnough;
 	}
 	
 	public static void Add(cResource[] res)

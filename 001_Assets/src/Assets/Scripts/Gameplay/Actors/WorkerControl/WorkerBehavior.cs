@@ -229,27 +229,27 @@ public class WorkerBehavior : MonoBehaviour, _DataWorldObjects.StateData
             }
             if (isForceTeleport)
             {
-                bool needAlternative = false;
+                bool movedToPerimeter = false;
                 // проверяем, есть ли запасные точки для автотелепорта
                 if (Perimetr != null && Perimetr.Length > 0)
                 {
-                    bool freeCell = false;
+                    bool onLockedCell = false;
                     for (int j = lockPlaceCells.Length - 1; j >= 0; j--)
                     {
                         if (i == lockPlaceCells[j])
                         {
-                            freeCell = true;
+                            onLockedCell = true;
                             break;
                         }
                     }
-                    if (freeCell)
+                    if (onLockedCell)
                     {
                         currentPoint = Perimetr[Random.Range(0, Perimetr.Length)];
                         current.position = place.positionCell(currentPoint);
-                        needAlternative = true;
+                        movedToPerimeter = true;
                     }
                 }
-                if (!needAlternative)
+                if (!movedToPerimeter)
                 {
                     i = WorkerData.randomCellWalk(location);
                     if (i > -1)
@@ -370,11 +370,11 @@ public class WorkerBehavior : MonoBehaviour, _DataWorldObjects.StateData
             path.addError = 4;
             place.cells[targetPoint].status = acCell.Status.Free;
         }
-        int addError = path.error;
-        string addinfoDebug = path.infoDebug;
+        int savedError = path.error;
+        string savedInfoDebug = path.infoDebug;
         path = ExtensionControlGrid.ExGrid.FindPath(currentPoint, targetPoint, place);
-        path.error = addError;
-        path.infoDebug = addinfoDebug;
+        path.error = savedError;
+        path.infoDebug = savedInfoDebug;
         if (!path.exists)
         {
             path.addError = 5;
@@ -541,18 +541,18 @@ public class WorkerBehavior : MonoBehaviour, _DataWorldObjects.StateData
     {
         // запуск интерфейса процесса
         StartProcess = true;
-        float s = 1f;
-        if (currentProcess.wasSpeedUp) s = 10f;
+        float speedFactor = 1f;
+        if (currentProcess.wasSpeedUp) speedFactor = 10f;
         if (currentProcess.id == "Build" ||
             currentProcess.id == "Upgrade")
         {
             pSkills.dataSkill data = Player.GetSkill(pSkills.pID.SpeedBuilding);
             if (data != null)
             {
-                s *= (1f + data.value);
+                speedFactor *= (1f + data.value);
             }
         }
-        rateProcess = s / (currentProcess.time);
+        rateProcess = speedFactor / (currentProcess.time);
         PlayAnimation(currentProcess.animation, (currentProcess.wasSpeedUp ? 2.5f : 1f));
         body.eulerAngles = currentProcess.rotate;
         Vector3 valueProgressBar = pivotProgressBar.localScale;
@@ -856,28 +856,28 @@ public static class WorkerData
     {
         if (isBlock) return -1;
         isBlock = true;
-        List<int> l = new List<int>();
-        int c = 0;
+        List<int> cells = new List<int>();
+        int count = 0;
         bool haveKey = false;
         acCoverage place = debugCoverage.GetCoverage(location);
-        int res = -1;
+        int cell = -1;
         if (data.ContainsKey(location))
         {
-            l = (List<int>)data[location];
-            c = l.Count;
+            cells = (List<int>)data[location];
+            count = cells.Count;
             haveKey = true;
         }
         bool found = false;
-        if (c > 0)
+        if (count > 0)
         {
             int index = 0;
-            while (c > 0)
+            while (count > 0)
             {
-                index = Random.Range(0, c);
-                res = l[index];
-                l.RemoveAt(index);
-                c--;
-                if (place.cells[res].isWalk)
+                index = Random.Range(0, count);
+                cell = cells[index];
+                cells.RemoveAt(index);
+                count--;
+                if (place.cells[cell].isWalk)
                 {
                     found = true;
                     break;
@@ -886,20 +886,20 @@ public static class WorkerData
         }
         if (!found)
         {
-            l = place.AllWalkCell();
-            c = l.Count;
-            res = (c > 0 ? l[Random.Range(0, c)] : -1);
+            cells = place.AllWalkCell();
+            count = cells.Count;
+            cell = (count > 0 ? cells[Random.Range(0, count)] : -1);
         }
 
         if (haveKey)
         {
-            data[location] = l;
+            data[location] = cells;
         }
         else
         {
-            data.Add(location, l);
+            data.Add(location, cells);
         }
         isBlock = false;
-        return res;
+        return cell;
     }
 }

@@ -73,7 +73,7 @@ public class ShopBuilds : BaseShop
 		Build.Selected = null;
 		lastItem = item;
 
-		GameObject clone = (GameObject)Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
+		GameObject clone = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
 		clone.name = prefab.name;
 		Build build = clone.GetComponent<Build>();
 		build.location = _DataLocation.ListLocation.Main;

@@ -19,14 +19,14 @@ public class pContainerShop : pContainerItems
     public void ExUpdateContent()
     {
         // try update slider
-        bool[] buttunsToUpdate =  UpdateContent();
-        if (!buttunsToUpdate[2])
+        bool[] buttonsToUpdate =  UpdateContent();
+        if (!buttonsToUpdate[2])
         {
             Slider.Show = false;
         }
         else
         {
-            Slider.ActivePointer(buttunsToUpdate);
+            Slider.ActivePointer(buttonsToUpdate);
             Slider.Active = true;
         }
     }
