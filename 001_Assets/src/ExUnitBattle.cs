@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using pid = pSkills.pID;
-using fi = pArtefacts.pInfluenceArtefact;
-using skill = SkillsBattleUnits.WarriorSkill;
-using EV = ExtensionControlGrid.ExGrid;
+using InfluenceArtefact = pArtefacts.pInfluenceArtefact;
+using WarriorSkill = SkillsBattleUnits.WarriorSkill;
+using ExGrid = ExtensionControlGrid.ExGrid;
 
 public static class ExUnitBattle {
 
@@ -42,13 +42,11 @@ public static class ExUnitBattle {
 	}
 
 	public static bool allLiving(this Unit whoattack, Unit whovictim) {
-		var r = whoattack.isLive() && whovictim.isLive();
-		return r;
+		return whoattack.isLive() && whovictim.isLive();
 	}
 
 	public static bool isLive(this Unit who) {
-		var r = who != null && !who.isDead;
-		return r;
+		return who != null && !who.isDead;
 	}
 
 	#region работа с отрядами
@@ -60,14 +58,14 @@ public static class ExUnitBattle {
 	/// <returns></returns>
 	public static Unit RandomNeighbor(this Unit currentUnit) {
 	
-		var alliance = worldBattle.livingWarriors.FindAll((x) => {
+		var neighbors = worldBattle.livingWarriors.FindAll((x) => {
 			return isNeighbor(currentUnit, x);
 		});
-		int count = alliance.Count;
-		return count>0? alliance[UnityEngine.Random.Range(0, count)]:null;
+		int count = neighbors.Count;
+		return count>0? neighbors[UnityEngine.Random.Range(0, count)]:null;
 	}
 
-	public static Unit AtLeastWarriorWithSkill(this Unit unit, skill skill, bool isEnemy) {
+	public static Unit AtLeastWarriorWithSkill(this Unit unit, WarriorSkill skill, bool isEnemy) {
 		return worldBattle.livingWarriors.Find(x => isEnemy == x.isEnemy && x.isSkill(skill) && unit != x);
 	}
 
@@ -78,7 +76,7 @@ public static class ExUnitBattle {
 	/// <param name="whoattack"></param>
 	/// <returns></returns>
 	public static Unit FindShielder(this Unit whovictim, Unit whoattack) {
-		List<Unit> alliance = whovictim.AlliesWithSkill(skill.Shielder);
+		List<Unit> alliance = whovictim.AlliesWithSkill(WarriorSkill.Shielder);
 		if(alliance.Count > 0) {
 			//проверка на совпадение вектора атаки
 
@@ -115,7 +113,7 @@ public static class ExUnitBattle {
 			var distanceVA = (attackpos - victimpos).sqrMagnitude;
 			//направление атаки
 			var rotateAttack = Quaternion.LookRotation((victimpos - attackpos).normalized);
-			float baseValue = whovictim.isEnemy ? 0 : worldBattle.GetValueArtefact(fi.Shielder);
+			float baseValue = whovictim.isEnemy ? 0 : worldBattle.GetValueArtefact(InfluenceArtefact.Shielder);
 			foreach(var item in alliance) {
 				var shielderPos = item.cachedTransform.position;
 				var rotateAlly = Quaternion.LookRotation((shielderPos - attackpos).normalized);
@@ -136,15 +134,15 @@ public static class ExUnitBattle {
 		return whovictim;
 	}
 
-	public static List<Unit> AlliesWithSkill(this Unit unit, skill skill) {
+	public static List<Unit> AlliesWithSkill(this Unit unit, WarriorSkill skill) {
 		bool isEnemy = unit.isEnemy;
 		return worldBattle.livingWarriors.FindAll(x => isEnemy == x.isEnemy && x.isSkill(skill) && x != unit);
 	}
 
 	public static Unit randomEnemy(this Unit currentUnit) {
-		var alliance = listEnemies(currentUnit);
-		int count = alliance.Count;
-		return alliance[UnityEngine.Random.Range(0, count)];
+		var enemies = listEnemies(currentUnit);
+		int count = enemies.Count;
+		return enemies[UnityEngine.Random.Range(0, count)];
 	}
 	public static List<Unit> listEnemies(this Unit currentUnit) {
 		bool isEnemy = !currentUnit.isEnemy;
@@ -194,7 +192,7 @@ public static class ExUnitBattle {
 		return worldBattle.livingWarriors.FindAll((x) =>
 			isEnemy != x.isEnemy && isNeighbor(x, currentUnit));
 	}
-	public static List<Unit> NeighborsWithSkill(this Unit unit, skill skill, bool isNeighborEnemy) {
+	public static List<Unit> NeighborsWithSkill(this Unit unit, WarriorSkill skill, bool isNeighborEnemy) {
 		return worldBattle.livingWarriors.FindAll(x => isNeighborEnemy == x.isEnemy && x.isSkill(skill) && x != unit && isNeighbor(unit, x));
 	}
 
@@ -219,17 +217,17 @@ public static class ExUnitBattle {
 	/// проверка на возможность ответного удара
 	/// </summary>
 	/// <param name="whovictim">та цель которую атакуют</param>
-	/// <param name="whoattacked">цель, которая атакует</param>
+	/// <param name="whoattack">цель, которая атакует</param>
 	/// <param name="getInfo"></param>
 	/// <returns></returns>
-	public static bool isRetalition(this Unit whovictim, Unit whoattacked, bool getInfo = false) {
+	public static bool isRetalition(this Unit whovictim, Unit whoattack, bool getInfo = false) {
 		//отключаем возможность ответного удара, для юнитов, имеюбщих флаг игнорирования, например:
 		//стоячих артефактов, которые не способны нанести урон
 		//юнитов, которые покинули поле боя
 		//юнитов, которые не могут дать сдачи в ответ. возможно, что такое будет для личей или глобального эффекта типа ослепления
 		//а также юнитов с навыком Retaliator
 		return !whovictim.isIgnore && (!whovictim.wasRetaliation || whovictim.isSkill(SkillsBattleUnits.WarriorSkill.Retaliator) ) &&
-		(isNeighbor(whoattacked, whovictim) || (getInfo && MathBattle.FindClosestNearbyPoint(whoattacked, whovictim)>-1));
+		(isNeighbor(whoattack, whovictim) || (getInfo && MathBattle.FindClosestNearbyPoint(whoattack, whovictim)>-1));
 
 	}
 
@@ -274,7 +272,7 @@ public static class ExUnitBattle {
 			int y = current / MathBattle.Width;
 			int x = current % MathBattle.Width;
 
-			var selected = list.FindAll((debugwhere) => MathBattle.ValueMagnitude(debugwhere.indexPoint, x, y) <= distance);
+			var selected = list.FindAll((unit) => MathBattle.ValueMagnitude(unit.indexPoint, x, y) <= distance);
 			int count = selected.Count;
 			if(count > 0) {
 
@@ -341,7 +339,7 @@ public static class ExUnitBattle {
 		float chanceCrit = CriticalSkillChance(whoAllyAttack.WillPower, whoAllyAttack.Luck, whoAllyAttack.chanceCriticalSkillDamage);
 		//расчет критического урона
 		if(UnityEngine.Random.Range(0F, 1F)<chanceCrit) {
-			damage *= 2;
+			damage *= ConfigBattle.CriticalSkillDamage;
 			dd.isCritical = true;
 		}
 		//проверка умения рассеивания магии
@@ -372,7 +370,7 @@ public static class ExUnitBattle {
 
 
 	static float SpellPower(float willPower, float heroSpellPower) {//0-100    - статистика
-		return willPower * 0.25f + heroSpellPower;
+		return willPower * ConfigBattle.SpellPowerK + heroSpellPower;
 	}
 	/// <summary>
 	/// 0-25    - шанс критического урона спела = мудрость * 0.0025 + удача * 0.005 + бонус супергероя 0 - 100 %
@@ -382,7 +380,7 @@ public static class ExUnitBattle {
 	/// <param name="heroCriticalSkillRate"></param>
 	/// <returns></returns>
 	static float CriticalSkillChance(float willPower, float luck, float heroCriticalSkillRate) {//0-25    - шанс критического урона спела = мудрость * 0.0025 + удача * 0.005 + бонус супергероя 0 - 100 %
-		return willPower * 0.0025f + luck * 0.005f + heroCriticalSkillRate;
+		return willPower * ConfigBattle.CriticalSkillChanceK + luck * 0.005f + heroCriticalSkillRate;
 	}
 	/// <summary>
 	/// защита от других магов
@@ -391,8 +389,8 @@ public static class ExUnitBattle {
 	/// <param name="willPower">противника воля</param>
 	/// <returns></returns>
 	static float SkillDefence(float luck, float willPower) {
-		float d = (luck + willPower * 2)*0.005f;
-		if(d > 0.75f){d = 0.75f;}
+		float d = (luck + willPower * 2)*ConfigBattle.SkillDefenceK;
+		if(d > ConfigBattle.MaximumSkillDefence){d = ConfigBattle.MaximumSkillDefence;}
 		return d;
 	}
 	#endregion
@@ -417,12 +415,12 @@ public static class ExUnitBattle {
 		dd.isHitMagic = magicAttack;
 
 		//базовые настройки боя каждого юнита, которые могут меняться во время самого боя из-за спелов, эффектов и заклинаний
-		float whoAttack = whoattacks.currentAttack;
-		float whoDefence = whovictim.currentDefense;
-		float[] whoDamage = whoattacks.currentValuesDamage();
+		float attackValue = whoattacks.currentAttack;
+		float defenceValue = whovictim.currentDefense;
+		float[] damageRange = whoattacks.currentValuesDamage();
 		//минимальный и максимальный урон
-		float min = whoDamage[0];
-		float max = whoDamage[1];
+		float min = damageRange[0];
+		float max = damageRange[1];
 		//для волшебных атак вводится конечное именение урона, в ином случае указывается
 		//отрицательным числом -1
 		if(valueDamage > 0) {
@@ -436,33 +434,33 @@ public static class ExUnitBattle {
 		EntitiesDataBattle.HeroAttack whoAttackRates = whoattacks.heroAttack();
 
 		//изменение шанса уклонения у атакуемого юнита по его удаче
-		dd.chanceEvasion = whovictim.currentLuck * 0.001f + whovictim.heroAttack().chanceEvasion;
+		dd.chanceEvasion = whovictim.currentLuck * ConfigBattle.EvasionK + whovictim.heroAttack().chanceEvasion;
 
 		//изменение шанса критического удара в зависимости от удачи юнита
-		dd.chanceCritical = whoattacks.currentLuck * 0.005f + whoAttackRates.chanceCriticalDamage + whoattacks.main.attack.criticalRate;
+		dd.chanceCritical = whoattacks.currentLuck * ConfigBattle.CriticalRateK + whoAttackRates.chanceCriticalDamage + whoattacks.main.attack.criticalRate;
 		//уменьшение шанса максимального урона при атаке по удаче юнита
-		dd.chanceMaxDamage = (whoattacks.currentLuck)*0.01f + whoAttackRates.chanceMaxDamage;
+		dd.chanceMaxDamage = (whoattacks.currentLuck)*ConfigBattle.ChanceMaxDamage + whoAttackRates.chanceMaxDamage;
 		if(!getInfo) {
-			if(r <= dd.chanceEvasion) { dd.isEvasion = true; dd *= 0.25f; }
+			if(r <= dd.chanceEvasion) { dd.isEvasion = true; dd *= ConfigBattle.EvasionDamage; }
 			r = UnityEngine.Random.Range(0F, 1F);
-			if(r <= dd.chanceMaxDamage) { dd.isLuck = true; dd.minDamage += whoAttack * 0.1f + whoAttackRates.minimumDamageAttack; }
+			if(r <= dd.chanceMaxDamage) { dd.isLuck = true; dd.minDamage += attackValue * ConfigBattle.MinimumDamageAttackK + whoAttackRates.minimumDamageAttack; }
 
 			r = UnityEngine.Random.Range(0F, 1F);
-			if(r <= dd.chanceCritical) { dd.isCritical = true; dd *= 2f + whoAttackRates.criticalPower; }
+			if(r <= dd.chanceCritical) { dd.isCritical = true; dd *= ConfigBattle.CriticalDamage + whoAttackRates.criticalPower; }
 
 			if(!whoattacks.isEnemy) {
-				var ph = worldBattle.GetValuePlayerPassiveSkill(pid.Sniper);
-				if(ph>0 && whoattacks.isShooting && UnityEngine.Random.value <= ph) {
-					whoDefence = 0; whovictim.CreateEffect(FXBattle.IgnoreArmor);
+				var chance = worldBattle.GetValuePlayerPassiveSkill(pid.Sniper);
+				if(chance>0 && whoattacks.isShooting && UnityEngine.Random.value <= chance) {
+					defenceValue = 0; whovictim.CreateEffect(FXBattle.IgnoreArmor);
 				}
-				ph = worldBattle.GetValuePlayerPassiveSkill(pid.Veteran);
-				if(ph>0 && UnityEngine.Random.value <= ph) {
-					whoDefence = 0; whovictim.CreateEffect(FXBattle.IgnoreArmor);
+				chance = worldBattle.GetValuePlayerPassiveSkill(pid.Veteran);
+				if(chance>0 && UnityEngine.Random.value <= chance) {
+					defenceValue = 0; whovictim.CreateEffect(FXBattle.IgnoreArmor);
 				}
 
-				ph = worldBattle.GetValueArtefact(fi.ArmorPierce);
-				if(ph>0 && whoattacks.isShooting && UnityEngine.Random.value <= ph) {
-					whoDefence = 0; whovictim.CreateEffect(FXBattle.IgnoreArmor);
+				chance = worldBattle.GetValueArtefact(InfluenceArtefact.ArmorPierce);
+				if(chance>0 && whoattacks.isShooting && UnityEngine.Random.value <= chance) {
+					defenceValue = 0; whovictim.CreateEffect(FXBattle.IgnoreArmor);
 				}
 			}
 
@@ -477,11 +475,11 @@ public static class ExUnitBattle {
 		}
 		dd *= addKef;
 
-		float dif = whoDefence - whoAttack;
+		float dif = defenceValue - attackValue;
 		float bonus = dif < 0 ? 1 + ConfigBattle.absorption(Mathf.Abs(dif)) : dif > 0 ? (1 - ConfigBattle.absorption(dif)) : 1;
 		dd *= bonus;
 		//one unit or exemption - count
-		dd *= (float)whoattacks.currentCountCreatures;
+		dd *= whoattacks.currentCountCreatures;
 
 
 		//для атакующего юнита:
@@ -524,7 +522,7 @@ public static class ExUnitBattle {
 			worldBattle.SetStatusPlace(currentUnit, acCell.Status.Free);
 			for(int i = count - 1; i > -1; i--) {
 				//поледняя возможность проверить есть ли путь до точки
-				if(EV.FindPath(currentUnit.localIndexPoint, currentUnit.place.is2x2 ? debugCoverage.indexCell2x2(currentUnit.reachablePoints[i]) : currentUnit.reachablePoints[i], worldBattle.Coverage, currentUnit.place.is2x2).length > 0) {
+				if(ExGrid.FindPath(currentUnit.localIndexPoint, currentUnit.place.is2x2 ? debugCoverage.indexCell2x2(currentUnit.reachablePoints[i]) : currentUnit.reachablePoints[i], worldBattle.Coverage, currentUnit.place.is2x2).length > 0) {
 					randomMove = currentUnit.reachablePoints[i];
 					break;
 				}
@@ -542,8 +540,8 @@ public static class ExUnitBattle {
 	public static bool isNeighbor(this Unit who, Unit whithwhom) {
 		if(who.MainHero || whithwhom.MainHero || who == whithwhom) { return false; }
 		int index = !who.place.is2x2 ? who.localIndexPoint : debugCoverage.indexInvertCell2x2(who.localIndexPoint);
-		int[] c1 = EV.SelfPoints(index, MathBattle.Width, MathBattle.Height, who.place.is2x2);
-		return c1 != null ? MathBattle.AreNeighbors(c1, EV.NeighboringPoints(whithwhom.localIndexPoint, MathBattle.Width, MathBattle.Height, whithwhom.place.is2x2)) : false;
+		int[] c1 = ExGrid.SelfPoints(index, MathBattle.Width, MathBattle.Height, who.place.is2x2);
+		return c1 != null ? MathBattle.AreNeighbors(c1, ExGrid.NeighboringPoints(whithwhom.localIndexPoint, MathBattle.Width, MathBattle.Height, whithwhom.place.is2x2)) : false;
 
 	}
 

@@ -101,11 +101,11 @@ public class Plot : Build
                 countPlantingSeeds = (Level == 0 ? 1 : (Level == 1 ? 2 : 4));
                 for (int i = 0; i < countPlantingSeeds; i++)
                 {
-                    int st = 0;
+                    int particleIndex = 0;
                     for (int k = 0; k < countPlantingSeeds; k++)
                     {
-                        useParticles[st].Play(true);
-                        st += 3;
+                        useParticles[particleIndex].Play(true);
+                        particleIndex += 3;
                     }
                 }
                 break;
@@ -165,14 +165,14 @@ public class Plot : Build
             isReadyProduct = false;
             ShowIconAward = false;
 
-            int st = 2;
+            int particleIndex = 2;
             for (int i = 0; i < countPlantingSeeds; i++)
             {
                 if (pointsGrow[i] != null && currentSeed != null) myAwards.BonusWorld(currentSeed.bonus, pointsGrow[i].position);
                 if (plants.Length > i && plants[i] != null) Destroy(plants[i]);
 
-                useParticles[st].Play(true);
-                st += 3;
+                useParticles[particleIndex].Play(true);
+                particleIndex += 3;
             }
 
             if (currentSeed != null)
@@ -207,56 +207,56 @@ public class Plot : Build
         if (isProcessPlanting && currentProcess != null && currentSeed != null) currentProcess.tag += currentSeed.IdObject;
     }
 
-    IEnumerator Grow(float ProcentProcess)
+    IEnumerator Grow(float startProgress)
     {
 
         float timeGrow = currentSeed.time;
-        int countSeeds = countPlantingSeeds, indexSeed = currentSeed.IdObject;
+        int countSeeds = countPlantingSeeds, seedId = currentSeed.IdObject;
 
-        if (!prefabPlants[indexSeed])
+        if (!prefabPlants[seedId])
         {//Загружаем соответствующую посадку.
-            switch (indexSeed)
+            switch (seedId)
             {
                 case 0:
-                    prefabPlants[indexSeed] = Resources.Load<GameObject>("Prefabs/Parts/Lemon");
+                    prefabPlants[seedId] = Resources.Load<GameObject>("Prefabs/Parts/Lemon");
                     break;
                 case 2:
-                    prefabPlants[indexSeed] = Resources.Load<GameObject>("Prefabs/Parts/Grape");
+                    prefabPlants[seedId] = Resources.Load<GameObject>("Prefabs/Parts/Grape");
                     break;
                 default:
-                    prefabPlants[indexSeed] = Resources.Load<GameObject>("Prefabs/Parts/PlantPlot");
+                    prefabPlants[seedId] = Resources.Load<GameObject>("Prefabs/Parts/PlantPlot");
                     break;
             }
         }
 
-        Quaternion rot = prefabPlants[indexSeed].transform.rotation;
-        Vector3 pos = prefabPlants[indexSeed].transform.position;
+        Quaternion rot = prefabPlants[seedId].transform.rotation;
+        Vector3 pos = prefabPlants[seedId].transform.position;
 
         Vector3 startScale = new Vector3(0.7f, 0.7f, 0.7f);
         Vector3 endScale = new Vector3(1.55f, 1.55f, 1.55f);
 
         int etap = 1;
-        float offsetY = (indexSeed + 1) * 0.25f;
+        float offsetY = (seedId + 1) * 0.25f;
 
         Animation[] anim = new Animation[countSeeds];
         plants = new GameObject[countSeeds];
         for (int i = 0; i < countSeeds; i++)
         {
             pointsGrow[i].localScale = Vector3.one;
-            Transform seed = Creator.InstantiateGet<Transform>(prefabPlants[indexSeed], pointsGrow[i].position);
+            Transform seed = Creator.InstantiateGet<Transform>(prefabPlants[seedId], pointsGrow[i].position);
             seed.parent = pointsGrow[i];
             seed.localPosition = pos;
             seed.localRotation = rot;
-            seed.localScale = prefabPlants[indexSeed].transform.localScale;
+            seed.localScale = prefabPlants[seedId].transform.localScale;
             plants[i] = seed.gameObject;
 
-            switch (indexSeed)
+            switch (seedId)
             {
                 case 0:
                 case 2:
                     anim[i] = seed.GetComponent<Animation>();
                     anim[i]["Grow"].speed = anim[i]["Grow"].length / timeGrow;
-                    anim[i]["Grow"].time = anim[i]["Grow"].length * ProcentProcess;
+                    anim[i]["Grow"].time = anim[i]["Grow"].length * startProgress;
                     break;
                 default:
                     useRenderers[i] = seed.FindChild("Plant").GetComponent<Renderer>();
@@ -266,7 +266,7 @@ public class Plot : Build
             }
         }
 
-        switch (indexSeed)
+        switch (seedId)
         {
             case 0:
             case 2:
@@ -278,7 +278,7 @@ public class Plot : Build
                 float t = 0;
                 float rate = 1 / timeGrow;
                 Vector3 buf = startScale;
-                bool[] etap1_2_3_4 = new bool[4];
+                bool[] stageDone = new bool[4];
 
                 while (t < 1)
                 {
@@ -291,9 +291,9 @@ public class Plot : Build
                         pointsGrow[i].localScale = buf;
                     }
 
-                    if (t > 0.25f * etap && !etap1_2_3_4[etap - 1] && etap < 4)
+                    if (t > 0.25f * etap && !stageDone[etap - 1] && etap < 4)
                     {
-                        etap1_2_3_4[etap - 1] = true;
+                        stageDone[etap - 1] = true;
                         etap++;
 
                         for (int i = 0; i < countSeeds; i++)
@@ -303,11 +303,11 @@ public class Plot : Build
                 break;
         }
 
-        int st = 1;
+        int particleIndex = 1;
         for (int i = 0; i < countSeeds; i++)
         {
-            useParticles[st].Play(true);
-            st += 3;
+            useParticles[particleIndex].Play(true);
+            particleIndex += 3;
         }
     }
 }
@@ -379,10 +379,9 @@ namespace _DataWorldObjects
 
         public override string ToString()
         {
-            string logging =
+            return
             (" Index Location: " + id +
             " Save data: " + SaveData);
-            return logging;
         }
     }
 
@@ -457,11 +456,10 @@ namespace _DataWorldObjects
 
         public override string ToString()
         {
-            string logging =
+            return
             (" Index Cell: " + index) +
             (" Is Process: " + isProcess) +
             (" Is Additional Data: " + isAddData);
-            return logging;
         }
         string LogData
         {
@@ -667,11 +665,11 @@ namespace _DataWorldObjects
             if (count < 1) return null;
 
             ProcessData p = null;
-            ProcessData[] correct = new ProcessData[count];
-            int indexC = 0;
+            ProcessData[] matching = new ProcessData[count];
+            int countMatching = 0;
 
-            ProcessData[] f = new ProcessData[count];
-            int indexF = 0;
+            ProcessData[] unfinished = new ProcessData[count];
+            int countUnfinished = 0;
 
             for (int i = 0; i < count; i++)
             {
@@ -680,14 +678,14 @@ namespace _DataWorldObjects
 
                 //Initiate
                 p.index = i;
-                correct[indexC++] = p;
+                matching[countMatching++] = p;
 
                 //Last data is not end
-                if(!p.finish) f[indexF++] = p;
+                if(!p.finish) unfinished[countUnfinished++] = p;
             }
 
-            if (indexF > 0) p = f[0];
-            else if (indexC > 0) p = correct[indexC - 1];
+            if (countUnfinished > 0) p = unfinished[0];
+            else if (countMatching > 0) p = matching[countMatching - 1];
             else p = null;
 
             if (p == null)
@@ -697,8 +695,8 @@ namespace _DataWorldObjects
                 p.index = 0;
             }
 
-            f = null;
-            correct = null;
+            unfinished = null;
+            matching = null;
 
             return p;
         }

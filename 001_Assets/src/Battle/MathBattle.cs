@@ -13,29 +13,24 @@ public static class MathBattle {
 	public static float Distance (int indexPointA, int indexPointB){
 		int x = indexPointA % Width;
 		int z = indexPointA / Width;
-		float distance = Mathf.Sqrt (ValueMagnitude (indexPointB, x, z));
-		return distance;
+		return Mathf.Sqrt (ValueMagnitude (indexPointB, x, z));
 	}
 
 	public static int ValueMagnitude (int pointA, int pointB){
 		int xFromA = pointA % Width;
 		int zFromA = pointA / Width;
 
-		int xTagretA = pointB % Width;
-		int zTagretA = pointB / Width;
+		int xB = pointB % Width;
+		int zB = pointB / Width;
 
-		int valueMagnitude = (xFromA - xTagretA) * (xFromA - xTagretA) + (zFromA - zTagretA) * (zFromA - zTagretA);
-
-		return valueMagnitude;
+		return (xFromA - xB) * (xFromA - xB) + (zFromA - zB) * (zFromA - zB);
 	}
 
 	public static int ValueMagnitude (int point, int otherX, int otherY){
 		int xFromA = point % Width;
 		int zFromA = point / Width;
 
-		int valueMagnitude = (otherX - xFromA) * (otherX - xFromA) + (otherY - zFromA) * (otherY - zFromA);
-		
-		return valueMagnitude;
+		return (otherX - xFromA) * (otherX - xFromA) + (otherY - zFromA) * (otherY - zFromA);
 	}
 
 	public static void DisplaySelfPoints (int[] points, bool clean){
@@ -62,25 +57,25 @@ public static class MathBattle {
 	public static HashSet<Unit> GetListWarriorsFromPlacePoints (int[] placePoints, int typeWarrior = 0){
 		HashSet<Unit> warriorsFromPlacePoints = new HashSet<Unit>();
 		int lengthPlacePoints = placePoints.Length;
-		foreach (var i in worldBattle.livingWarriors) {
-			if (typeWarrior == 0 && i.MainHero)
+		foreach (var unit in worldBattle.livingWarriors) {
+			if (typeWarrior == 0 && unit.MainHero)
 				continue;
-			if (typeWarrior == 1 && (i.isEnemy || i.MainHero))
+			if (typeWarrior == 1 && (unit.isEnemy || unit.MainHero))
 				continue;
-			if (typeWarrior == 2 && !i.isEnemy)
+			if (typeWarrior == 2 && !unit.isEnemy)
 				continue;
 
 			for (int j = 0; j < lengthPlacePoints; j++){
-				int[] unitPlacePoints = i.pointSelfPlace;
-				bool isIt = false;
-				foreach (var k in unitPlacePoints) {
-					if (k == placePoints [j]){
-						isIt = true;
+				int[] unitPlacePoints = unit.pointSelfPlace;
+				bool isOnPlace = false;
+				foreach (var point in unitPlacePoints) {
+					if (point == placePoints [j]){
+						isOnPlace = true;
 						break;
 					}
 				}
-				if (isIt)
-					warriorsFromPlacePoints.Add (i);
+				if (isOnPlace)
+					warriorsFromPlacePoints.Add (unit);
 			}
 		}
 		return warriorsFromPlacePoints;
@@ -109,8 +104,7 @@ public static class MathBattle {
 
 	public static int indexInvertCell2x2 (int index2x2){
 		int cellMoveUp = Mathf.FloorToInt (index2x2 / (MathBattle.Width - 1));
-		int invertIndex = index2x2 + cellMoveUp;
-		return invertIndex;
+		return index2x2 + cellMoveUp;
 	}
 
 	public static int RandomNeighborFreePoint (this Unit unit){
@@ -249,14 +243,14 @@ public static class MathBattle {
 			}
 		// маленький атакует большого
 		} else if (!fromUnit2X2 && targetUnit2X2){
-			int[] bb = targetUnit.pointSelfPlace;
+			int[] targetPoints = targetUnit.pointSelfPlace;
 			int maxLength = int.MaxValue;
 			DataPath checkPath, findPath;
 			checkPath = new DataPath ();
 			findPath  = new DataPath ();
 			// перебор всех возможных путей
-			for (int i = 0; i < bb.Length; i++){
-				checkPath = ExGrid.FindPath (fromUnit.localIndexPoint, bb [i], worldBattle.Coverage, fromUnit2X2);
+			for (int i = 0; i < targetPoints.Length; i++){
+				checkPath = ExGrid.FindPath (fromUnit.localIndexPoint, targetPoints [i], worldBattle.Coverage, fromUnit2X2);
 				if (checkPath.length > 0 && checkPath.length < maxLength){
 					maxLength = checkPath.length;
 					findPath = checkPath;

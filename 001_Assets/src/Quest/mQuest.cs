@@ -96,7 +96,7 @@ public class mQuest : MonoBehaviour
 		}
 		
 		
-		bool countRedactoring = false;
+		bool conditionsChanged = false;
 		
 		//check conditions
 		for(int i = 0; i < quest.countConditions; i++)
@@ -109,7 +109,7 @@ public class mQuest : MonoBehaviour
 			
 			if(!CheckCorrectConditionQuest(quest.conditions[i].requiredObjects, quest.conditions[i].maxCount))
 			{
-				countRedactoring = true;
+				conditionsChanged = true;
 				quest.conditions[i].Add(quest.conditions[i].maxCount, id, quest.numQuest);
 			}
 			else if(quest.conditions[i].isHelp)
@@ -118,7 +118,7 @@ public class mQuest : MonoBehaviour
 			}
 		}
 		
-		if(countRedactoring)
+		if(conditionsChanged)
 		{
 			UpdateCompletingQuests(true);
 		}
@@ -246,7 +246,7 @@ public class mQuest : MonoBehaviour
 		
 		int count_quests = pQuest.list != null ? pQuest.list.Length : 0;
 		
-		bool countRedactoring = false;
+		bool conditionsChanged = false;
 		
 		
 		bool successedConditions = false;
@@ -281,7 +281,7 @@ public class mQuest : MonoBehaviour
 				if(quest.conditions[j].idAction.Equals(id) == false)					
 					continue;
 				
-				countRedactoring = true;
+				conditionsChanged = true;
 				successedConditions = true;
 				
 				
@@ -292,7 +292,7 @@ public class mQuest : MonoBehaviour
 				(Instance.containerIcons.GetItem(quest.numQuest.ToString()) as pItemQuest).Arrow = true;
 		}
 		
-		if(countRedactoring)
+		if(conditionsChanged)
 		{
 			UpdateCompletingQuests(true);
 		}

@@ -122,7 +122,7 @@ public class mStory : MonoBehaviour
 	
 	public GameObject btnHelp;
 	
-	private static int currentQuest = 0;
+	private static int currentStory = 0;
 	private static bool isCurrentTraining = false;
 	
 	public static void Reset()
@@ -159,8 +159,8 @@ public class mStory : MonoBehaviour
 	}
 	
 	public static int id {
-		set { currentQuest = value; }
-		get { return  currentQuest; }
+		set { currentStory = value; }
+		get { return  currentStory; }
 	}
 	
 	public static int currentMessage = 0;	

@@ -87,8 +87,8 @@ public class mWinLostBattle : MonoBehaviour {
 	}
 	//Вызывается GUI бтвы для Открытия окна
 	/// <param name="win"> ПОБЕДА или ПОРАЖЕНИЕ</param>
-	/// <param name="endBattle"> это была кампания или Быстрый бой</param>
-	public static void Initiate ( bool win , bool endBattle)   {
+	/// <param name="isCampaign"> это была кампания или Быстрый бой</param>
+	public static void Initiate ( bool win , bool isCampaign)   {
 		isWin = win;
 
 		Instance.labels [0].text = (win) ? LangXML.Label (136) : LangXML.Label (137);
@@ -109,16 +109,16 @@ public class mWinLostBattle : MonoBehaviour {
 		mArmy.DeleteWarrior (stataLossesAllies);
         
 		getawards  = new List<cResource>();
-		if (endBattle) { //  если это бой на карте - даём трофеи
-			cResource c_award = new cResource (EntitiesDataPlayer.pResources.Money, 0);     //число монет получаемых за победу
+		if (isCampaign) { //  если это бой на карте - даём трофеи
+			cResource money = new cResource (EntitiesDataPlayer.pResources.Money, 0);     //число монет получаемых за победу
 			cResource exp = new cResource (EntitiesDataPlayer.pResources.Exp, 0);     //число опыта получаемых за победу
 				
 			float powerSquad = mArmy.GetPowerSquad (stata [3]);
 			exp.count = Mathf.FloorToInt (2f * powerSquad);
-			c_award.count = Mathf.FloorToInt (4f * powerSquad);
+			money.count = Mathf.FloorToInt (4f * powerSquad);
 			if (!isWin) {  
 				exp.count = Mathf.CeilToInt (exp.count * 0.3f);
-				c_award.count = Mathf.CeilToInt (c_award.count * 0.3f);
+				money.count = Mathf.CeilToInt (money.count * 0.3f);
 			} else { //артефакт выпадает в случае ПОБЕДЫ
 				if (Random.value <= 0.05f) {
 					pArtefacts.pIdArtefact idArt = pDataArtefacts.GetRandomArtefacts (Player.Level);
@@ -130,7 +130,7 @@ public class mWinLostBattle : MonoBehaviour {
 				}
 			}
 			getawards.Add (exp);
-			getawards.Add (c_award);
+			getawards.Add (money);
 		}
 		Player.Add (getawards.ToArray ());
 		if (getawards.Count > 1) {
@@ -166,9 +166,9 @@ public class mWinLostBattle : MonoBehaviour {
 					}
 				}
 			}
-			int[] insCount=new int[lstIndexItem.Count];
-			lstIndexItem.CopyTo(insCount);
-			Instance.scrShowTotemIco.Init(insCount);
+			int[] indexItems=new int[lstIndexItem.Count];
+			lstIndexItem.CopyTo(indexItems);
+			Instance.scrShowTotemIco.Init(indexItems);
 			Instance.StartCoroutine(Instance.ShowTotemNumbers());
 		}
 	}
@@ -205,17 +205,17 @@ public class mWinLostBattle : MonoBehaviour {
 	}
 
 	private static void InitTooltips (List<EntitiesDataBattle.Statistic.StataWarrior> stataLossesAllies ,List<EntitiesDataBattle.Statistic.StataWarrior> stataLossesEnemies ) {
-		EntitiesDataBattle.WarriorTag[] Friend = new EntitiesDataBattle.WarriorTag[stataLossesAllies.Count];
-		for (int i=0; i < Friend.Length; i++) {
-			Friend [i] = stataLossesAllies [i].tag;
+		EntitiesDataBattle.WarriorTag[] friendTags = new EntitiesDataBattle.WarriorTag[stataLossesAllies.Count];
+		for (int i=0; i < friendTags.Length; i++) {
+			friendTags [i] = stataLossesAllies [i].tag;
 		}
-		Instance.FriendLose.Init (Friend);
+		Instance.FriendLose.Init (friendTags);
 			
-		EntitiesDataBattle.WarriorTag[] Enemy = new EntitiesDataBattle.WarriorTag[stataLossesEnemies.Count];
-		for (int i=0; i < Enemy.Length; i++) {
-			Enemy [i] = stataLossesEnemies [i].tag;
+		EntitiesDataBattle.WarriorTag[] enemyTags = new EntitiesDataBattle.WarriorTag[stataLossesEnemies.Count];
+		for (int i=0; i < enemyTags.Length; i++) {
+			enemyTags [i] = stataLossesEnemies [i].tag;
 		}
-		Instance.EnemyLose.Init (Enemy);
+		Instance.EnemyLose.Init (enemyTags);
 	}
 	private static void Totem4Resp (List<List<EntitiesDataBattle.Statistic.StataWarrior>> stata) {
 		lstLosesFriends.Clear();
@@ -232,8 +232,7 @@ public class mWinLostBattle : MonoBehaviour {
 				}
 				stata[1][i].count-=iLost;
 				if (iLost > 0) {
-					EntitiesDataBattle.Statistic.StataWarrior statTemp=new EntitiesDataBattle.Statistic.StataWarrior(stata[1][i].tag,iLost,false);
-					lstLosesFriends.Add(statTemp);
+					lstLosesFriends.Add(new EntitiesDataBattle.Statistic.StataWarrior(stata[1][i].tag,iLost,false));
 				}
 				tCount+=iLost;
 			}

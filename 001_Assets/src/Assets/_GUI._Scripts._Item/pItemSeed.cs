@@ -77,12 +77,12 @@ public class pItemSeed : pItem
         //общее время выращивания или создания
         labels[0].text = content.time.ToString();
 
-        bool flagBuy = true;
-        bool avaliableFields = content.LevelPlayer <= Player.Level;
+        bool canBuy = true;
+        bool availableByLevel = content.LevelPlayer <= Player.Level;
 
         int countRequired = content.resourcesCount;
 
-        if (avaliableFields)
+        if (availableByLevel)
         {
             #region structure from
 
@@ -95,7 +95,7 @@ public class pItemSeed : pItem
 
                     if (!Player.isEnough(content.resourcesRequired[i], false))
                     {
-                        flagBuy = false;
+                        canBuy = false;
                         labels[i].color = UnityEngine.Color.red;
                     }
                     else
@@ -124,14 +124,14 @@ public class pItemSeed : pItem
         if(labels[3] != null)
             labels[3].text = content.bonus[1].count.ToString();
 
-        labels[5].enabled = !avaliableFields;
-        buttonBuy.Show = avaliableFields;
-        if (!avaliableFields)
+        labels[5].enabled = !availableByLevel;
+        buttonBuy.Show = availableByLevel;
+        if (!availableByLevel)
             labels[5].text = LangXML.Label(51) + content.LevelPlayer;
         else
         {
-            buttonBuy.Active = flagBuy;
-            buttonBuy.collider.enabled = flagBuy;
+            buttonBuy.Active = canBuy;
+            buttonBuy.collider.enabled = canBuy;
         }
     }
     #endregion

@@ -69,8 +69,8 @@ public class pItemShop : pItem
         labels[4].text = content.name;
         sprites[4].spriteName = content.icon;
 
-        bool flagBuy = true;
-        bool avaliableFields = content.LevelPlayer <= Player.Level;
+        bool canBuy = true;
+        bool availableByLevel = content.LevelPlayer <= Player.Level;
 
         int countRequired = content.resourcesCount;
         for (int i = 0; i < maxRequired; i++)
@@ -82,7 +82,7 @@ public class pItemShop : pItem
 
                 if (!Player.isEnough(content.resourcesRequired[i], false))
                 {
-                    flagBuy = false;
+                    canBuy = false;
                     labels[i].color = UnityEngine.Color.red;
                 }
                 else
@@ -113,17 +113,17 @@ public class pItemShop : pItem
             sprites[1].cachedTransform.localPosition = positionIconsRequired[1];
         }
 
-        labels[5].enabled = !avaliableFields;
-        if (!avaliableFields)
+        labels[5].enabled = !availableByLevel;
+        if (!availableByLevel)
         {
             labels[5].text = LangXML.Label(51) + content.LevelPlayer;
             buttonBuy.Show = false;
         }
         else
         {
-            buttonBuy.Show = avaliableFields;
-            buttonBuy.Active = flagBuy;
-            buttonBuy.collider.enabled = flagBuy;
+            buttonBuy.Show = availableByLevel;
+            buttonBuy.Active = canBuy;
+            buttonBuy.collider.enabled = canBuy;
         }
     }
     #endregion

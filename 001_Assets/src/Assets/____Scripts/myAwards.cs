@@ -44,7 +44,7 @@ public class myAwards : MonoBehaviour {
     {
         if (bonus != null && bonus.Length > -1)
         {
-            int legthBonus = bonus.Length;
+            int countBonus = bonus.Length;
 
             if (chanceGetArtefact > 0 && BrameroPlayerPrefs.Instance.GetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.LastEtap, 0, true) > 9)
             {
@@ -64,19 +64,19 @@ public class myAwards : MonoBehaviour {
                         SoundManager.StartSound(25, false, SoundManager.SoundType.GameEvent);
                         cResource res = new cResource(EntitiesDataPlayer.pResources.Artefact, 1);
                         res.id = (int)idRes;
-                        System.Array.Resize<cResource>(ref bonus, legthBonus + 1);
-                        bonus[legthBonus] = res;
-                        legthBonus++;
+                        System.Array.Resize<cResource>(ref bonus, countBonus + 1);
+                        bonus[countBonus] = res;
+                        countBonus++;
                     }
                 }
             }
 
 
-            System.Collections.Generic.HashSet<Vector3[]> hashCreature = myTools.InstantMoney(positionCentrWorld, Radius, legthBonus);
+            System.Collections.Generic.HashSet<Vector3[]> flightPaths = myTools.InstantMoney(positionCentrWorld, Radius, countBonus);
 
             float delay = 0;
             int count = 0;
-            foreach (Vector3[] linePoints in hashCreature)
+            foreach (Vector3[] linePoints in flightPaths)
             {
 
 

@@ -84,8 +84,8 @@ public class wIconResource : MonoBehaviour {
 			}
 		} else
         {
-            GameObject creater = Instantiate(Resources.Load<GameObject>("Prefabs/Effects/FX_Artefact"), transform.position, Quaternion.identity) as GameObject;
-            wFlyToButton scr = creater.GetComponent<wFlyToButton>();
+            GameObject effectArtefact = Instantiate(Resources.Load<GameObject>("Prefabs/Effects/FX_Artefact"), transform.position, Quaternion.identity) as GameObject;
+            wFlyToButton scr = effectArtefact.GetComponent<wFlyToButton>();
 			scr.Initiate("Inventary", LangXML.Label(54), 2f);
 			SoundManager.StartSound(26, false, SoundManager.SoundType.GameEvent);
 		}
@@ -124,12 +124,12 @@ public class wIconResource : MonoBehaviour {
 		float yStart = currentVector.y;
 		float yEnd = yStart+yUp;
 		
-		float Buf = 0;
+		float swapY = 0;
 		float rate = 0;
 		float deltaT = 0;
-		float buf1 = 0;
+		float swapBoost = 0;
 		float t = 0;
-		float t_ = 0;
+		float tBoost = 0;
 		
 		int countUp = 0;
 		
@@ -140,9 +140,9 @@ public class wIconResource : MonoBehaviour {
 				
 				deltaT = Time.smoothDeltaTime;
 				
-				if(t_<1){
-					t_ += deltaT * rateBoost;
-					rate = Mathf.Lerp(startBoost, endBoost, t_);
+				if(tBoost<1){
+					tBoost += deltaT * rateBoost;
+					rate = Mathf.Lerp(startBoost, endBoost, tBoost);
 				}
 				
 				t += deltaT * rate;
@@ -164,16 +164,16 @@ public class wIconResource : MonoBehaviour {
 			
 			countUp++;
 			
-			Buf = yEnd;
+			swapY = yEnd;
 			yEnd = yStart;
-			yStart = Buf;
+			yStart = swapY;
 			
-			buf1 = endBoost;
+			swapBoost = endBoost;
 			endBoost = startBoost;
-			startBoost = buf1;
+			startBoost = swapBoost;
 			
 			rateBoost = rateBoostDown;
-			t_ = 0;
+			tBoost = 0;
 			t = 0;
 		}
 	}

@@ -248,8 +248,8 @@ public class wNumber : MonoBehaviour , IItemPul<wNumber> {
 
 
 
-        string tmp = Mathf.Abs(value).ToString();
-        numberDigits = tmp.Length;
+        string digits = Mathf.Abs(value).ToString();
+        numberDigits = digits.Length;
 
         if (numberDigits > maxCountNumbers)
         {
@@ -279,7 +279,7 @@ public class wNumber : MonoBehaviour , IItemPul<wNumber> {
         int count = 0;
         while (count < numberDigits)
         {
-            int mesh = (int)tmp[count++] - 48;
+            int mesh = digits[count++] - 48;
             Change(indexFilter, mesh, color);
             ++indexFilter;
         }

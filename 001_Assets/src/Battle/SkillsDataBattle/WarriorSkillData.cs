@@ -565,10 +565,9 @@ namespace SkillsBattleUnits{
 			int countCreature = Mathf.FloorToInt (countCurrentCreature * 0.5f);
 
 			int addCount = 0;
-			float chanceTemp = chance;
 			while (countCreature > 0){
 				--countCreature;
-				if (UnityEngine.Random.Range (0f, 1f) < chanceTemp)
+				if (UnityEngine.Random.Range (0f, 1f) < chance)
 					++addCount;
 			}
 			return addCount;

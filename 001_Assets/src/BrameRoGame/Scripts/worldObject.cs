@@ -194,9 +194,9 @@ public abstract class worldObject : MonoBehaviour, _DataWorldObjects.StateData, 
 	}
 
 	// подготавливаем процесс к выполнению
-	public bool PreparingProcess(string str)
+	public bool PreparingProcess(string idProcess)
 	{
-		currentProcess = listProcesses.Get(str);
+		currentProcess = listProcesses.Get(idProcess);
 		if (!currentProcess) return false;
 		
 		if (currentProcess.worker)

@@ -119,7 +119,7 @@ public class pDataArtefacts : MonoBehaviour {
     static readonly float[] chancesGetRandomArtefacts = { 0, 0.8f, 0.1f, 0.075f, 0.025f };
 
     public static Texture iconArtefact(pIdArtefact id) {
-        return (Texture)Resources.Load<Texture>(pathIcons + id.ToString());
+        return Resources.Load<Texture>(pathIcons + id.ToString());
     }
 
     static int countArtefacts = 0;

@@ -65,7 +65,7 @@ public class acPlaceBuild : MonoBehaviour
     {
 
         acPlaceBuild placeCur = cur.placeSet;
-        int count = 100000;
+        int minDistance = 100000;
         int indexA = -1;
         int indexB = -1;
         for (int a = 0; a < perimetr.Length; a++)
@@ -73,9 +73,9 @@ public class acPlaceBuild : MonoBehaviour
                 if (perimetr[a] == placeCur.perimetr[b] || Mathf.Approximately(Distance(debugCoverage.positionCell(perimetr[a]), debugCoverage.positionCell(placeCur.perimetr[b])), 5f))
                 {
                     int dist = Mathf.Abs(enterIndex - a);
-                    if (dist < count)
+                    if (dist < minDistance)
                     {
-                        count = dist;
+                        minDistance = dist;
                         indexA = a;
                         indexB = b;
                     }

@@ -103,8 +103,7 @@ public class DataBattle : MonoBehaviour {
 	}
     public static T Get<T>(string name) where T : Object
 	{		
-		T temp = Resources.Load(DataBattle.pathPrefabs + name, typeof(T)) as T;
-		return temp;
+		return Resources.Load(DataBattle.pathPrefabs + name, typeof(T)) as T;
 	}
     private int IndexPrefab(string id)
     {

@@ -480,16 +480,16 @@ namespace EntitiesDataBattle
                 StataWarrior saveWarrior = new StataWarrior(savedWarriors[i]);
 
 
-                int count2 = RegisteredWarriors[i].count;
+                int countLost = RegisteredWarriors[i].count;
                 if (!RegisteredWarriors[i].wasChanged)
                 {
-                    count2 = saveWarrior.count;
+                    countLost = saveWarrior.count;
                 }
-                if (count2 < 1)
+                if (countLost < 1)
                 {
                     continue;
                 }
-                saveWarrior.count = count2;
+                saveWarrior.count = countLost;
                 if (saveWarrior.isEnemy)
                 {					
 					killsEnemies.Add(saveWarrior);

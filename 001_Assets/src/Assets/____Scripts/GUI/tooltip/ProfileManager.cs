@@ -14,9 +14,7 @@ public class ProfileManager : SingletonMonoBehaviour<ProfileManager>{
     {
         get
         {
-            string path = string.Empty;
-            path = Path.Combine(Application.persistentDataPath, "profile.storage.txt");
-            return path;
+            return Path.Combine(Application.persistentDataPath, "profile.storage.txt");
         }
     }
     public Profile CurrentProfile{

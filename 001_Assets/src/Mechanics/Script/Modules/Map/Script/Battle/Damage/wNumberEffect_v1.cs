@@ -75,9 +75,9 @@ public class wNumberEffect_v1 : MonoBehaviour, wInterfaceNumber
                  }
                 if ( cachedNumber.isIcon )
                  {
-                    color = cachedNumber.saveMaterials[ 6 ].color;
+                    color = cachedNumber.saveMaterials[ wNumber.indexRendererIcon ].color;
                     color.a = alpha;
-                    cachedNumber.saveMaterials[ 6 ].color = color;
+                    cachedNumber.saveMaterials[ wNumber.indexRendererIcon ].color = color;
                  }
              }
 

@@ -110,16 +110,16 @@ public class wNumberManager : MonoBehaviour
                 List<object> keysRemove = new List<object>();
                 int i = 0;
 
-                foreach ( DictionaryEntry enter in tableTimeCreateNumber )
+                foreach ( DictionaryEntry entry in tableTimeCreateNumber )
                  {
-                    if ( time - (float)enter.Value > 10 )
+                    if ( time - (float)entry.Value > 10 )
                      {
-                        keysRemove.Add( enter.Key );
+                        keysRemove.Add( entry.Key );
                         i++;
                      }
                     else
                      {
-                        if ( fromWhere.Equals( (string)enter.Key ) )
+                        if ( fromWhere.Equals( (string)entry.Key ) )
                          {
                             containsKey = true;
                             break;
