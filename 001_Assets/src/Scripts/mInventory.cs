@@ -165,13 +165,13 @@ public class mInventory : MonoBehaviour
                 case 13:
                 case 14:
                 case 15:
-                    int main = value - 10;
-                    if (Player.usedArtefacts[main] != null)
+                    int slot = value - 10;
+                    if (Player.usedArtefacts[slot] != null)
                     {
-                        Player.AddArtefact(Player.usedArtefacts[main].artefact);
-                        Player.usedArtefacts[main] = null;
-                        BrameroPlayerPrefs.Instance.SetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.SlotArtefact + main, -1);
-                        Instance.slotsUsedArtefacts[main].Reset();
+                        Player.AddArtefact(Player.usedArtefacts[slot].artefact);
+                        Player.usedArtefacts[slot] = null;
+                        BrameroPlayerPrefs.Instance.SetInt(Player.ProfileName + BrameroPlayerPrefs.SaveKey.SlotArtefact + slot, -1);
+                        Instance.slotsUsedArtefacts[slot].Reset();
                         Instance.containerArtefacts.ApplyContent(Player.Artefacts, true);
                         UpdateParametersHeroAttack();
                         myWin.Panel(_WindowPanel.Window.TooltipArtefact, false);
@@ -196,11 +196,7 @@ public class mInventory : MonoBehaviour
     /// <returns>Трансформ ячейки объекта</returns>
     public static Transform GetTransformItem(string itemID, bool selectCategory = true)
     {
-        Transform result;
-
-        result = Instance.containerArtefacts.GetTransformItem(itemID);
-
-        return result;
+        return Instance.containerArtefacts.GetTransformItem(itemID);
     }
 
     /// <summary>

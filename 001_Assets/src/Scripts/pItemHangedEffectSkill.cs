@@ -47,8 +47,7 @@ public class pItemHangedEffectSkill : pItem
 
         string path = content.effect.skillWarrior != SkillsBattleUnits.WarriorSkill.None ? "Textures/WarriorSkills/" + content.effect.skillWarrior.ToString() : "Textures/pSkills/" + content.effect.skillPlayer.ToString();
 
-        Texture result = Resources.Load<Texture>(path);
-        icon.mainTexture = result;
+        icon.mainTexture = Resources.Load<Texture>(path);
         label.enabled = content.count > 1;
         label.text = content.count.ToString();
     }

@@ -21,8 +21,7 @@ public class pItemSkillNew : pItem
     public override void ApplyContent<T>(T data)
     {
         content = data as pSkills.dataSkill;
-        Texture result = Resources.Load<Texture>("Textures/pSkills/" + content.id.ToString());
-        icon.mainTexture = result;
+        icon.mainTexture = Resources.Load<Texture>("Textures/pSkills/" + content.id.ToString());
         Show = true;
     }
 

@@ -44,8 +44,7 @@ public class pItemStepWarrior : pItem
 
     void Start()
     {
-        var le = UIEventListener.Get(this.gameObject);
-        le.onHover = OnHoverItem;
+        UIEventListener.Get(this.gameObject).onHover = OnHoverItem;
     }
 
     void OnHoverItem(GameObject go, bool isOver)

@@ -40,8 +40,6 @@ public static class pAddSomething
 	
 	public static void Loading()
 	{
-		ContainerAddSomething container = XMLLoad.Deserialize<ContainerAddSomething>("Data", "ListAddSomething");
-		
-		list = container.list;
+		list = XMLLoad.Deserialize<ContainerAddSomething>("Data", "ListAddSomething").list;
 	}
 }

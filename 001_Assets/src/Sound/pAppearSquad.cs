@@ -7,9 +7,7 @@ public static class pAppearSquad
 	
 	public static void Loading()
 	{
-		ContainerAppearSquad container = XMLLoad.Deserialize<ContainerAppearSquad>("Data", "ListAppearSquad");
-		
-		list = container.list;
+		list = XMLLoad.Deserialize<ContainerAppearSquad>("Data", "ListAppearSquad").list;
 	}
 	
 	public static void Appear(int id, int etap)

@@ -59,24 +59,24 @@ public class LangXML : MonoBehaviour {
         {
 
 
-            DirectoryInfo DI = new DirectoryInfo(path);
-            FileInfo[] P = DI.GetFiles("*.xml", SearchOption.TopDirectoryOnly);
-            if (P == null || P.Length == 0)
+            DirectoryInfo directory = new DirectoryInfo(path);
+            FileInfo[] files = directory.GetFiles("*.xml", SearchOption.TopDirectoryOnly);
+            if (files == null || files.Length == 0)
                 throw new System.Exception();
 
-            for (int i = 0; i < P.Length; i++)
+            for (int i = 0; i < files.Length; i++)
             {
-                switch (P[i].Name)
+                switch (files[i].Name)
                 {
                     case "All.xml":
                         if (firstOnly)
                         {
-                            Stream inStream = new FileStream(P[i].FullName, FileMode.Open, FileAccess.Read);
+                            Stream inStream = new FileStream(files[i].FullName, FileMode.Open, FileAccess.Read);
                             byte[] streamBytes = new byte[inStream.Length];
                             inStream.Read(streamBytes, 0, (int)inStream.Length);
-                            XmlSerializer ds = new XmlSerializer(typeof(LangText));
+                            XmlSerializer serializer = new XmlSerializer(typeof(LangText));
                             TextReader reader = new StreamReader(new MemoryStream(streamBytes));
-                            po = ds.Deserialize(reader) as LangText;
+                            po = serializer.Deserialize(reader) as LangText;
                             reader.Close();
                             CountLabel = po.content.Length;
                             inStream.Close();
@@ -87,17 +87,17 @@ public class LangXML : MonoBehaviour {
                     case "ListQuest.xml":
                         if (!firstOnly)
                         {
-                            Stream inStream = new FileStream(P[i].FullName, FileMode.Open, FileAccess.Read);
+                            Stream inStream = new FileStream(files[i].FullName, FileMode.Open, FileAccess.Read);
                             byte[] streamBytes = new byte[inStream.Length];
                             inStream.Read(streamBytes, 0, (int)inStream.Length);
-                            XmlSerializer ds = new XmlSerializer(typeof(LangText));
+                            XmlSerializer serializer = new XmlSerializer(typeof(LangText));
                             TextReader reader = new StreamReader(new MemoryStream(streamBytes));
-                            LangText po = ds.Deserialize(reader) as LangText;
+                            LangText texts = serializer.Deserialize(reader) as LangText;
 
-                            for (int k = 0; k < po.content.Length; k++)
+                            for (int k = 0; k < texts.content.Length; k++)
                             {
                                 // [title] # [description]
-                                string[] cut = po.content[k].value.Split('#');
+                                string[] cut = texts.content[k].value.Split('#');
                                 if (cut.Length == 0 || string.IsNullOrEmpty(cut[0])) continue;
                                     pQuest.list[k].title = cut[0];
                                     if (cut.Length > 1) pQuest.list[k].description = cut[1];
@@ -116,17 +116,17 @@ public class LangXML : MonoBehaviour {
                     case "QuestDescriptionFinish.xml":
                         if (!firstOnly)
                         {
-                            Stream inStream = new FileStream(P[i].FullName, FileMode.Open, FileAccess.Read);
+                            Stream inStream = new FileStream(files[i].FullName, FileMode.Open, FileAccess.Read);
                             byte[] streamBytes = new byte[inStream.Length];
                             inStream.Read(streamBytes, 0, (int)inStream.Length);
-                            XmlSerializer ds = new XmlSerializer(typeof(LangText));
+                            XmlSerializer serializer = new XmlSerializer(typeof(LangText));
                             TextReader reader = new StreamReader(new MemoryStream(streamBytes));
-                            LangText po = ds.Deserialize(reader) as LangText;
+                            LangText texts = serializer.Deserialize(reader) as LangText;
 
-                            for (int k = 0; k < po.content.Length; k++)
+                            for (int k = 0; k < texts.content.Length; k++)
                             {
                                 // [title] # [description]
-                                string[] cut = po.content[k].value.Split('#');
+                                string[] cut = texts.content[k].value.Split('#');
                                 if (cut.Length == 0 || string.IsNullOrEmpty(cut[0])) continue;
                                 pQuest.list[k].descriptionFinish = cut[0];
                              }
@@ -141,17 +141,17 @@ public class LangXML : MonoBehaviour {
                     case "ListStories.xml":
                         if (!firstOnly)
                         {
-                            Stream inStream = new FileStream(P[i].FullName, FileMode.Open, FileAccess.Read);
+                            Stream inStream = new FileStream(files[i].FullName, FileMode.Open, FileAccess.Read);
                             byte[] streamBytes = new byte[inStream.Length];
                             inStream.Read(streamBytes, 0, (int)inStream.Length);
-                            XmlSerializer ds = new XmlSerializer(typeof(LangText));
+                            XmlSerializer serializer = new XmlSerializer(typeof(LangText));
                             TextReader reader = new StreamReader(new MemoryStream(streamBytes));
-                            LangText po = ds.Deserialize(reader) as LangText;
+                            LangText texts = serializer.Deserialize(reader) as LangText;
 
-                            for (int k = 0; k < po.content.Length; k++)
+                            for (int k = 0; k < texts.content.Length; k++)
                             {
                                 // [title] # [description]
-                                string[] cut = po.content[k].value.Split('#');
+                                string[] cut = texts.content[k].value.Split('#');
                                 if (cut.Length == 0 || string.IsNullOrEmpty(cut[0])) continue;
                                 pStory.list[k].title = cut[0];
 

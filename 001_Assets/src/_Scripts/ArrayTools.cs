@@ -124,8 +124,7 @@ public static class ArrayTools
 
     public static int amLength<T>( this T[] source )
     {
-        var value = ( source != null ) ? source.Length : 0;
-        return value;
+        return ( source != null ) ? source.Length : 0;
     }
 
     public static bool amContains<T>( this T[] source, T element )

@@ -44,18 +44,18 @@ public class ConfigManager : ScriptableObject
     }
 
 	public Config LoadConfig(string groupeID){
-		string configFile = string.Empty ;
+		string configText = string.Empty ;
 		string configPath = instance.relativePath + groupeID + extention;
 		if ( File.Exists(configPath) ){
 			StreamReader fileIO = new StreamReader(configPath, Encoding.UTF8);
-			configFile = fileIO.ReadToEnd();
+			configText = fileIO.ReadToEnd();
 			fileIO.Close();
 		}else{
 			// RECUP DEPUIS PLAYER
 			TextAsset xmlAsset = Resources.Load<TextAsset>("DefaultConfig/"+groupeID);
-			configFile = xmlAsset.ToString();
+			configText = xmlAsset.ToString();
 		}
-		Hashtable hashtable = (Hashtable)MiniJSON.jsonDecode(configFile);
+		Hashtable hashtable = (Hashtable)MiniJSON.jsonDecode(configText);
 		Config paramGroup = new Config(hashtable);
 		paramGroup.IsSaveable=true;
 		if(parametersGroups.ContainsKey(groupeID)){

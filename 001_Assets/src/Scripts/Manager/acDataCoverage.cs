@@ -30,11 +30,11 @@ public class acDataCoverage : MonoBehaviour
     /// <summary>
     /// Обновить все покрытие с указанием номера статуса, начиная с которого следует отображать
     /// </summary>
-    /// <param name="_case">номер статуса, с которого следует отобразить все последующие статусы</param>
-    public static void Update(int _case)
+    /// <param name="fromStatus">номер статуса, с которого следует отобразить все последующие статусы</param>
+    public static void Update(int fromStatus)
     {
         if (Instance != null)
-            Instance._Update(_case);
+            Instance._Update(fromStatus);
     }
 
     void Start()
@@ -81,13 +81,13 @@ public class acDataCoverage : MonoBehaviour
             Instance = this;
     }
 
-    public void _Update(int _case)
+    public void _Update(int fromStatus)
     {
         for (int i = 0; i < count; i++)
             if (rendererCells[i] != null)
             {
                 int status = (int)debugCoverage.GetStatusCell(i);
-                if (status > _case)
+                if (status > fromStatus)
                 {
                     rendererCells[i].material = debugCoverage.GetMaterial(status);
                     rendererCells[i].enabled = true;

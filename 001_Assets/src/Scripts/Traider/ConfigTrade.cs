@@ -135,21 +135,21 @@ public static class ConfigTrade {
     public static RelationPlayerLevel GetDataTraider()
     {
         // count type of traiders
-        List<RelationPlayerLevel> TypeTrader = new List<RelationPlayerLevel>();
+        List<RelationPlayerLevel> availableSettings = new List<RelationPlayerLevel>();
 
         for (int i = 0; i < settingsTraiders.Length; i++)
         {
             RelationPlayerLevel data = settingsTraiders[i];
-            TypeTrader.Add(data);
+            availableSettings.Add(data);
 
             if (Player.Level < data.maxLevel)
             {
                 RelationPlayerLevel.NeedTraiders = data.needTraiders;
-                int index = Random.Range(0, TypeTrader.Count);
-                return TypeTrader[index];
+                int index = Random.Range(0, availableSettings.Count);
+                return availableSettings[index];
             }
         }
-        TypeTrader.Clear();
+        availableSettings.Clear();
         throw new System.ExecutionEngineException("не найдены настройки для TradeManager");
 
     }
@@ -184,10 +184,10 @@ public static class ConfigTrade {
     {
 
         // define artefact
-        cResource itemArtefact = new cResource(EntitiesDataPlayer.pResources.Artefact, 1);
+        cResource offer = new cResource(EntitiesDataPlayer.pResources.Artefact, 1);
 
-        float roll_ = Random.value;
-        bool isArtefact = roll_ < chanceGetArtefact && pDataArtefacts.GetRandomArtefacts(Player.Level) != pArtefacts.pIdArtefact.None;
+        float roll = Random.value;
+        bool isArtefact = roll < chanceGetArtefact && pDataArtefacts.GetRandomArtefacts(Player.Level) != pArtefacts.pIdArtefact.None;
 
         float chanceGetDoubleResource = 0.1f;
         int indexCost = -1;
@@ -204,12 +204,12 @@ public static class ConfigTrade {
             indexCost = Random.Range(0, costResources.Length);
             // 10% chance to get gold payment
             if (Random.Range(0F, 1F) < chanceGetDoubleResource) indexCost = 0;
-            itemArtefact = new cResource(costResources[indexCost]);
+            offer = new cResource(costResources[indexCost]);
             // Get count art
-            itemArtefact.count = Mathf.RoundToInt( avaregeMoney / itemArtefact.count * Random.Range(minRangeOffering, maxRangeOffering));
-            if (itemArtefact.count < 1) itemArtefact.count = 1;
+            offer.count = Mathf.RoundToInt( avaregeMoney / offer.count * Random.Range(minRangeOffering, maxRangeOffering));
+            if (offer.count < 1) offer.count = 1;
 
-            countPayRes = costResources[indexCost].count * itemArtefact.count;
+            countPayRes = costResources[indexCost].count * offer.count;
 
         }else
         {
@@ -217,22 +217,22 @@ public static class ConfigTrade {
 
             countPayRes = artefact.price;
 
-            itemArtefact.id = (int)artefact.artefact;
+            offer.id = (int)artefact.artefact;
 
 
         }
 
 
         // define paymentResource
-        int count = 100;
+        int attempts = 100;
         do
         {
             indexReturn = Random.Range(0, costResources.Length);
-            count--;
+            attempts--;
             // 20% chance to get gold payment
             if (indexCost != 0 && Random.Range(0F, 1F) < chanceGetDoubleResource * 2) indexReturn = 0;
 
-        } while (indexCost == indexReturn && count > 0);
+        } while (indexCost == indexReturn && attempts > 0);
 
         cResource cPayment = new cResource(costResources[indexReturn]);
 
@@ -247,6 +247,6 @@ public static class ConfigTrade {
 
 
 
-        return new cResource[]{ itemArtefact, cPayment, cExpPayment };
+        return new cResource[]{ offer, cPayment, cExpPayment };
     }
 }

@@ -127,10 +127,10 @@ public class InterfaceTrader : MonoBehaviour, Clickable
 	/// <summary>
 	/// Listener clicks.
 	/// </summary>
-	/// <param name="_initiate">in main script attached on 'mouseHandler'.</param>
-    public void Initiate(Trader _initiate, cResource[] _offering, int _countGoods)
+	/// <param name="_trader">in main script attached on 'mouseHandler'.</param>
+    public void Initiate(Trader _trader, cResource[] _offering, int _countGoods)
     {
-		trader = _initiate;
+		trader = _trader;
 		offering = _offering;
 
         cachedTransform = transform;
@@ -144,21 +144,21 @@ public class InterfaceTrader : MonoBehaviour, Clickable
             goodsOffer.Show = false;
             
             // показ влияний артефакта
-            pArtefacts.pIdArtefact artef = (pArtefacts.pIdArtefact)offering[0].id;
-            pArtefacts.dataArtefact curArt = null;
-            foreach (pArtefacts.dataArtefact arting in pDataArtefacts.list)
+            pArtefacts.pIdArtefact artefactId = (pArtefacts.pIdArtefact)offering[0].id;
+            pArtefacts.dataArtefact artefactData = null;
+            foreach (pArtefacts.dataArtefact data in pDataArtefacts.list)
             {
-                if (arting.artefact == artef) curArt = arting;
+                if (data.artefact == artefactId) artefactData = data;
             }
 
             string description = string.Empty;
 
-            for (int i = 0; i < curArt.influences.Length; i++)
+            for (int i = 0; i < artefactData.influences.Length; i++)
             {
-                description += BrameroLocalizNames.GetArtefactDescription(curArt.influences[i].type) + " " +
-                               curArt.influences[i].value + '\n';
+                description += BrameroLocalizNames.GetArtefactDescription(artefactData.influences[i].type) + " " +
+                               artefactData.influences[i].value + '\n';
             }
-            tooltipArtefact.Initiate(BrameroLocalizNames.GetArtefactName(artef), description);
+            tooltipArtefact.Initiate(BrameroLocalizNames.GetArtefactName(artefactId), description);
 
 			artefactItem.enabled = true;
 			artefactItem.GetComponent<Collider>().enabled = true;

@@ -38,10 +38,10 @@ public class pHelp
 	{
 		if (!string.IsNullOrEmpty(HelpID))
 		{
-			List<EventHelp> List = new List<EventHelp>();
+			List<EventHelp> helps = new List<EventHelp>();
 			if (currentHelps.ContainsKey(indexEvent))
 			{
-				List = currentHelps[indexEvent];
+				helps = currentHelps[indexEvent];
 			}
 			List<Dictionary<string,string>> parseHelp =  Parse(HelpID);
 			EventHelp e = new EventHelp(indexEvent,parseHelp);
@@ -58,8 +58,8 @@ public class pHelp
 					if (e.arrow.name.Equals("ArrowWorld"))worldCamera.ToTargetMoved = e.arrow.transform.position;
 				}
 			}
-			List.Add(e);
-			currentHelps[indexEvent] = List;
+			helps.Add(e);
+			currentHelps[indexEvent] = helps;
 		}
 	}
 
@@ -80,12 +80,12 @@ public class pHelp
 
 	public static void FinishEventHelp(int indexEvent)
 	{
-		List<EventHelp> eh = GetHelp(indexEvent);
-		if (eh!=null)
+		List<EventHelp> helps = GetHelp(indexEvent);
+		if (helps!=null)
 		{
-			foreach (EventHelp arrow in eh)
+			foreach (EventHelp help in helps)
 			{
-				if (arrow.arrow!=null)MonoBehaviour.Destroy(arrow.arrow);
+				if (help.arrow!=null)MonoBehaviour.Destroy(help.arrow);
 			}
 			currentHelps.Remove(indexEvent);
 		}
@@ -122,13 +122,12 @@ public class pHelp
 	{
 		if (currentHelps.ContainsKey(indexEvent))
 		{
-			List<EventHelp> currentHelp = null;
-			currentHelp = currentHelps[indexEvent];
+			List<EventHelp> currentHelp = currentHelps[indexEvent];
 			EventHelp e = indexHelp<currentHelp.Count? currentHelp[indexHelp]: currentHelp[currentHelp.Count-1];
 			if (e.arrow!=null)
 			{
 				e.arrow.GetComponent<MovedPingPong>().ScaleEffect();
-				Loadhelplocationt ( e.help [0] );
+				LoadHelpLocation ( e.help [0] );
 			}
 			else
 			{
@@ -201,10 +200,10 @@ public class pHelp
 					item = dict["item"];
 					if (!shop.container.allItemsSameCategory)
 						shop.container.SelectCategory( shop.GetContent( item ).category );
-					pItem i = shop.GetItem( item );
-					GameObject arrow = pHelp.CreateArrow(true, i.GetTransform, offset, rotate);
+					pItem shopItem = shop.GetItem( item );
+					GameObject arrow = pHelp.CreateArrow(true, shopItem.GetTransform, offset, rotate);
 					if (panel.Equals("Shop"))
-						(i as pItemShop).helpArrow = arrow;
+						(shopItem as pItemShop).helpArrow = arrow;
 					return arrow;
 				case "SubSplitSlider" :
 					Transform subS = myWin.GetTransformPanel(_WindowPanel.Window.SubSplitSlider);
@@ -225,7 +224,7 @@ public class pHelp
 			}
 			break;
 		case "GameObject":
-			Loadhelplocationt ( dict );
+			LoadHelpLocation ( dict );
 			string st = dict["id"];
 			string [] names = st.Split('|');
 			if (names==null) names = new string[]{st};
@@ -262,7 +261,7 @@ public class pHelp
 		return null;
 	}
 
-	private static void Loadhelplocationt(Dictionary<string,string> dict)
+	private static void LoadHelpLocation(Dictionary<string,string> dict)
 	{
 		if (dict.ContainsKey("location")){ 
 			string loc = dict["location"]; 
@@ -322,10 +321,10 @@ public class pHelp
 		Vector3 offset = Vector3.zero;
 		if (!string.IsNullOrEmpty(str))
 		{
-			string[] index = str.Split('|');
-			float.TryParse(index[0],out offset.x);
-			float.TryParse(index[1],out offset.y);
-			float.TryParse(index[2],out offset.z);
+			string[] parts = str.Split('|');
+			float.TryParse(parts[0],out offset.x);
+			float.TryParse(parts[1],out offset.y);
+			float.TryParse(parts[2],out offset.z);
 		}
 		return offset;
 	}

@@ -7,15 +7,15 @@ public static class ExActionsBattle
     public static int CountActivedSkills(this Unit unit, SkillsBattleUnits.WarriorSkill skill,bool neighbors )
     {
         int result = 0;
-        foreach (Unit temp in worldBattle.livingWarriors)
+        foreach (Unit ally in worldBattle.livingWarriors)
         {
-            if (unit.isEnemy == temp.isEnemy)
+            if (unit.isEnemy == ally.isEnemy)
             {
-                if (temp.isSkill(skill) && unit != temp)
+                if (ally.isSkill(skill) && unit != ally)
                 {
                     if(neighbors)
                     {
-                        if(ExUnitBattle.isNeighbor( unit,temp ))
+                        if(ExUnitBattle.isNeighbor( unit,ally ))
                         {
                             result++;
                         }

@@ -33,7 +33,7 @@ public class HeroBattle : MonoBehaviour
         targetDirection.y = 0;
 
         transform.rotation = Quaternion.LookRotation(targetDirection.normalized);
-		myAnim.Play("Attack");
+		myAnim.Play(Unit.AnimationAttack);
 		yield return new WaitForSeconds(unit.main.settings.delayFiring);
         
 		IBullet spear = Creator.InstantiateGetInterface<IBullet>(unit.prefabBullet, pointSpear.position);

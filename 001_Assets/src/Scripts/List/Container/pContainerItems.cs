@@ -136,7 +136,7 @@ public class pContainerItems : MonoBehaviour
     //Update List
     public bool[] UpdateContent()
     {
-        bool isScorlling = false;
+        bool isScrolling = false;
         bool last = false, next = false, useContainer = false;
 
         ArrayList contentTemp = new ArrayList();
@@ -170,7 +170,7 @@ public class pContainerItems : MonoBehaviour
                     items[index].Show = false;
                 }
             }
-            return   new bool[]{last, next, isScorlling};
+            return   new bool[]{last, next, isScrolling};
 
         }
 
@@ -206,15 +206,15 @@ public class pContainerItems : MonoBehaviour
             }
 
 
-            for (int index2 = offsetCounter; index2 < endLoop; index2++)
+            for (int dataIndex = offsetCounter; dataIndex < endLoop; dataIndex++)
             {
-                index = index2 - (offsetCounter);
+                index = dataIndex - (offsetCounter);
 
                 items[index].Show = true;
 
-                items[index].ApplyContent<object>(contentTemp[index2]);
+                items[index].ApplyContent<object>(contentTemp[dataIndex]);
 
-                if (contentTemp[index2] is SkillsBattleUnits.Disruption)
+                if (contentTemp[dataIndex] is SkillsBattleUnits.Disruption)
                 {
                     if (worldBattle.currentUnit != null && worldBattle.currentUnit.DisruptActivated)
                     {
@@ -260,17 +260,17 @@ public class pContainerItems : MonoBehaviour
                     next = true;
                 }
 
-                for (int index1 = 0; index1 < countItems; index1++)
+                for (int itemIndex = 0; itemIndex < countItems; itemIndex++)
                 {
-                    int offsetData = index1 + index;
+                    int offsetData = itemIndex + index;
                     if (offsetData < countData)
                     {
-                        items[index1].Show = true;
-                        items[index1].ApplyContent<object>(contentTemp[offsetData]);
+                        items[itemIndex].Show = true;
+                        items[itemIndex].ApplyContent<object>(contentTemp[offsetData]);
                     }
                     else
                     {
-                        items[index1].Show = false;
+                        items[itemIndex].Show = false;
                     }
                 }
 

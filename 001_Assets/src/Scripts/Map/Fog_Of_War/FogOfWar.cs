@@ -153,7 +153,7 @@ public class FogOfWar : MonoBehaviour
     {
         for ( int j = revealers != null ? revealers.Length : 0, i = 0; i < j; i++ )
         {
-            if ( ( ( UnityEngine.Object )revealers[ i ] ).name.Equals( _name ) )
+            if ( revealers[ i ].name.Equals( _name ) )
              {
                 revealers[ i ].InitialReveal();
                 revealers[ i ].DynamicMode = true;       // включаем динамичный режим
@@ -174,13 +174,13 @@ public class FogOfWar : MonoBehaviour
         set
         { 
             // определяем количество элементов
-            string _name = ( ( UnityEngine.Object )value ).name;
+            string _name = value.name;
 
             int count = revealers != null ? revealers.Length : 0;
             for ( int i = 0; i < count; i++ )
             {
                 // если мы нашли похоже объект - выходим
-                if ( ( ( UnityEngine.Object )revealers[ i ] ).name == _name ) return;
+                if ( revealers[ i ].name == _name ) return;
             }
 
             Array.Resize<FogOfWarRevealer>( ref revealers, count +  1 );

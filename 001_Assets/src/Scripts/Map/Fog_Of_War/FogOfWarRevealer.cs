@@ -79,7 +79,7 @@ public class FogOfWarRevealer : MonoBehaviour
 
         while ( j <= revealerRange )
          {
-            for ( i = 0; i <= 2 * Mathf.PI; i += 0.1f )
+            for ( i = 0; i <= 2 * Mathf.PI; i += FogOfWar.INITIAL_REVEALER_CIRCLE_SMOOTHNESS )
              {
                 RevealFogOFWarAt( posCurrent.x + Mathf.Cos( i ) * j, posCurrent.z + Mathf.Sin( i ) * j, false );
             }

@@ -31,33 +31,32 @@ public abstract class mTooltip : MonoBehaviour
         localPosition.y += this.offsetY;
         localPosition.x += this.offsetX;
         this.cachedTransform.localPosition = localPosition;
-        bool flag = false;
-        Vector3 vector2 = gCamera.Get("MainGUICamera").WorldToScreenPoint(this.cachedTransform.position);
-        Vector3 position = gCamera.Get("MainGUICamera").ScreenToViewportPoint(vector2);
-        if (position.x < this.Width_ViewportPoint)
+        bool isClamped = false;
+        Vector3 screenPoint = gCamera.Get("MainGUICamera").WorldToScreenPoint(this.cachedTransform.position);
+        Vector3 viewportPoint = gCamera.Get("MainGUICamera").ScreenToViewportPoint(screenPoint);
+        if (viewportPoint.x < this.Width_ViewportPoint)
         {
-            position.x = this.Width_ViewportPoint;
-            flag = true;
+            viewportPoint.x = this.Width_ViewportPoint;
+            isClamped = true;
         }
-        else if (position.x > (1f - this.Width_ViewportPoint))
+        else if (viewportPoint.x > (1f - this.Width_ViewportPoint))
         {
-            position.x = 1f - this.Width_ViewportPoint;
-            flag = true;
+            viewportPoint.x = 1f - this.Width_ViewportPoint;
+            isClamped = true;
         }
-        if (position.y < this.Height_ViewportPoint)
+        if (viewportPoint.y < this.Height_ViewportPoint)
         {
-            position.y = this.Height_ViewportPoint;
-            flag = true;
+            viewportPoint.y = this.Height_ViewportPoint;
+            isClamped = true;
         }
-        else if (position.y > (1f - this.Height_ViewportPoint))
+        else if (viewportPoint.y > (1f - this.Height_ViewportPoint))
         {
-            position.y = 1f - this.Height_ViewportPoint;
-            flag = true;
+            viewportPoint.y = 1f - this.Height_ViewportPoint;
+            isClamped = true;
         }
-        if (flag)
+        if (isClamped)
         {
-            Vector3 vector4 = gCamera.Get("MainGUICamera").ViewportToWorldPoint(position);
-            this.cachedTransform.position = vector4;
+            this.cachedTransform.position = gCamera.Get("MainGUICamera").ViewportToWorldPoint(viewportPoint);
             this.cachedTransform.LocalSetZ(-200f);
         }
     }

@@ -28,16 +28,16 @@ public class mTooltipGameObject : mTooltip
         {
             if (!(!enableSlider || !current))
             {
-                int num = Mathf.CeilToInt((float)maxWidthSlider * value);
-                if (num < minWidthSlider)
+                int width = Mathf.CeilToInt(maxWidthSlider * value);
+                if (width < minWidthSlider)
                 {
-                    num = minWidthSlider;
+                    width = minWidthSlider;
                 }
-                else if (num > maxWidthSlider)
+                else if (width > maxWidthSlider)
                 {
-                    num = maxWidthSlider;
+                    width = maxWidthSlider;
                 }
-                current.slider.width = num;
+                current.slider.width = width;
             }
         }
     }

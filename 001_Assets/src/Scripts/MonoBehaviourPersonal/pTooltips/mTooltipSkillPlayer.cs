@@ -20,17 +20,15 @@ public class mTooltipSkillPlayer : mTooltip
             {
                 current = myWin.GetTransformPanel(_WindowPanel.Window.TooltipSkillPlayer).GetComponent<mTooltipSkillPlayer>();
             }
-            int num = levelData;
             string skillName = BrameroLocalizNames.GetSkillName(data.id);
-            current.label_title.text = skillName + " " + LangXML.Label(412) + " " + (num + 1);
-            skillName = BrameroLocalizNames.GetSkillDescription(data.id, num);
-            current.label_description.text = skillName;
+            current.label_title.text = skillName + " " + LangXML.Label(412) + " " + (levelData + 1);
+            current.label_description.text = BrameroLocalizNames.GetSkillDescription(data.id, levelData);
             int length = data.influences.Length;
             for (int i = 0; i < length; i++)
             {
-                string[] strArray = data.influences[i].localize(num);
-                current.labels_parameters[i].text = strArray[0];
-                current.labels_valuesParameters[i].text = strArray[1];
+                string[] parameterTexts = data.influences[i].localize(levelData);
+                current.labels_parameters[i].text = parameterTexts[0];
+                current.labels_valuesParameters[i].text = parameterTexts[1];
                 current.labels_parameters[i].enabled = true;
                 current.labels_valuesParameters[i].enabled = true;
             }

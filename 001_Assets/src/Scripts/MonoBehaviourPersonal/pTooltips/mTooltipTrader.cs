@@ -25,14 +25,13 @@ public class mTooltipTrader : mTooltip
 
 	private static void UpdateTimer()
 	{
-		int num = balanceTime % 60;
-		int num2 = balanceTime / 3600;
-		int num3 = balanceTime / 60 % 60;
-		string str2 = (num >= 10) ? (string.Empty + num) : ("0" + num);
-		string str3 = (num2 <= 0) ? string.Empty : ((num2 >= 10) ? (string.Empty + num2 + ":") : ("0" + num2 + ":"));
-		string str4 = (num3 <= 0 && num2 <= 0) ? string.Empty : ((num3 >= 10) ? (string.Empty + num3 + ":") : ("0" + num3 + ":"));
-		string str5 = str3 + str4 + str2;
-		current.label_timer.text = str5;
+		int seconds = balanceTime % 60;
+		int hours = balanceTime / 3600;
+		int minutes = balanceTime / 60 % 60;
+		string secondsText = (seconds >= 10) ? (string.Empty + seconds) : ("0" + seconds);
+		string hoursText = (hours <= 0) ? string.Empty : ((hours >= 10) ? (string.Empty + hours + ":") : ("0" + hours + ":"));
+		string minutesText = (minutes <= 0 && hours <= 0) ? string.Empty : ((minutes >= 10) ? (string.Empty + minutes + ":") : ("0" + minutes + ":"));
+		current.label_timer.text = hoursText + minutesText + secondsText;
 	}
 
 	private static System.Collections.IEnumerator Timer()

@@ -14,42 +14,42 @@ public class pTooltipItem : MonoBehaviour
                 this.item = base.gameObject.GetComponent<pItem>();
             }
             string[] localize = this.item.GetLocalize();
-            pItemShop component = go.GetComponent<pItemShop>();
-            if (component != null)
+            pItemShop itemShop = go.GetComponent<pItemShop>();
+            if (itemShop != null)
             {
-                string str = string.Empty;
-                switch (component.ID)
+                string descriptionId = string.Empty;
+                switch (itemShop.ID)
                 {
                     case "Totem4":
-                        str = "Totem1";
+                        descriptionId = "Totem1";
                         break;
 
                     case "Totem3":
-                        str = "Totem2";
+                        descriptionId = "Totem2";
                         break;
 
                     case "Totem1":
-                        str = "Totem3";
+                        descriptionId = "Totem3";
                         break;
 
                     case "Totem2":
-                        str = "Totem4";
+                        descriptionId = "Totem4";
                         break;
 
                     case "OreMine":
-                        str = "Ore_mine";
+                        descriptionId = "Ore_mine";
                         break;
 
                     case "Ore_mine":
-                        str = "Gold_mine";
+                        descriptionId = "Gold_mine";
                         break;
 
                     default:
-                        str = component.ID;
+                        descriptionId = itemShop.ID;
                         break;
                 }
-                localize[0] = BrameroLocalizNames.GetStructureName(component.content.name);
-                localize[1] = BrameroLocalizNames.GetStructureDescription(str, 0);
+                localize[0] = BrameroLocalizNames.GetStructureName(itemShop.content.name);
+                localize[1] = BrameroLocalizNames.GetStructureDescription(descriptionId, 0);
             }
             mTooltipDefault.Initiate(localize[0], localize[1], this.offset, base.transform.position);
         }

@@ -58,10 +58,10 @@ public class wNumberTooltip : MonoBehaviour
 	private void Apply(cResource cost)
 	{
 		int count = cost.count;
-		int num2 = (count <= -1) ? 1 : 0;
-		string text = Mathf.Abs(count).ToString();
-		int num3 = 0;
-		int length = text.Length;
+		int signIndex = (count <= -1) ? 1 : 0;
+		string digits = Mathf.Abs(count).ToString();
+		int digitIndex = 0;
+		int length = digits.Length;
 		if (length > 5)
 		{
 			return;
@@ -70,26 +70,26 @@ public class wNumberTooltip : MonoBehaviour
 		{
 			this.rends[i].enabled = false;
 		}
-		int num4 = 6 - length;
-		this.filters[num4 - 1].mesh = myAwards.GetMeshNumber(10 + num2);
-		this.rends[num4 - 1].enabled = true;
+		int firstDigitSlot = 6 - length;
+		this.filters[firstDigitSlot - 1].mesh = myAwards.GetMeshNumber(10 + signIndex);
+		this.rends[firstDigitSlot - 1].enabled = true;
 		this.materialNums = new Material[length + 1 + 1];
-		num3 = 0;
-		while (num3 < 6)
+		digitIndex = 0;
+		while (digitIndex < 6)
 		{
-			if (num3 < length)
+			if (digitIndex < length)
 			{
-				int num5 = text[num3] - '0';
-				this.filters[num3 + num4].mesh = myAwards.GetMeshNumber(num5);
-				this.rends[num3 + num4].enabled = true;
-				this.materialNums[num3] = this.rends[num3 + num4].material;
+				int digit = digits[digitIndex] - '0';
+				this.filters[digitIndex + firstDigitSlot].mesh = myAwards.GetMeshNumber(digit);
+				this.rends[digitIndex + firstDigitSlot].enabled = true;
+				this.materialNums[digitIndex] = this.rends[digitIndex + firstDigitSlot].material;
 			}
-			num3++;
+			digitIndex++;
 		}
 		this.filters[6].mesh = myAwards.GetMeshResource((int)cost.type);
 		this.rends[6].enabled = true;
 		this.materialNums[length + 2 - 1] = this.rends[6].material;
-		this.materialNums[length + 2 - 2] = this.rends[num4 - 1].material;
+		this.materialNums[length + 2 - 2] = this.rends[firstDigitSlot - 1].material;
 		if (count < 0)
 		{
 			for (int j = 0; j < this.materialNums.Length - 1; j++)

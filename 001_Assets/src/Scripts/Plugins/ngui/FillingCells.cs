@@ -19,7 +19,7 @@ public class FillingCells : MonoBehaviour {
 	[ContextMenu("Заполнить ячейками")]
 	public void Filling()
 	{
-		int a = sizeX * sizeY;
+		int count = sizeX * sizeY;
 
 
 		// clear cells
@@ -28,24 +28,24 @@ public class FillingCells : MonoBehaviour {
 			DestroyImmediate(Parent.GetChild(0).gameObject);
 		}
 
-		aGUICell[] temp = new aGUICell[a];
+		aGUICell[] cells = new aGUICell[count];
 
-		for (int i = 0; i < a; i++)
+		for (int i = 0; i < count; i++)
 		{
-			GameObject go = Instantiate(prefabCell) as GameObject;
+			GameObject go = Instantiate(prefabCell);
 			go.transform.parent = Parent;
 			go.transform.localScale = prefabCell.transform.localScale;
 
 			Vector3 pos = Vector3.zero;
-			pos.x = (float)(i % sizeX) * offsetX;
+			pos.x = (i % sizeX) * offsetX;
 			pos.y = -Mathf.FloorToInt(i / sizeX) * offsetY;	
 
 			go.transform.localPosition = pos;
 
-			temp[i] = go.GetComponent<aGUICell>();
-			if (temp[i] != null)
+			cells[i] = go.GetComponent<aGUICell>();
+			if (cells[i] != null)
 			{
-				temp[i].colliderCell.name = IDInput + (i + startId);
+				cells[i].colliderCell.name = IDInput + (i + startId);
 			}
 
 			go.name = idName + (i + startIdName);
@@ -55,7 +55,7 @@ public class FillingCells : MonoBehaviour {
 		{
 			if (storageCells == null) storageCells = gameObject.GetComponent<aGUIWindow>();
 			storageCells.cells = null;
-			storageCells.cells = temp;
+			storageCells.cells = cells;
 		}
 	}
 }

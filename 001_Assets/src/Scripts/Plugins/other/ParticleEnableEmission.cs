@@ -9,18 +9,18 @@ public class ParticleEnableEmission : MonoBehaviour {
 	//calback message
 	public void Emit(string values)
 	{
-		string[] massv1 = values.Split(',');
-		int i = massv1.Length;
+		string[] entries = values.Split(',');
+		int i = entries.Length;
 		while(i > 0)
 		{
-			string[] massv = massv1[--i].Split('e');
-			if(massv == null) continue;
+			string[] parts = entries[--i].Split('e');
+			if(parts == null) continue;
 
             int index = 0;
 
             int _count_emit = 1;
-            int.TryParse(massv[0], out index);
-            if (massv.Length > 1) int.TryParse(massv[1], out _count_emit);
+            int.TryParse(parts[0], out index);
+            if (parts.Length > 1) int.TryParse(parts[1], out _count_emit);
 
 			_Emit(index, _count_emit);
 		}
@@ -34,12 +34,12 @@ public class ParticleEnableEmission : MonoBehaviour {
 	//calback message
 	public void Play(string values)
 	{
-		string[] massv = values.Split(',');
-		int i = massv.Length;
+		string[] indices = values.Split(',');
+		int i = indices.Length;
 		while(i > 0)
 		{
             int index = 0;
-            int.TryParse(massv[--i], out index); 
+            int.TryParse(indices[--i], out index); 
 			_Play(index);
 		}
 	}
@@ -47,12 +47,12 @@ public class ParticleEnableEmission : MonoBehaviour {
 	//calback message
 	public void Stop(string values)
 	{
-		string[] massv = values.Split(',');
-		int i = massv.Length;
+		string[] indices = values.Split(',');
+		int i = indices.Length;
 		while(i > 0)
 		{
             int index = 0;
-            int.TryParse(massv[--i], out index); 
+            int.TryParse(indices[--i], out index); 
 			_Stop(index);
 		}
 	}

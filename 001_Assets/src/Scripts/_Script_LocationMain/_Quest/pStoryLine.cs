@@ -61,26 +61,26 @@ public static class pStoryLine
 		}
 	}
 
-	public static void EventFinish(int numQuest, bool checkFinishEtap, bool NeedAward = true)
+	public static void EventFinish(int indexEvent, bool checkFinishEtap, bool NeedAward = true)
 	{
-		events[numQuest].State = typeState.Finished;
-		switch (events[numQuest].type)
+		events[indexEvent].State = typeState.Finished;
+		switch (events[indexEvent].type)
 		{
 		case typeEvent.UnLock :
-			pUnLock.Apply(events[numQuest].id);
-			if (checkFinishEtap) EventFinish (events[numQuest].id, typeEvent.UnLock);
+			pUnLock.Apply(events[indexEvent].id);
+			if (checkFinishEtap) EventFinish (events[indexEvent].id, typeEvent.UnLock);
 			break;
 		case typeEvent.Quest :
 		case typeEvent.Training:
-			pQuest.list[events[numQuest].id].isFinish = true;
-			mQuest.Finish(events[numQuest].id, checkFinishEtap, NeedAward);
+			pQuest.list[events[indexEvent].id].isFinish = true;
+			mQuest.Finish(events[indexEvent].id, checkFinishEtap, NeedAward);
 			break;
 		case typeEvent.Story :
 			MapGui.StoryOn = false;
 			myWin.Panel (_WindowPanel.Window.Story, false);
 			myWin.Panel (_WindowPanel.Window.StoryMain, false);
-			pStory.list[events[numQuest].id].isFinish = true;
-			if (checkFinishEtap) EventFinish (events[numQuest].id, events[numQuest].type);
+			pStory.list[events[indexEvent].id].isFinish = true;
+			if (checkFinishEtap) EventFinish (events[indexEvent].id, events[indexEvent].type);
 			break;
 		}
 	}
@@ -142,8 +142,8 @@ public static class pStoryLine
 
 			for(int c = 0; c < pQuest.list[i].conditions.Length; c++)
 			{
-				int ID = pQuest.list[i].numQuest;
-				if (ID > 99 && ID < 104) 
+				int numQuest = pQuest.list[i].numQuest;
+				if (numQuest > 99 && numQuest < 104) 
 				{
 					pQuest.list[i].conditions[c].Add(100, 1, pQuest.list[i].numQuest);
 				}
@@ -153,31 +153,31 @@ public static class pStoryLine
 		}
 	}
 
-	public static bool RunEvent(int numQuest)
+	public static bool RunEvent(int indexEvent)
 	{
-		switch (events[numQuest].type)
+		switch (events[indexEvent].type)
 		{
 		case typeEvent.AppearSquad :
-			events[numQuest].State = typeState.Finished;
-			pAppearSquad.Appear(events[numQuest].id, events[numQuest].etap);
+			events[indexEvent].State = typeState.Finished;
+			pAppearSquad.Appear(events[indexEvent].id, events[indexEvent].etap);
 			break;
 		case typeEvent.AddSomething : 
-			events[numQuest].State = typeState.Finished;
-			pAddSomething.Apply(events[numQuest].id);
+			events[indexEvent].State = typeState.Finished;
+			pAddSomething.Apply(events[indexEvent].id);
 			break;
 		case typeEvent.UnLock : 
-			events[numQuest].State = typeState.Finished;
-			pUnLock.Apply(events[numQuest].id);
+			events[indexEvent].State = typeState.Finished;
+			pUnLock.Apply(events[indexEvent].id);
 			break;
 		case typeEvent.Story :
 			MapGui.StoryOn =  true; 
-			events[numQuest].State = typeState.Starting;
-			mStory.Show (events[numQuest].id,numQuest);
+			events[indexEvent].State = typeState.Starting;
+			mStory.Show (events[indexEvent].id,indexEvent);
 			break;
 		case typeEvent.Quest :
 		case typeEvent.Training:
-			events[numQuest].State = typeState.Starting;
-			mQuest.Run (events[numQuest].id,numQuest);
+			events[indexEvent].State = typeState.Starting;
+			mQuest.Run (events[indexEvent].id,indexEvent);
 			break;
 		}
 		return true;
@@ -257,7 +257,7 @@ public static class pStoryLine
 	
 	private static int [] findNewStoryLine(int etap)
 	{
-		int [] return_i = new int[MaxNewLines];
+		int [] indexes = new int[MaxNewLines];
 		int j=0;
 		for (int i = 0; i < events.Length; i++) 
 		{
@@ -265,11 +265,11 @@ public static class pStoryLine
 			{
 				if (events[i].etap==etap)
 				{
-					return_i[j++]=i;
+					indexes[j++]=i;
 				}
 			}
 		}
-		return j>0? return_i: null;
+		return j>0? indexes: null;
 	}
 
 	#endregion

@@ -41,17 +41,16 @@ public class BrameroOnHover : MonoBehaviour
 	{
 		Unit unit = null;
 		EntitiesDataBattle.Warrior[] list = XMLLoad.Deserialize<EntitiesDataBattle.ListWarrior>("Data", "BattleWarriors").list;
-		GameObject gameObject = Resources.Load("Prefabs/Battle/Warriors/" + tag, typeof(GameObject)) as GameObject;
-		if (!(gameObject != null))
+		GameObject prefab = Resources.Load("Prefabs/Battle/Warriors/" + tag, typeof(GameObject)) as GameObject;
+		if (!(prefab != null))
 		{
 			return;
 		}
-		EntitiesDataBattle.Warrior[] array = list;
-		foreach (EntitiesDataBattle.Warrior warrior in array)
+		foreach (EntitiesDataBattle.Warrior warrior in list)
 		{
 			if (warrior.tag == tag)
 			{
-				unit = gameObject.GetComponent<Unit>();
+				unit = prefab.GetComponent<Unit>();
 				unit.main = warrior;
 				unit.main.saveDataAttack = new Attack(unit.main.attack);
 				unit.currentUnit = unit;

@@ -85,22 +85,22 @@ public class BrameroPlayerPrefs : MonoBehaviour
 		return GetInt(keyVar, 0);
 	}
 
-	public int GetInt(string keyVar, int keyDefault, bool needUniqIdUser = true)
+	public int GetInt(string keyVar, int defaultValue, bool needUniqIdUser = true)
 	{
 		if (needUniqIdUser)
 		{
 			keyVar = UniqIdUser + keyVar;
 		}
-		return PlayerPrefs.GetInt(keyVar, keyDefault);
+		return PlayerPrefs.GetInt(keyVar, defaultValue);
 	}
 
-	public string GetString(string keyVar, string keyDefault, bool needUniqIdUser = true)
+	public string GetString(string keyVar, string defaultValue, bool needUniqIdUser = true)
 	{
 		if (needUniqIdUser)
 		{
 			keyVar = UniqIdUser + keyVar;
 		}
-		return PlayerPrefs.GetString(keyVar, keyDefault);
+		return PlayerPrefs.GetString(keyVar, defaultValue);
 	}
 
 	public void SetString(string keyVar, string valueVar, bool needUniqIdUser = true)
@@ -118,13 +118,13 @@ public class BrameroPlayerPrefs : MonoBehaviour
 		PlayerPrefs.SetInt(profileName + SaveKey.UniqIdUser, -1);
 	}
 
-	public float GetFloat(string keyVar, float keyDefault, bool needUniqIdUser = true)
+	public float GetFloat(string keyVar, float defaultValue, bool needUniqIdUser = true)
 	{
 		if (needUniqIdUser)
 		{
 			keyVar = UniqIdUser + keyVar;
 		}
-		return PlayerPrefs.GetFloat(keyVar, keyDefault);
+		return PlayerPrefs.GetFloat(keyVar, defaultValue);
 	}
 
 	public void SetFloat(string keyVar, float valueVar, bool needUniqIdUser = true)

@@ -11,12 +11,12 @@ public class BrameroSetItemsID : MonoBehaviour
 	{
 		if (InitOnEnable)
 		{
-			EntitiesDataBattle.WarriorTag[] array = new EntitiesDataBattle.WarriorTag[globalMapFlag.Instance.Squad.Count];
-			for (int i = 0; i < array.Length; i++)
+			EntitiesDataBattle.WarriorTag[] tags = new EntitiesDataBattle.WarriorTag[globalMapFlag.Instance.Squad.Count];
+			for (int i = 0; i < tags.Length; i++)
 			{
-				array[i] = globalMapFlag.Instance.Squad[i].tag;
+				tags[i] = globalMapFlag.Instance.Squad[i].tag;
 			}
-			Init(array);
+			Init(tags);
 		}
 	}
 

@@ -15,7 +15,7 @@ public class BrameroShowTotemIco : MonoBehaviour
 
 	private bool AddColor;
 
-	private bool Initiate;
+	private bool initialized;
 
 	public float Step = 0.05f;
 
@@ -75,15 +75,15 @@ public class BrameroShowTotemIco : MonoBehaviour
 		}
 	}
 
-	public void Init(int[] arIndexex)
+	public void Init(int[] indexes)
 	{
-		if (arIndexex == null || arIndexex.Length == 0)
+		if (indexes == null || indexes.Length == 0)
 		{
 			return;
 		}
 		StartInit();
 		NeedHide = false;
-		_curSprites = new UISprite[arIndexex.Length];
+		_curSprites = new UISprite[indexes.Length];
 		for (int i = 0; i < _arSprites.Length; i++)
 		{
 			_arSprites[i].enabled = false;
@@ -91,7 +91,7 @@ public class BrameroShowTotemIco : MonoBehaviour
 		NextColor = StartColor;
 		for (int j = 0; j < _curSprites.Length; j++)
 		{
-			_curSprites[j] = _arSprites[arIndexex[j]];
+			_curSprites[j] = _arSprites[indexes[j]];
 			_curSprites[j].enabled = true;
 			_curSprites[j].color = StartColor;
 		}
@@ -107,9 +107,9 @@ public class BrameroShowTotemIco : MonoBehaviour
 
 	private void StartInit()
 	{
-		if (!Initiate)
+		if (!initialized)
 		{
-			Initiate = true;
+			initialized = true;
 			StartColor = _arSprites[0].color;
 		}
 	}

@@ -81,9 +81,9 @@ public class ScreenManager : MonoBehaviour
 		Instance = this;
 	}
 
-	private static Resolution[] UpdateMainResulitions(Resolution current, bool light)
+	private static Resolution[] UpdateMainResolutions(Resolution current, bool light)
 	{
-		Resolution[] array = new Resolution[2];
+		Resolution[] result = new Resolution[2];
 		Resolution resolution = new Resolution();
 		resolution.width = 640;
 		resolution.height = 480;
@@ -96,16 +96,16 @@ public class ScreenManager : MonoBehaviour
 			{
 				current.width = 800;
 			}
-			array[0] = current;
-			array[1] = resolution;
-			return array;
+			result[0] = current;
+			result[1] = resolution;
+			return result;
 		}
-		float num = 1f * (float)current.width / (float)current.height;
+		float aspect = 1f * current.width / current.height;
 		if (light)
 		{
 			for (int i = 0; i < lightMinimalResolutions.Length; i++)
 			{
-				if (!(Mathf.Abs(num - lightMinimalResolutions[i].aspect) <= 0.01f))
+				if (!(Mathf.Abs(aspect - lightMinimalResolutions[i].aspect) <= 0.01f))
 				{
 					continue;
 				}
@@ -113,49 +113,49 @@ public class ScreenManager : MonoBehaviour
 				current.height = lightMinimalResolutions[i].height;
 				resolution.width = lightMinimalResolutions[i].widthWindowed;
 				resolution.height = lightMinimalResolutions[i].heightWindowed;
-				array[0] = current;
-				array[1] = resolution;
-				return array;
+				result[0] = current;
+				result[1] = resolution;
+				return result;
 			}
 		}
 		if ((current.height == 768 && (current.width == 1366 || current.width == 1360)) || (current.width == 1360 && current.height == 1024))
 		{
 			resolution.width = 800;
 			resolution.height = 600;
-			array[0] = current;
-			array[1] = resolution;
-			return array;
+			result[0] = current;
+			result[1] = resolution;
+			return result;
 		}
 		if (current.width == 1400 && current.height == 1050)
 		{
 			resolution.width = 1024;
 			resolution.height = 768;
-			array[0] = current;
-			array[1] = resolution;
-			return array;
+			result[0] = current;
+			result[1] = resolution;
+			return result;
 		}
-		Resolution[] array2 = Screen.resolutions;
-		int num2 = ((array2 != null) ? array2.Length : 0);
+		Resolution[] resolutions = Screen.resolutions;
+		int count = ((resolutions != null) ? resolutions.Length : 0);
 		resolution.width = 800;
 		resolution.height = 600;
-		for (int num3 = num2 - 1; num3 > 0; num3--)
+		for (int i = count - 1; i > 0; i--)
 		{
-			int width = array2[num3].width;
-			int height = array2[num3].height;
+			int width = resolutions[i].width;
+			int height = resolutions[i].height;
 			if (!(width < current.width) || !(height < current.height) || width < resolution.width || height < resolution.height)
 			{
 				continue;
 			}
-			float num4 = 1f * (float)width / (float)height;
-			if (Mathf.Abs(num - num4) <= 0.01f)
+			float candidateAspect = 1f * width / height;
+			if (Mathf.Abs(aspect - candidateAspect) <= 0.01f)
 			{
-				resolution = array2[num3];
+				resolution = resolutions[i];
 				break;
 			}
 		}
-		array[0] = current;
-		array[1] = resolution;
-		return array;
+		result[0] = current;
+		result[1] = resolution;
+		return result;
 	}
 
 	private static void LoadStep()
@@ -163,9 +163,9 @@ public class ScreenManager : MonoBehaviour
 		PixelFillrate = SystemInfo.graphicsPixelFillrate;
 		int systemMemorySize = SystemInfo.systemMemorySize;
 		bool light = (PixelFillrate > -1 && PixelFillrate <= 1250) || (PixelFillrate < 0 && systemMemorySize < 1500);
-		Resolution[] array = UpdateMainResulitions(Screen.currentResolution, light);
-		FullScreenResolution = array[0];
-		WindowedModeResolution = array[1];
+		Resolution[] resolutions = UpdateMainResolutions(Screen.currentResolution, light);
+		FullScreenResolution = resolutions[0];
+		WindowedModeResolution = resolutions[1];
 		QualitySettings.SetQualityLevel((!light) ? 1 : 0);
 		if (SystemInfo.graphicsShaderLevel < 20 || SystemInfo.graphicsPixelFillrate <= 200)
 		{

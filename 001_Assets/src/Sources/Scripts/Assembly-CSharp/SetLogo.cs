@@ -4,31 +4,31 @@ using UnityEngine;
 
 public class SetLogo : MonoBehaviour
 {
-	private UITexture te;
+	private UITexture uiTexture;
 
-	private string[] ar = new string[2] { "*.png", "*.jpg" };
+	private string[] logoPatterns = new string[2] { "*.png", "*.jpg" };
 
 	public List<Sprite> lstTextures;
 
 	private void Start()
 	{
-		te = GetComponent<UITexture>();
+		uiTexture = GetComponent<UITexture>();
 		string pathFolder = Application.dataPath + "/StreamingAssets/Logo/";
-		FileInfo[] array = FindLogo(pathFolder);
-		if (array == null)
+		FileInfo[] logoFiles = FindLogo(pathFolder);
+		if (logoFiles == null)
 		{
 			pathFolder = Application.dataPath + "/StreamingAssets/BribefenResources/LocResources/Logo/";
-			array = FindLogo(pathFolder);
+			logoFiles = FindLogo(pathFolder);
 		}
-		if (array != null)
+		if (logoFiles != null)
 		{
-			Stream stream = new FileStream(array[0].FullName, FileMode.Open, FileAccess.Read);
-			byte[] array2 = new byte[stream.Length];
-			stream.Read(array2, 0, (int)stream.Length);
+			Stream stream = new FileStream(logoFiles[0].FullName, FileMode.Open, FileAccess.Read);
+			byte[] bytes = new byte[stream.Length];
+			stream.Read(bytes, 0, (int)stream.Length);
 			stream.Close();
 			Texture2D texture2D = new Texture2D(1, 1);
-			texture2D.LoadImage(array2);
-			te.mainTexture = texture2D;
+			texture2D.LoadImage(bytes);
+			uiTexture.mainTexture = texture2D;
 		}
 		else
 		{
@@ -43,9 +43,9 @@ public class SetLogo : MonoBehaviour
 		{
 			return null;
 		}
-		for (int i = 0; i < ar.Length; i++)
+		for (int i = 0; i < logoPatterns.Length; i++)
 		{
-			FileInfo[] files = directoryInfo.GetFiles(ar[i]);
+			FileInfo[] files = directoryInfo.GetFiles(logoPatterns[i]);
 			if (files != null && files.Length > 0)
 			{
 				return files;

@@ -39,16 +39,15 @@ public class AvailableSquad
 
     internal string SaveData()
     {
-        string s = IndexWarrior + "!" + IndexItem + "!" + count;
-        return s;
+        return IndexWarrior + "!" + IndexItem + "!" + count;
     }
 
     public static AvailableSquad Load(string data)
     {
         string[] datas = data.Split('!');
-        if (Convert.ToInt32(datas[0].ToString()) != -1)
+        if (Convert.ToInt32(datas[0]) != -1)
         {
-            return new AvailableSquad(Convert.ToInt32(datas[0].ToString()), Convert.ToInt32(datas[1].ToString()), Convert.ToInt32(datas[2].ToString()));
+            return new AvailableSquad(Convert.ToInt32(datas[0]), Convert.ToInt32(datas[1]), Convert.ToInt32(datas[2]));
         }
 
         return null;

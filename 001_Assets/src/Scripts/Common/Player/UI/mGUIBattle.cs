@@ -208,8 +208,8 @@ public class mGUIBattle : MonoBehaviour
                 info = info + "(" + baseValue + ")";
             Instance.panelUnit.infoLabels[4].text = info;
 
-            currentValue = Mathf.RoundToInt((float)warrior.currentSpeed);
-            baseValue = Mathf.RoundToInt((float)warrior.main.saveDataAttack.speed);
+            currentValue = Mathf.RoundToInt(warrior.currentSpeed);
+            baseValue = Mathf.RoundToInt(warrior.main.saveDataAttack.speed);
             info = currentValue.ToString();
             if (currentValue - baseValue != 0)
                 info = info + "(" + baseValue + ")";

@@ -66,7 +66,7 @@ public class FillingItems : MonoBehaviour
 
         for (; offsetIndex < count; offsetIndex++)
         {
-            GameObject item =(GameObject)Instantiate(prefabItem);
+            GameObject item =Instantiate(prefabItem);
             item.transform.parent = root;
             item.transform.localScale = scale;
 

@@ -154,9 +154,8 @@ public class Trader : MonoBehaviour, Clickable
         if (mAnimator != null && clips != null)
         {
             mAnimator.CrossFade(clips[1], 0.2f);
-            float num2 = this.mAnimator.runtimeAnimatorController.animationClips[1].length;
 
-            yield return new WaitForSeconds(num2);
+            yield return new WaitForSeconds(this.mAnimator.runtimeAnimatorController.animationClips[1].length);
 
             mAnimator.CrossFade(clips[2], 0.1f);
         }

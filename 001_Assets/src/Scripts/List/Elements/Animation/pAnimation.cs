@@ -256,9 +256,7 @@ public class pAnimation : MonoBehaviour
             sortedActionDataClip.Add(typeRunning, tempListRunning);
         }
 
-        DataClip  outputClip = WeightedChoice(sortedActionDataClip[typeRunning]);
-
-        return outputClip;
+        return WeightedChoice(sortedActionDataClip[typeRunning]);
     }
 
     public DataClip GetClip(string id)
@@ -278,9 +276,7 @@ public class pAnimation : MonoBehaviour
             sortedIDDataClip.Add(id, tempListRunning);
         }
 
-        DataClip outputClip = WeightedChoice(sortedIDDataClip[id]);
-
-        return outputClip;
+        return WeightedChoice(sortedIDDataClip[id]);
     }
 
    

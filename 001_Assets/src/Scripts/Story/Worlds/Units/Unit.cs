@@ -356,17 +356,17 @@ public class Unit : MonoBehaviour
                     ExUnitBattle.CreateEffect(victim, FXBattle.Poison); victim.ToDamage(hang.value);
                     break;
                 case pSkills.pID.Lightning:
-                    IBullet bullet; Transform targetBulletAttacker = victim.targetBullet;
+                    IBullet bullet; Transform lightningTarget = victim.targetBullet;
                     yield return new WaitForSeconds(0.4f);
 
                     bullet = FXBattle.CreateEffect<GameObject>(FXBattle.Lightning, HeroBattle.positionCastEffect.OffsetY(100)).GetInterface<IBullet>();
-                    yield return StartCoroutine( bullet.Run(targetBulletAttacker, 600));
+                    yield return StartCoroutine( bullet.Run(lightningTarget, 600));
 
                     if (newVictim != null)
                     {
                         victim = newVictim;
-                        targetBulletAttacker = newVictim.targetBullet;
-                        yield return StartCoroutine(bullet.Run(targetBulletAttacker, 600));
+                        lightningTarget = newVictim.targetBullet;
+                        yield return StartCoroutine(bullet.Run(lightningTarget, 600));
                     }//Поражение магической стрелой New Victim;
 
                     SoundManager.StartSound(106, false);
@@ -381,17 +381,17 @@ public class Unit : MonoBehaviour
 
                 case pSkills.pID.FrostBolt:
                     SoundManager.StartSound(107);
-                    Transform targetBulletDefender = victim.targetBullet;
+                    Transform frostBoltTarget = victim.targetBullet;
                     yield return new WaitForSeconds(0.6f);
 
                     bullet = FXBattle.CreateEffect<GameObject>(FXBattle.FrostBolt, HeroBattle.positionCastEffect).GetInterface<IBullet>();
-                    yield return StartCoroutine(bullet.Run(targetBulletDefender, 100));
+                    yield return StartCoroutine(bullet.Run(frostBoltTarget, 100));
 
                     if (newVictim != null)
                     {
                         victim = newVictim;
-                        targetBulletDefender = newVictim.targetBullet;
-                        yield return StartCoroutine(bullet.Run(targetBulletDefender, 100));
+                        frostBoltTarget = newVictim.targetBullet;
+                        yield return StartCoroutine(bullet.Run(frostBoltTarget, 100));
                     }
                     SoundManager.StartSound(108,false);
                     bullet.Delete();
@@ -539,7 +539,7 @@ public class Unit : MonoBehaviour
 	    {
 	        skill = WarriorSkill.Egg;
 	    }//Откладывание яйцо каждые n - ходов.
-        else if (isSkill(WarriorSkill.Disruption) && !activatedSkill[11])
+        else if (isSkill(WarriorSkill.Disruption) && !activatedSkill[(int)WarriorSkill.Disruption])
 	    {
 	        skill = WarriorSkill.Disruption;
 	    }
@@ -592,12 +592,12 @@ public class Unit : MonoBehaviour
                     dataSkills._egg.periodCoolDown = worldBattle.numberTurn + dataSkills._egg.cooldown;
                     int countEgg = Mathf.RoundToInt(currentCountCreatures*dataSkills._egg.part) + 1;
 
-                    Unit unitLocused = worldBattle.CreateUnit(DataBattle.Get("Egg"), point, true);
-                    unitLocused.GetComponent<eBattleEgg>().Initiate(this.dataSkills._egg, worldBattle.numberTurn + dataSkills._egg.period, unitLocused);
-                    unitLocused.main.attack.health = dataSkills._egg.health;
-                    unitLocused.main.attack.defence = dataSkills._egg.defence;
-                    unitLocused.isIgnore = true;
-                    unitLocused.UpdateData(countEgg, isEnemy);                    
+                    Unit eggUnit = worldBattle.CreateUnit(DataBattle.Get("Egg"), point, true);
+                    eggUnit.GetComponent<eBattleEgg>().Initiate(this.dataSkills._egg, worldBattle.numberTurn + dataSkills._egg.period, eggUnit);
+                    eggUnit.main.attack.health = dataSkills._egg.health;
+                    eggUnit.main.attack.defence = dataSkills._egg.defence;
+                    eggUnit.isIgnore = true;
+                    eggUnit.UpdateData(countEgg, isEnemy);                    
                 }
 
 				break;
@@ -618,12 +618,12 @@ public class Unit : MonoBehaviour
 				yield return StartCoroutine(victim.HangSkill(new hangedEffectSkill(WarriorSkill.ThrowAx,1,damage),currentUnit));
 				break;
 			case WarriorSkill.Disruption:
-				if (activatedSkill[11])
+				if (activatedSkill[(int)WarriorSkill.Disruption])
 				{
 					worldBattle.isBlockActions = false;
 					yield break;
 				}
-				activatedSkill[11] = true;
+				activatedSkill[(int)WarriorSkill.Disruption] = true;
 
 			SoundManager.StartSound(66);
 			effects[0].Play(true);
@@ -1206,8 +1206,8 @@ public class Unit : MonoBehaviour
 
                 
 
-                HashSet<int> fierPoints = worldBattle.listAllFirePoints();
-                if (fierPoints.Count > 0)
+                HashSet<int> firePoints = worldBattle.listAllFirePoints();
+                if (firePoints.Count > 0)
                 {//Если есть огонь то ищем пересечение пути.
                     int[] path1x1 = pathMoved.points;//Путь может быть 2x2.
 
@@ -1226,7 +1226,7 @@ public class Unit : MonoBehaviour
                         }
                         path1x1 = invertPoints.ToArray();
                     }
-                    firePointsPlace = worldBattle.FindCommonFirePoints(fierPoints,path1x1,myPlace2x2);
+                    firePointsPlace = worldBattle.FindCommonFirePoints(firePoints,path1x1,myPlace2x2);
                 }
                 else firePointsPlace = new HashSet<int>();
 
