@@ -35,7 +35,7 @@ namespace _DataLocation {
 		Additional,
 		Battle,
 		Battle_Totem4,
-		// the older names the trade code uses (Trader, InterfaceTrader): the world map, the village
+		// the names the trade code uses (Trader, InterfaceTrader): the world map, the village
 		MapOfBattle = Map,
 		Outpost = Main
 	}
